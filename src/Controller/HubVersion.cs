@@ -1,0 +1,13 @@
+using System.Net.Http;
+
+namespace ServiceConfig.Controller
+{
+	class HubVersion
+	{
+		/// <summary>
+		/// This is the page version number that is sent in the update body.
+		/// </summary>
+		public int number;
+	}
+
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using ServiceConfig.Model;
+
+namespace ServiceConfig.Controller
+{
+    /// <summary>
+    /// Process-wide cache of loaded images keyed by file path, shared across threads.
+    /// </summary>
+    public class ImageController
+    {
+        static ConcurrentDictionary<string, GameConfigImage> ImageSet = new ConcurrentDictionary<string, GameConfigImage>();
+
+        /// <summary>
+        /// Returns null for an empty or missing path. A cached entry is returned as is, even if the
+        /// file changed on disk after loading.
+        /// </summary>
+        public static GameConfigImage LoadImage(string filePath)
+        {
+            if (String.IsNullOrEmpty(filePath) || !File.Exists(filePath))
+            {
+                return null;
+            }
+
+            // The check and the add are not atomic, so two threads may both load the same file;
+            // TryAdd keeps the first and the second caller gets its own uncached copy.
+            if (ImageSet.ContainsKey(filePath))
+            {
+                return ImageSet[filePath];
+            }
+            else
+            {
+                GameConfigImage configImage = new GameConfigImage();
+                configImage.FilePath = filePath;
+
+                using (var bitmapTemp = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+                {
+                    configImage.Image = Image.FromStream(bitmapTemp);
+                }
+
+                ImageSet.TryAdd(filePath, configImage);
+                return configImage;
+            }
+        }
+
+        /// <summary>
+        /// Matches by reference, so only the exact Image instance handed out by LoadImage is found;
+        /// removing does not dispose the image.
+        /// </summary>
+        public static void RemoveImage(Image image)
+        {
+            string imagePath = "";
+            foreach (var pair in ImageSet)
+            {
+                if (pair.Value.Image == image)
+                {
+                    imagePath = pair.Key;
+                    break;
+                }
+            }
+
+            if (!String.IsNullOrEmpty(imagePath))
+            {
+                GameConfigImage config;
+                ImageSet.TryRemove(imagePath, out config);
+            }
+        }
+
+        /// <summary>
+        /// Returns an empty string for null or for an image that did not come from the cache.
+        /// </summary>
+        public static string GetImagePath(Image image)
+        {
+            if (image == null)
+            {
+                return "";
+            }
+
+            foreach (var pair in ImageSet)
+            {
+                if (pair.Value.Image == image)
+                {
+                    return pair.Key;
+                }
+            }
+
+            return "";
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace ServiceConfig.Model
+{
+	[Serializable]
+	public class PlatformPC : IPlatform
+	{
+		public PlatformPC()
+		{
+			
+		}
+	}
+}

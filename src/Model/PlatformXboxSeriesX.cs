@@ -1,0 +1,12 @@
+using System;
+
+namespace ServiceConfig.Model
+{
+	[Serializable]
+	public class PlatformXboxSeriesX : IPlatform
+	{
+		public PlatformXboxSeriesX()
+		{
+		}
+	}
+}

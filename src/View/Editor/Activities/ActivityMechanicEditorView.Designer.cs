@@ -1,0 +1,164 @@
+namespace ServiceConfig.View.Editor.Activities
+{
+    partial class ActivityMechanicEditorView
+    {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+        private FasterTableLayoutPanel ActivityMechanicTableLayout;
+        private NamedDataGridView Table;
+        private NamedHeader CurrentHeader;
+        private System.Windows.Forms.Panel CurrentPanel;
+        private NamedIcon MechanicImage;
+        private NamedTextBox DisplayNameBox;
+        private NamedTextBox ObjectIdBox;
+        private ActivityItemRow _selectedRow = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+
+        private static string PS5IMAGE_COL = "Mechanic Image";
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.ActivityMechanicTableLayout = new ServiceConfig.View.Editor.Activities.FasterTableLayoutPanel();
+            this.Table = new ServiceConfig.View.Editor.Activities.NamedDataGridView();
+            this.CurrentHeader = new ServiceConfig.View.Editor.Activities.NamedHeader();
+            this.CurrentPanel = new System.Windows.Forms.Panel();
+            this.MechanicImage = new ServiceConfig.View.Editor.Activities.NamedIcon();
+            this.DisplayNameBox = new ServiceConfig.View.Editor.Activities.NamedTextBox();
+            this.ObjectIdBox = new ServiceConfig.View.Editor.Activities.NamedTextBox();
+            this.ActivityMechanicTableLayout.SuspendLayout();
+            this.CurrentPanel.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // ActivityMechanicTableLayout
+            // 
+            this.ActivityMechanicTableLayout.ColumnCount = 1;
+            this.ActivityMechanicTableLayout.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.ActivityMechanicTableLayout.Controls.Add(this.Table, 0, 0);
+            this.ActivityMechanicTableLayout.Controls.Add(this.CurrentHeader, 0, 1);
+            this.ActivityMechanicTableLayout.Controls.Add(this.CurrentPanel, 0, 2);
+            this.ActivityMechanicTableLayout.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ActivityMechanicTableLayout.Location = new System.Drawing.Point(0, 0);
+            this.ActivityMechanicTableLayout.Name = "ActivityMechanicTableLayout";
+            this.ActivityMechanicTableLayout.RowCount = 3;
+            this.ActivityMechanicTableLayout.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.ActivityMechanicTableLayout.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 35F));
+            this.ActivityMechanicTableLayout.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 270F));
+            this.ActivityMechanicTableLayout.Size = new System.Drawing.Size(1120, 611);
+            this.ActivityMechanicTableLayout.TabIndex = 0;
+            // 
+            // Table
+            // 
+            this.Table.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.Table.Header = "Mechanics";
+            this.Table.Location = new System.Drawing.Point(3, 3);
+            this.Table.Name = "Table";
+            this.Table.Size = new System.Drawing.Size(1114, 300);
+            this.Table.TabIndex = 0;
+            this.Table.OnAdd += new System.EventHandler(this.Table_OnAdd);
+            this.Table.OnRemove += new System.EventHandler(this.Table_OnRemove);
+            this.Table.OnDuplicate += new System.EventHandler(this.Table_OnDuplicate);
+            this.Table.OnMoveUp += new System.EventHandler(this.Table_OnMoveUp);
+            this.Table.OnMoveDown += new System.EventHandler(this.Table_OnMoveDown);
+            this.Table.OnEditLocalizations += new System.EventHandler(this.Table_OnEditLocalizations);
+            this.Table.OnValidate += new ServiceConfig.View.Editor.Activities.NamedDataGridView.ValidateHandler(this.Table_OnValidate);
+            this.Table.OnSelectionChanged += new System.EventHandler(this.Table_OnSelectionChanged);
+            this.Table.OnCellValueChanged += new System.EventHandler(this.Table_OnCellValueChanged);
+            this.Table.OnCellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.Table_OnCellMouseClick);
+            this.Table.OnLanguageChanged += new ServiceConfig.View.Editor.Activities.NamedDataGridView.LanguageChangedHandler(this.Table_OnLanguageChanged);
+            // 
+            // CurrentHeader
+            // 
+            this.CurrentHeader.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.CurrentHeader.Header = "Current Mechanic";
+            this.CurrentHeader.Location = new System.Drawing.Point(3, 309);
+            this.CurrentHeader.Name = "CurrentHeader";
+            this.CurrentHeader.Size = new System.Drawing.Size(1114, 29);
+            this.CurrentHeader.TabIndex = 1;
+            // 
+            // CurrentPanel
+            // 
+            this.CurrentPanel.Controls.Add(this.MechanicImage);
+            this.CurrentPanel.Controls.Add(this.DisplayNameBox);
+            this.CurrentPanel.Controls.Add(this.ObjectIdBox);
+            this.CurrentPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.CurrentPanel.Location = new System.Drawing.Point(0, 341);
+            this.CurrentPanel.Margin = new System.Windows.Forms.Padding(0);
+            this.CurrentPanel.Name = "CurrentPanel";
+            this.CurrentPanel.Size = new System.Drawing.Size(1120, 270);
+            this.CurrentPanel.TabIndex = 2;
+            // 
+            // MechanicImage
+            // 
+            this.MechanicImage.Header = "Mechanic Image (512x512) Optional";
+            this.MechanicImage.Icon = null;
+            this.MechanicImage.IconBorder = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.MechanicImage.IconSizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
+            this.MechanicImage.Location = new System.Drawing.Point(546, 4);
+            this.MechanicImage.Name = "MechanicImage";
+            this.MechanicImage.Padding = new System.Windows.Forms.Padding(0, 0, 0, 1);
+            this.MechanicImage.Size = new System.Drawing.Size(240, 260);
+            this.MechanicImage.TabIndex = 2;
+            // 
+            // DisplayNameBox
+            // 
+            this.DisplayNameBox.BoxFont = new System.Drawing.Font("Calibri", 9.25F);
+            this.DisplayNameBox.Header = "Display Name";
+            this.DisplayNameBox.IsPassword = false;
+            this.DisplayNameBox.Location = new System.Drawing.Point(4, 56);
+            this.DisplayNameBox.MaxChars = 127;
+            this.DisplayNameBox.Multiline = false;
+            this.DisplayNameBox.Name = "DisplayNameBox";
+            this.DisplayNameBox.Size = new System.Drawing.Size(536, 46);
+            this.DisplayNameBox.TabIndex = 1;
+            this.DisplayNameBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.DisplayNameBox.OnValueChanged += new ServiceConfig.View.Editor.Activities.NamedTextBox.ValueChangedHandler(this.DisplayNameBox_OnValueChanged);
+            // 
+            // ObjectIdBox
+            // 
+            this.ObjectIdBox.BoxFont = new System.Drawing.Font("Calibri", 9.25F);
+            this.ObjectIdBox.Header = "ObjectId";
+            this.ObjectIdBox.IsPassword = false;
+            this.ObjectIdBox.Location = new System.Drawing.Point(4, 4);
+            this.ObjectIdBox.MaxChars = 32;
+            this.ObjectIdBox.Multiline = false;
+            this.ObjectIdBox.Name = "ObjectIdBox";
+            this.ObjectIdBox.Size = new System.Drawing.Size(536, 46);
+            this.ObjectIdBox.TabIndex = 0;
+            this.ObjectIdBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.ObjectIdBox.OnValueChanged += new ServiceConfig.View.Editor.Activities.NamedTextBox.ValueChangedHandler(this.ObjectIdBox_OnValueChanged);
+            // 
+            // ActivityMechanicEditorView
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.ActivityMechanicTableLayout);
+            this.Name = "ActivityMechanicEditorView";
+            this.Size = new System.Drawing.Size(1120, 611);
+            this.ActivityMechanicTableLayout.ResumeLayout(false);
+            this.CurrentPanel.ResumeLayout(false);
+            this.ResumeLayout(false);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,13 @@
+namespace ServiceConfig.View
+{
+    /// <summary>
+    /// Pending is the default value.
+    /// </summary>
+    public enum eTaskResult
+    {
+        Pending,
+        Success,
+        Failed,
+        Warnings
+    }
+}
