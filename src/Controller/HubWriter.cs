@@ -33,7 +33,7 @@ namespace ServiceConfig.Controller
                 valid &= result;
             }
 
-            return valid ? eTaskResult.Success : eTaskResult.Failure;
+            return valid ? eTaskResult.Success : eTaskResult.Failed;
         }
 
         /// <summary>

@@ -147,7 +147,7 @@ namespace ServiceConfig.Controller
 
 					string newTrophySave = folderPath + @"\" + name + ".png";
 					string actualTrophySave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newTrophySave : ogTrophyPath;
-					PlatformControllerPS4.CreatePlaceholderImage(
+					Obfuscation.CreatePlaceholderImage(
 						PlatformControllerPS4.PlaceholderTrophy, name + " placeholder", actualTrophySave);
 
 					ach.PS4IconPath = actualTrophySave;
@@ -163,7 +163,7 @@ namespace ServiceConfig.Controller
 
 					string newTrophySetSave = folderPath + @"\" + name + ".png";
 					string actualTrophySetSave = string.IsNullOrEmpty(ogTrophySetPath) || replaceExisting ? newTrophySetSave : ogTrophySetPath;
-					PlatformControllerPS4.CreatePlaceholderImage(
+					Obfuscation.CreatePlaceholderImage(
 						PlatformControllerPS4.PlaceholderTrophySet, name + " placeholder", actualTrophySetSave);
 
 					project.PS4TrophyIconPath = actualTrophySetSave;
@@ -451,7 +451,7 @@ namespace ServiceConfig.Controller
 
 					string newTrophySave = folderPath + @"\" + name + ".png";
 					string actualTrophySave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newTrophySave : ogTrophyPath;
-					PlatformControllerPS5.CreatePlaceholderImage(
+					Obfuscation.CreatePlaceholderImage(
 						PlatformControllerPS5.PlaceholderTrophy, name + " placeholder", actualTrophySave);
 
 					ach.PS5.IconPath = actualTrophySave;
@@ -476,7 +476,7 @@ namespace ServiceConfig.Controller
 
 					string newTrophySave = folderPath + @"\" + name + ".png";
 					string actualTrophySave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newTrophySave : ogTrophyPath;
-					PlatformControllerPS5.CreatePlaceholderImage(
+					Obfuscation.CreatePlaceholderImage(
 						PlatformControllerPS5.PlaceholderTrophy, name + " placeholder", actualTrophySave);
 
 					ag.PS5ImagePath = actualTrophySave;
@@ -494,7 +494,7 @@ namespace ServiceConfig.Controller
 
 					string newTrophySetSave = folderPath + @"\" + name + ".png";
 					string actualTrophySetSave = string.IsNullOrEmpty(ogTrophySetPath) || replaceExisting ? newTrophySetSave : ogTrophySetPath;
-					PlatformControllerPS5.CreatePlaceholderImage(
+					Obfuscation.CreatePlaceholderImage(
 						PlatformControllerPS5.PlaceholderTrophy, name + " placeholder", actualTrophySetSave);
 
 					project.PS5.TrophySetImagePath = actualTrophySetSave;
@@ -516,7 +516,7 @@ namespace ServiceConfig.Controller
 
 					string newPath = folderPath + @"\actor" + name + ".png";
 					string actualSave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newPath : ogTrophyPath;
-					PlatformControllerPS5.CreatePlaceholderImage(
+					Obfuscation.CreatePlaceholderImage(
 						PlatformControllerPS5.PlaceholderActor, name + " placeholder", actualSave);
 
 					item.PS5ImagePath = actualSave;
@@ -535,7 +535,7 @@ namespace ServiceConfig.Controller
 
 					string newPath = folderPath + @"\mechanic" + name + ".png";
 					string actualSave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newPath : ogTrophyPath;
-					PlatformControllerPS5.CreatePlaceholderImage(
+					Obfuscation.CreatePlaceholderImage(
 						PlatformControllerPS5.PlaceholderActor, name + " placeholder", actualSave);
 
 					item.PS5ImagePath = actualSave;
@@ -557,7 +557,7 @@ namespace ServiceConfig.Controller
 					{
 						string newPath = folderPath + @"\map" + name + ".png";
 						string actualSave = string.IsNullOrEmpty(ogInfoPath) || replaceExisting ? newPath : ogInfoPath;
-						PlatformControllerPS5.CreatePlaceholderImage(
+						Obfuscation.CreatePlaceholderImage(
 							PlatformControllerPS5.PlaceholderZone, name + " placeholder", actualSave);
 
 						item.PS5ImagePath = actualSave;
@@ -570,7 +570,7 @@ namespace ServiceConfig.Controller
 					{
 						string newPath = folderPath + @"\zone" + name + ".png";
 						string actualSave = string.IsNullOrEmpty(ogMapPath) || replaceExisting ? newPath : ogMapPath;
-						PlatformControllerPS5.CreatePlaceholderImage(
+						Obfuscation.CreatePlaceholderImage(
 							PlatformControllerPS5.PlaceholderZoneMap, name + " placeholder", actualSave);
 
 						item.PS5MapImagePath = actualSave;
@@ -593,7 +593,7 @@ namespace ServiceConfig.Controller
 					{
 						string newPath = folderPath + @"\activitycard" + name + ".png";
 						string actualSave = string.IsNullOrEmpty(ogInfoPath) || replaceExisting ? newPath : ogInfoPath;
-						PlatformControllerPS5.CreatePlaceholderImage(
+						Obfuscation.CreatePlaceholderImage(
 							PlatformControllerPS5.PlaceholderActivityCard, name + " placeholder", actualSave);
 
 						item.PS5ImagePath = actualSave;
@@ -606,7 +606,7 @@ namespace ServiceConfig.Controller
 					{
 						string newPath = folderPath + @"\activity" + name + ".png";
 						string actualSave = string.IsNullOrEmpty(ogMapPath) || replaceExisting ? newPath : ogMapPath;
-						PlatformControllerPS5.CreatePlaceholderImage(
+						Obfuscation.CreatePlaceholderImage(
 							PlatformControllerPS5.PlaceholderActivityLarge, name + " placeholder", actualSave);
 
 						item.PS5LargeImagePath = actualSave;
@@ -671,7 +671,7 @@ namespace ServiceConfig.Controller
 
 					string newTrophySave = folderPath + @"\" + name + ".png";
 					string actualTrophySave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newTrophySave : ogTrophyPath;
-					PlatformControllerXboxSeriesX.CreatePlaceholderImage(
+					Obfuscation.CreatePlaceholderImage(
 						PlaceholderAchievement, name + " placeholder", actualTrophySave);
 
 					ach.SCIconPath = actualTrophySave;
@@ -765,7 +765,7 @@ namespace ServiceConfig.Controller
 
 					string newTrophySave = folderPath + @"\" + name + ".png";
 					string actualTrophySave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newTrophySave : ogTrophyPath;
-					PlatformControllerXboxSeriesX.CreatePlaceholderImage(
+					Obfuscation.CreatePlaceholderImage(
 						PlaceholderAchievement, name + " placeholder", actualTrophySave);
 
 					ach.XB1IconPath = actualTrophySave;

@@ -49,7 +49,7 @@ namespace ServiceConfig.Model
 			PS4ServiceLabel = "";
 			PS4TrophyVersion = "";
 			// A new project defaults to the large-scope trophy policy.
-			PS4TrophyPolicy = ServiceConfig.Model.eTrophyPolicy.LargeScope;
+			PS4TrophyPolicy = ServiceConfig.eTrophyPolicy.LargeScope;
 			PS4TrophyMode = 0;
 			TrophySetName = new GameConfigString();
 			PS4DefaultTitleId = "";
