@@ -17,6 +17,18 @@ namespace ServiceConfig.View
         public GameConfigString Data;
     }
 
+    /// <summary>
+    /// The same row as the strings editors name it.
+    /// </summary>
+    public class ServiceConfigStringGridViewRow : GameConfigStringGridViewRow
+    {
+        public GameConfigString GameConfigString
+        {
+            get { return Data; }
+            set { Data = value; }
+        }
+    }
+
     public partial class HeroStastsEditorView : UserControl
     {
         public Project Project;

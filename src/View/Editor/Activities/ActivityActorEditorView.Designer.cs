@@ -33,13 +33,13 @@ namespace ServiceConfig.View.Editor.Activities
         /// </summary>
         private void InitializeComponent()
         {
-            this.ActivityActorTableLayout = new ServiceConfig.FasterTableLayoutPanel();
-            this.Table = new ServiceConfig.NamedDataGridView();
-            this.CurrentHeader = new ServiceConfig.NamedHeader();
+            this.ActivityActorTableLayout = new ServiceConfig.View.FasterTableLayoutPanel();
+            this.Table = new ServiceConfig.View.NamedDataGridView();
+            this.CurrentHeader = new ServiceConfig.View.NamedHeader();
             this.CurrentPanel = new System.Windows.Forms.Panel();
-            this.ActorImage = new ServiceConfig.NamedIcon();
-            this.DisplayNameBox = new ServiceConfig.NamedTextBox();
-            this.ObjectIdBox = new ServiceConfig.NamedTextBox();
+            this.ActorImage = new ServiceConfig.View.NamedIcon();
+            this.DisplayNameBox = new ServiceConfig.View.NamedTextBox();
+            this.ObjectIdBox = new ServiceConfig.View.NamedTextBox();
             this.ActivityActorTableLayout.SuspendLayout();
             this.CurrentPanel.SuspendLayout();
             this.SuspendLayout();
@@ -75,11 +75,11 @@ namespace ServiceConfig.View.Editor.Activities
             this.Table.OnMoveUp += new System.EventHandler(this.Table_OnMoveUp);
             this.Table.OnMoveDown += new System.EventHandler(this.Table_OnMoveDown);
             this.Table.OnEditLocalizations += new System.EventHandler(this.Table_OnEditLocalizations);
-            this.Table.OnValidate += new ServiceConfig.NamedDataGridView.ValidateHandler(this.Table_OnValidate);
+            this.Table.OnValidate += new ServiceConfig.View.NamedDataGridView.ValidateHandler(this.Table_OnValidate);
             this.Table.OnSelectionChanged += new System.EventHandler(this.Table_OnSelectionChanged);
             this.Table.OnCellValueChanged += new System.EventHandler(this.Table_OnCellValueChanged);
             this.Table.OnCellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.Table_OnCellMouseClick);
-            this.Table.OnLanguageChanged += new ServiceConfig.NamedDataGridView.LanguageChangedHandler(this.Table_OnLanguageChanged);
+            this.Table.OnLanguageChanged += new ServiceConfig.View.NamedDataGridView.LanguageChangedHandler(this.Table_OnLanguageChanged);
             // 
             // CurrentHeader
             // 
@@ -126,7 +126,7 @@ namespace ServiceConfig.View.Editor.Activities
             this.DisplayNameBox.Size = new System.Drawing.Size(536, 46);
             this.DisplayNameBox.TabIndex = 1;
             this.DisplayNameBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold);
-            this.DisplayNameBox.OnValueChanged += new ServiceConfig.NamedTextBox.ValueChangedHandler(this.DisplayNameBox_OnValueChanged);
+            this.DisplayNameBox.OnValueChanged += new ServiceConfig.View.NamedTextBox.ValueChangedHandler(this.DisplayNameBox_OnValueChanged);
             // 
             // ObjectIdBox
             // 
@@ -140,7 +140,7 @@ namespace ServiceConfig.View.Editor.Activities
             this.ObjectIdBox.Size = new System.Drawing.Size(536, 46);
             this.ObjectIdBox.TabIndex = 0;
             this.ObjectIdBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold);
-            this.ObjectIdBox.OnValueChanged += new ServiceConfig.NamedTextBox.ValueChangedHandler(this.ObjectIdBox_OnValueChanged);
+            this.ObjectIdBox.OnValueChanged += new ServiceConfig.View.NamedTextBox.ValueChangedHandler(this.ObjectIdBox_OnValueChanged);
             // 
             // ActivityActorEditorView
             // 
@@ -157,12 +157,12 @@ namespace ServiceConfig.View.Editor.Activities
 
         #endregion
 
-        private ServiceConfig.FasterTableLayoutPanel ActivityActorTableLayout;
-        private ServiceConfig.NamedDataGridView Table;
-        private ServiceConfig.NamedHeader CurrentHeader;
+        private ServiceConfig.View.FasterTableLayoutPanel ActivityActorTableLayout;
+        private ServiceConfig.View.NamedDataGridView Table;
+        private ServiceConfig.View.NamedHeader CurrentHeader;
         private System.Windows.Forms.Panel CurrentPanel;
-        private ServiceConfig.NamedIcon ActorImage;
-        private ServiceConfig.NamedTextBox DisplayNameBox;
-        private ServiceConfig.NamedTextBox ObjectIdBox;
+        private ServiceConfig.View.NamedIcon ActorImage;
+        private ServiceConfig.View.NamedTextBox DisplayNameBox;
+        private ServiceConfig.View.NamedTextBox ObjectIdBox;
     }
 }

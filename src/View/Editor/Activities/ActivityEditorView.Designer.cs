@@ -33,29 +33,29 @@ namespace ServiceConfig.View.Editor.Activities
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ActivityEditorView));
-            this.LayoutPanel = new ServiceConfig.View.Editor.FasterTableLayoutPanel();
-            this.Table = new ServiceConfig.View.Editor.NamedDataGridView();
-            this.CurrentHeader = new ServiceConfig.View.Editor.NamedHeader();
+            this.LayoutPanel = new ServiceConfig.View.FasterTableLayoutPanel();
+            this.Table = new ServiceConfig.View.NamedDataGridView();
+            this.CurrentHeader = new ServiceConfig.View.NamedHeader();
             this.CurrentPanel = new System.Windows.Forms.Panel();
-            this.AvailableUntilBox = new ServiceConfig.View.Editor.NamedDateTime();
-            this.AvailableFromBox = new ServiceConfig.View.Editor.NamedDateTime();
+            this.AvailableUntilBox = new ServiceConfig.View.NamedDateTime();
+            this.AvailableFromBox = new ServiceConfig.View.NamedDateTime();
             this.TaskPanel = new System.Windows.Forms.Panel();
-            this.TaskDataGridView = new ServiceConfig.View.Editor.SelectionDataGridView();
+            this.TaskDataGridView = new ServiceConfig.View.SelectionDataGridView();
             this.TaskAddBtn = new System.Windows.Forms.Button();
             this.TaskDownBtn = new System.Windows.Forms.Button();
             this.TaskUpBtn = new System.Windows.Forms.Button();
-            this.TasksHeader = new ServiceConfig.View.Editor.NamedHeader();
+            this.TasksHeader = new ServiceConfig.View.NamedHeader();
             this.SubTaskPanel = new System.Windows.Forms.Panel();
-            this.SubTaskDataGridView = new ServiceConfig.View.Editor.SelectionDataGridView();
+            this.SubTaskDataGridView = new ServiceConfig.View.SelectionDataGridView();
             this.SubTaskAddBtn = new System.Windows.Forms.Button();
             this.SubTaskDownBtn = new System.Windows.Forms.Button();
             this.SubTaskUpBtn = new System.Windows.Forms.Button();
-            this.SubTasksHeader = new ServiceConfig.View.Editor.NamedHeader();
-            this.LargeImage = new ServiceConfig.View.Editor.NamedIcon();
-            this.CardImage = new ServiceConfig.View.Editor.NamedIcon();
-            this.DescriptionBox = new ServiceConfig.View.Editor.NamedTextBox();
-            this.DisplayNameBox = new ServiceConfig.View.Editor.NamedTextBox();
-            this.ObjectIdBox = new ServiceConfig.View.Editor.NamedTextBox();
+            this.SubTasksHeader = new ServiceConfig.View.NamedHeader();
+            this.LargeImage = new ServiceConfig.View.NamedIcon();
+            this.CardImage = new ServiceConfig.View.NamedIcon();
+            this.DescriptionBox = new ServiceConfig.View.NamedTextBox();
+            this.DisplayNameBox = new ServiceConfig.View.NamedTextBox();
+            this.ObjectIdBox = new ServiceConfig.View.NamedTextBox();
             this.LayoutPanel.SuspendLayout();
             this.CurrentPanel.SuspendLayout();
             this.TaskPanel.SuspendLayout();
@@ -95,11 +95,11 @@ namespace ServiceConfig.View.Editor.Activities
             this.Table.OnMoveUp += new System.EventHandler(this.Table_OnMoveUp);
             this.Table.OnMoveDown += new System.EventHandler(this.Table_OnMoveDown);
             this.Table.OnEditLocalizations += new System.EventHandler(this.Table_OnEditLocalizations);
-            this.Table.OnValidate += new ServiceConfig.View.Editor.NamedDataGridView.ValidateHandler(this.Table_OnValidate);
+            this.Table.OnValidate += new ServiceConfig.View.NamedDataGridView.ValidateHandler(this.Table_OnValidate);
             this.Table.OnSelectionChanged += new System.EventHandler(this.Table_OnSelectionChanged);
             this.Table.OnCellValueChanged += new System.EventHandler(this.Table_OnCellValueChanged);
             this.Table.OnCellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.Table_OnCellMouseClick);
-            this.Table.OnLanguageChanged += new ServiceConfig.View.Editor.NamedDataGridView.LanguageChangedHandler(this.Table_OnLanguageChanged);
+            this.Table.OnLanguageChanged += new ServiceConfig.View.NamedDataGridView.LanguageChangedHandler(this.Table_OnLanguageChanged);
             // 
             // CurrentHeader
             // 
@@ -138,7 +138,7 @@ namespace ServiceConfig.View.Editor.Activities
             this.AvailableUntilBox.Size = new System.Drawing.Size(212, 46);
             this.AvailableUntilBox.TabIndex = 9;
             this.AvailableUntilBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.AvailableUntilBox.OnValueChanged += new ServiceConfig.View.Editor.NamedDateTime.ValueChangedHandler(this.AvailableUntilBox_OnValueChanged);
+            this.AvailableUntilBox.OnValueChanged += new ServiceConfig.View.NamedDateTime.ValueChangedHandler(this.AvailableUntilBox_OnValueChanged);
             // 
             // AvailableFromBox
             // 
@@ -150,7 +150,7 @@ namespace ServiceConfig.View.Editor.Activities
             this.AvailableFromBox.Size = new System.Drawing.Size(212, 46);
             this.AvailableFromBox.TabIndex = 8;
             this.AvailableFromBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.AvailableFromBox.OnValueChanged += new ServiceConfig.View.Editor.NamedDateTime.ValueChangedHandler(this.AvailableFromBox_OnValueChanged);
+            this.AvailableFromBox.OnValueChanged += new ServiceConfig.View.NamedDateTime.ValueChangedHandler(this.AvailableFromBox_OnValueChanged);
             // 
             // TaskPanel
             // 
@@ -191,8 +191,8 @@ namespace ServiceConfig.View.Editor.Activities
             this.TaskDataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.TaskDataGridView.Size = new System.Drawing.Size(347, 271);
             this.TaskDataGridView.TabIndex = 21;
-            this.TaskDataGridView.OnEdit += new ServiceConfig.View.Editor.SelectionDataGridView.EditHandler(this.TaskDataGridView_OnEdit);
-            this.TaskDataGridView.OnRemove += new ServiceConfig.View.Editor.SelectionDataGridView.RemoveHandler(this.TaskDataGridView_OnRemove);
+            this.TaskDataGridView.OnEdit += new ServiceConfig.View.SelectionDataGridView.EditHandler(this.TaskDataGridView_OnEdit);
+            this.TaskDataGridView.OnRemove += new ServiceConfig.View.SelectionDataGridView.RemoveHandler(this.TaskDataGridView_OnRemove);
             this.TaskDataGridView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.TaskDataGridView_CellValueChanged);
             this.TaskDataGridView.SelectionChanged += new System.EventHandler(this.TaskDataGridView_SelectionChanged);
             // 
@@ -278,8 +278,8 @@ namespace ServiceConfig.View.Editor.Activities
             this.SubTaskDataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.SubTaskDataGridView.Size = new System.Drawing.Size(347, 271);
             this.SubTaskDataGridView.TabIndex = 24;
-            this.SubTaskDataGridView.OnEdit += new ServiceConfig.View.Editor.SelectionDataGridView.EditHandler(this.SubTaskDataGridView_OnEdit);
-            this.SubTaskDataGridView.OnRemove += new ServiceConfig.View.Editor.SelectionDataGridView.RemoveHandler(this.SubTaskDataGridView_OnRemove);
+            this.SubTaskDataGridView.OnEdit += new ServiceConfig.View.SelectionDataGridView.EditHandler(this.SubTaskDataGridView_OnEdit);
+            this.SubTaskDataGridView.OnRemove += new ServiceConfig.View.SelectionDataGridView.RemoveHandler(this.SubTaskDataGridView_OnRemove);
             this.SubTaskDataGridView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.SubTaskDataGridView_CellValueChanged);
             this.SubTaskDataGridView.SelectionChanged += new System.EventHandler(this.SubTaskDataGridView_SelectionChanged);
             // 
@@ -361,7 +361,7 @@ namespace ServiceConfig.View.Editor.Activities
             this.DescriptionBox.Size = new System.Drawing.Size(385, 137);
             this.DescriptionBox.TabIndex = 5;
             this.DescriptionBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.DescriptionBox.OnValueChanged += new ServiceConfig.View.Editor.NamedTextBox.ValueChangedHandler(this.DescriptionBox_OnValueChanged);
+            this.DescriptionBox.OnValueChanged += new ServiceConfig.View.NamedTextBox.ValueChangedHandler(this.DescriptionBox_OnValueChanged);
             // 
             // DisplayNameBox
             // 
@@ -375,7 +375,7 @@ namespace ServiceConfig.View.Editor.Activities
             this.DisplayNameBox.Size = new System.Drawing.Size(430, 46);
             this.DisplayNameBox.TabIndex = 2;
             this.DisplayNameBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.DisplayNameBox.OnValueChanged += new ServiceConfig.View.Editor.NamedTextBox.ValueChangedHandler(this.DisplayNameBox_OnValueChanged);
+            this.DisplayNameBox.OnValueChanged += new ServiceConfig.View.NamedTextBox.ValueChangedHandler(this.DisplayNameBox_OnValueChanged);
             // 
             // ObjectIdBox
             // 
@@ -389,7 +389,7 @@ namespace ServiceConfig.View.Editor.Activities
             this.ObjectIdBox.Size = new System.Drawing.Size(430, 46);
             this.ObjectIdBox.TabIndex = 1;
             this.ObjectIdBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.ObjectIdBox.OnValueChanged += new ServiceConfig.View.Editor.NamedTextBox.ValueChangedHandler(this.ObjectIdBox_OnValueChanged);
+            this.ObjectIdBox.OnValueChanged += new ServiceConfig.View.NamedTextBox.ValueChangedHandler(this.ObjectIdBox_OnValueChanged);
             // 
             // ActivityEditorView
             // 

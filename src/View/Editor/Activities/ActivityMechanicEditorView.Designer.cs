@@ -38,13 +38,13 @@ namespace ServiceConfig.View.Editor.Activities
         /// </summary>
         private void InitializeComponent()
         {
-            this.ActivityMechanicTableLayout = new ServiceConfig.View.Editor.Activities.FasterTableLayoutPanel();
-            this.Table = new ServiceConfig.View.Editor.Activities.NamedDataGridView();
-            this.CurrentHeader = new ServiceConfig.View.Editor.Activities.NamedHeader();
+            this.ActivityMechanicTableLayout = new ServiceConfig.View.FasterTableLayoutPanel();
+            this.Table = new ServiceConfig.View.NamedDataGridView();
+            this.CurrentHeader = new ServiceConfig.View.NamedHeader();
             this.CurrentPanel = new System.Windows.Forms.Panel();
-            this.MechanicImage = new ServiceConfig.View.Editor.Activities.NamedIcon();
-            this.DisplayNameBox = new ServiceConfig.View.Editor.Activities.NamedTextBox();
-            this.ObjectIdBox = new ServiceConfig.View.Editor.Activities.NamedTextBox();
+            this.MechanicImage = new ServiceConfig.View.NamedIcon();
+            this.DisplayNameBox = new ServiceConfig.View.NamedTextBox();
+            this.ObjectIdBox = new ServiceConfig.View.NamedTextBox();
             this.ActivityMechanicTableLayout.SuspendLayout();
             this.CurrentPanel.SuspendLayout();
             this.SuspendLayout();
@@ -80,11 +80,11 @@ namespace ServiceConfig.View.Editor.Activities
             this.Table.OnMoveUp += new System.EventHandler(this.Table_OnMoveUp);
             this.Table.OnMoveDown += new System.EventHandler(this.Table_OnMoveDown);
             this.Table.OnEditLocalizations += new System.EventHandler(this.Table_OnEditLocalizations);
-            this.Table.OnValidate += new ServiceConfig.View.Editor.Activities.NamedDataGridView.ValidateHandler(this.Table_OnValidate);
+            this.Table.OnValidate += new ServiceConfig.View.NamedDataGridView.ValidateHandler(this.Table_OnValidate);
             this.Table.OnSelectionChanged += new System.EventHandler(this.Table_OnSelectionChanged);
             this.Table.OnCellValueChanged += new System.EventHandler(this.Table_OnCellValueChanged);
             this.Table.OnCellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.Table_OnCellMouseClick);
-            this.Table.OnLanguageChanged += new ServiceConfig.View.Editor.Activities.NamedDataGridView.LanguageChangedHandler(this.Table_OnLanguageChanged);
+            this.Table.OnLanguageChanged += new ServiceConfig.View.NamedDataGridView.LanguageChangedHandler(this.Table_OnLanguageChanged);
             // 
             // CurrentHeader
             // 
@@ -131,7 +131,7 @@ namespace ServiceConfig.View.Editor.Activities
             this.DisplayNameBox.Size = new System.Drawing.Size(536, 46);
             this.DisplayNameBox.TabIndex = 1;
             this.DisplayNameBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.DisplayNameBox.OnValueChanged += new ServiceConfig.View.Editor.Activities.NamedTextBox.ValueChangedHandler(this.DisplayNameBox_OnValueChanged);
+            this.DisplayNameBox.OnValueChanged += new ServiceConfig.View.NamedTextBox.ValueChangedHandler(this.DisplayNameBox_OnValueChanged);
             // 
             // ObjectIdBox
             // 
@@ -145,7 +145,7 @@ namespace ServiceConfig.View.Editor.Activities
             this.ObjectIdBox.Size = new System.Drawing.Size(536, 46);
             this.ObjectIdBox.TabIndex = 0;
             this.ObjectIdBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.ObjectIdBox.OnValueChanged += new ServiceConfig.View.Editor.Activities.NamedTextBox.ValueChangedHandler(this.ObjectIdBox_OnValueChanged);
+            this.ObjectIdBox.OnValueChanged += new ServiceConfig.View.NamedTextBox.ValueChangedHandler(this.ObjectIdBox_OnValueChanged);
             // 
             // ActivityMechanicEditorView
             // 

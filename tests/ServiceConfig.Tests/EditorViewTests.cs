@@ -1,0 +1,242 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using ServiceConfig.Model;
+using ServiceConfig.View;
+using ServiceConfig.View.Editor.Activities;
+using Xunit;
+using static ServiceConfig.Tests.ViewTestHelpers;
+
+namespace ServiceConfig.Tests
+{
+	/// <summary>
+	/// Each editor shown with a project that has content, edited through its own controls, and
+	/// read back through its Get*() method.
+	/// </summary>
+	public class EditorViewTests : IDisposable
+	{
+		private Project project = TestProjects.WithContent();
+		private Form host;
+
+		private T Show<T>(T view) where T : Control
+		{
+			host = Host(view);
+			return view;
+		}
+
+		public void Dispose()
+		{
+			host?.Dispose();
+		}
+
+		private static void ClickTool(NamedDataGridView table, string button)
+		{
+			((Button)table.Controls.Find(button, true)[0]).PerformClick();
+			Application.DoEvents();
+		}
+
+		private static void Select(NamedDataGridView table, int row)
+		{
+			table.DataGrid.CurrentCell = table.DataGrid.Rows[row].Cells[0];
+			table.DataGrid.Rows[row].Selected = true;
+		}
+
+		private static void ClickCell(DataGridView grid, string column, int row)
+		{
+			Call(grid, "OnCellClick", new DataGridViewCellEventArgs(grid.Columns[column].Index, row));
+		}
+
+		[Fact]
+		public void AchievementEditorAddsAnAchievementAfterTheLast()
+		{
+			AchievementEditorView view = Show(new AchievementEditorView());
+			view.SetupProject(project);
+
+			Field<Button>(view, "AddButton").PerformClick();
+
+			var achievements = view.GetAchievements();
+			Assert.Equal(5, achievements.Count);
+			Assert.Equal(4, achievements[4].Index);
+			Assert.Equal("Achievement4", achievements[4].FriendlyName);
+			Assert.Equal("ACHIEVEMENT_4_TITLE", achievements[4].Title.Key);
+			Assert.Equal(1, achievements[3].Group);
+			Assert.Equal(eTrophyGrade.Gold, achievements[1].TrophyGrade);
+		}
+
+		[Fact]
+		public void AchievementGroupEditorAddsAGroup()
+		{
+			AchievementGroupEditorView view = Show(new AchievementGroupEditorView());
+			view.SetupProject(project);
+
+			ClickTool(Field<NamedDataGridView>(view, "Table"), "AddButton");
+
+			var groups = view.GetGroups();
+			Assert.Equal(new[] { 0, 1, 2 }, groups.Select(g => g.Index).ToArray());
+			Assert.Equal("New group 2", groups[2].FriendlyName);
+			Assert.Same(project.TrophySetName, view.GetTrophySetName());
+		}
+
+		[Fact]
+		public void RichPresenceEditorAddsASetThroughItsForm()
+		{
+			RichPresenceEditorView view = Show(new RichPresenceEditorView());
+			view.SetupProject(project);
+
+			Call(view, "AddSetBtn_Click", null, EventArgs.Empty);
+			NewSetForm form = Field<NewSetForm>(view, "_newSetform");
+			Field<NamedTextBox>(form, "SetNameBox").Text = "MODE";
+			Field<NamedTextBox>(form, "SetDescriptionBox").Text = "Game modes";
+			Field<ConfigButton>(form, "AddSetBtn").PerformClick();
+
+			var sets = view.GetRichPresenceSets();
+			Assert.Equal(new[] { "MAP", "MODE" }, sets.Select(s => s.SetName).ToArray());
+			Assert.Equal("Game modes", sets[1].SetDescription);
+			Assert.Same(project.RichPresenceStrings[0], view.GetRichPresenceStrings().Single());
+		}
+
+		[Fact]
+		public void ActivityEditorAddsATaskToTheSelectedActivity()
+		{
+			ActivityEditorView view = Show(new ActivityEditorView());
+			view.SetupProject(project);
+			Select(Field<NamedDataGridView>(view, "Table"), 0);
+
+			Field<Button>(view, "TaskAddBtn").PerformClick();
+
+			var tasks = view.GetActivities().Single().Tasks;
+			Assert.Equal(2, tasks.Count);
+			Assert.Equal("New Task", tasks[1].FriendlyName);
+			Assert.Equal(tasks[1].ObjectId + "_NAME", tasks[1].Name.Key);
+		}
+
+		[Fact]
+		public void TaskGridEditAndRemoveReachTheActivityEditor()
+		{
+			ActivityEditorView view = Show(new ActivityEditorView());
+			view.SetupProject(project);
+			Select(Field<NamedDataGridView>(view, "Table"), 0);
+			SelectionDataGridView tasks = Field<SelectionDataGridView>(view, "TaskDataGridView");
+			Field<Button>(view, "TaskAddBtn").PerformClick();
+
+			ClickCell(tasks, "Edit", 0);
+			ActivityTaskForm form = Field<ActivityTaskForm>(view, "_activityTaskForm");
+			Field<NamedTextBox>(form, "ObjectIdBox").Text = "lap_one";
+			Field<NamedTextBox>(form, "NameBox").Text = "First lap";
+			Field<ConfigButton>(form, "OkBtn").PerformClick();
+
+			Assert.Equal("lap_one", tasks.Rows[0].Cells[SelectionDataGridView.ID_IDX].Value);
+			Assert.Equal("First lap", view.GetActivities()[0].Tasks[0].FriendlyName);
+
+			ClickCell(tasks, "Remove", 1);
+
+			Assert.Equal(new[] { "lap_one" }, view.GetActivities()[0].Tasks.Select(t => t.ObjectId).ToArray());
+		}
+
+		[Fact]
+		public void ActorEditorAddsAnActor()
+		{
+			ActivityActorEditorView view = Show(new ActivityActorEditorView());
+			view.SetupProject(project);
+
+			ClickTool(Field<NamedDataGridView>(view, "Table"), "AddButton");
+
+			var actors = view.GetActors();
+			Assert.Equal(2, actors.Count);
+			Assert.Equal("New Actor", actors[1].FriendlyName);
+			Assert.StartsWith("Actor", actors[1].ObjectId);
+		}
+
+		[Fact]
+		public void MechanicEditorRemovesTheSelectedMechanic()
+		{
+			ActivityMechanicEditorView view = Show(new ActivityMechanicEditorView());
+			view.SetupProject(project);
+			NamedDataGridView table = Field<NamedDataGridView>(view, "Table");
+			ClickTool(table, "AddButton");
+			Select(table, 0);
+
+			ClickTool(table, "RemoveButton");
+
+			Assert.Equal("New Mechanic", view.GetMechanics().Single().FriendlyName);
+		}
+
+		[Fact]
+		public void ZoneEditorDuplicatesTheSelectedZone()
+		{
+			ActivityZoneEditorView view = Show(new ActivityZoneEditorView());
+			view.SetupProject(project);
+			NamedDataGridView table = Field<NamedDataGridView>(view, "ZoneTable");
+			Select(table, 0);
+
+			ClickTool(table, "DuplicateButton");
+
+			var zones = view.GetZones();
+			Assert.Equal(2, zones.Count);
+			Assert.Equal("Quais", zones[1].Name["fr-FR"]);
+			Assert.NotEqual(zones[0].ObjectId, zones[1].ObjectId);
+			Assert.Equal(zones[1].ObjectId + "_NAME", zones[1].Name.Key);
+		}
+
+		[Fact]
+		public void SubCategoryEditorMovesAnAddedCategoryButNotTheDefault()
+		{
+			ActivitySubCategoryEditorView view = Show(new ActivitySubCategoryEditorView());
+			view.SetupProject(project);
+			NamedDataGridView table = Field<NamedDataGridView>(view, "Table");
+			ClickTool(table, "AddButton");
+			ClickTool(table, "AddButton");
+			Select(table, 2);
+
+			ClickTool(table, "MoveUpButton");
+
+			var categories = view.GetSubCategories();
+			Assert.Equal("story", categories[0].ObjectId);
+			Assert.Equal(3, categories.Count);
+			Assert.Same(categories[1], (table.DataGrid.SelectedRows[0] as ActivitySubCategoryRow).Data);
+		}
+
+		[Fact]
+		public void HeroStatsEditorRenamesTheSelectedStat()
+		{
+			HeroStastsEditorView view = Show(new HeroStastsEditorView());
+			view.SetupProject(project);
+			Select(Field<NamedDataGridView>(view, "Table"), 0);
+
+			Field<NamedTextBox>(view, "HeroStatTextBox").Text = "Takedowns";
+
+			Assert.Equal("Takedowns", view.GetHeroStats().Single()["en-US"]);
+		}
+
+		[Fact]
+		public void StringsEditorSavesTheEditedTranslation()
+		{
+			StringsEditorView editor = new StringsEditorView(project);
+			editor.AddString(project.HeroStats[0]);
+			bool saved = false;
+			editor.OnSaved += () => saved = true;
+			DataGridView grid = Field<DataGridView>(editor, "Strings");
+
+			grid.Rows[0].Cells["French"].Value = "Éliminations";
+			Call(editor, "SaveCB");
+
+			Assert.True(saved);
+			Assert.Equal("Éliminations", project.HeroStats[0]["fr-FR"]);
+			Assert.Equal("Kills", project.HeroStats[0]["en-US"]);
+		}
+
+		[Fact]
+		public void AchievementStringsEditorSavesTheEditedTranslation()
+		{
+			AchievementStringsEditorView editor = new AchievementStringsEditorView(project);
+			DataGridView grid = Field<DataGridView>(editor, "AchievementStrings");
+			int row = grid.Rows.Cast<ServiceConfigStringGridViewRow>().ToList().FindIndex(r => r.GameConfigString.Key == "ACHIEVEMENT_2_LOCKED");
+
+			grid.Rows[row].Cells["French"].Value = "Faire deux";
+			Call(editor, "SaveCB");
+
+			Assert.Equal("Faire deux", project.Achievements[2].LockedDescription["fr-FR"]);
+			Assert.Equal("Achievement 2", project.Achievements[2].FriendlyName);
+		}
+	}
+}

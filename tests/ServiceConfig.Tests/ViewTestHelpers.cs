@@ -1,0 +1,33 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace ServiceConfig.Tests
+{
+	/// <summary>
+	/// Shows a view in a window, as the main window does, and reaches its controls and handlers.
+	/// </summary>
+	public static class ViewTestHelpers
+	{
+		public static Form Host(Control view)
+		{
+			Form form = new Form();
+			form.ClientSize = new System.Drawing.Size(1300, 800);
+			view.Dock = DockStyle.Fill;
+			form.Controls.Add(view);
+			form.Show();
+			Application.DoEvents();
+			return form;
+		}
+
+		public static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+		}
+
+		public static object Call(object owner, string name, params object[] args)
+		{
+			return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+		}
+	}
+}
