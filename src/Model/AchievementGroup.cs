@@ -28,6 +28,14 @@ namespace ServiceConfig.Model
 		public string Display => $"{Index} - {FriendlyName}";
 		public AchievementGroup Me => this;
 
+		/// <summary>
+		/// Mono's grid shows a choice by its text, not by DisplayMember.
+		/// </summary>
+		public override string ToString()
+		{
+			return Display;
+		}
+
 		public AchievementGroup()
 		{
 			Name = new GameConfigString();

@@ -994,6 +994,16 @@ namespace ServiceConfig.View {
         }
 
         private void AchievementGrid_CellValueChanged(object sender, DataGridViewCellEventArgs e) {
+            // Under Mono a chosen goal or group arrives as its text: the item goes back in the
+            // cell, which raises this handler again.
+            object chosen = e.RowIndex >= 0 ? ExtendedDataGridView.ChosenValue(this.AchievementGrid.Rows[e.RowIndex].Cells[e.ColumnIndex]) : null;
+            if (chosen != null) {
+                if (chosen is Goal goal) {
+                    this.RefreshUnlockLimitDisplay(this.AchievementGrid.Rows[e.RowIndex] as AchievementGridViewRow, goal);
+                }
+                this.AchievementGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = chosen;
+                return;
+            }
             // Only Unlock column changes rerun UpdateProgressNA. It writes the Goal and Limit
             // cells, which re-enter this handler without recursing into it.
             if (e.ColumnIndex == this.UNLOCK_IDX) {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -232,6 +233,40 @@ namespace ServiceConfig.View
                 cell.Style.ForeColor = Color.DarkGray;
                 cell.Style.SelectionForeColor = Color.DarkGray;
             }
+        }
+
+        /// <summary>
+        /// Mono commits a choice in a combo box cell as the text it shows and raises no
+        /// CellParsing, where .NET stores the item, or its ValueMember, that the text stands for.
+        /// Returns that value when the cell holds such a text, else null.
+        /// </summary>
+        public static object ChosenValue(DataGridViewCell cell)
+        {
+            if (cell is DataGridViewComboBoxCell combo && combo.Value is string text && combo.DataSource is IEnumerable items)
+            {
+                foreach (object item in items)
+                {
+                    string shown = string.IsNullOrEmpty(combo.DisplayMember) ? item.ToString() : Convert.ToString(TypeDescriptor.GetProperties(item)[combo.DisplayMember].GetValue(item));
+                    if (shown == text)
+                    {
+                        object value = string.IsNullOrEmpty(combo.ValueMember) ? item : TypeDescriptor.GetProperties(item)[combo.ValueMember].GetValue(item);
+                        return Equals(value, text) ? null : value;
+                    }
+                }
+            }
+            return null;
+        }
+
+        protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+        {
+            object chosen = e.RowIndex >= 0 && e.ColumnIndex >= 0 ? ChosenValue(Rows[e.RowIndex].Cells[e.ColumnIndex]) : null;
+            if (chosen != null)
+            {
+                // Raises this event again, with the value.
+                Rows[e.RowIndex].Cells[e.ColumnIndex].Value = chosen;
+                return;
+            }
+            base.OnCellValueChanged(e);
         }
 
         public static int GetInt(Object c)

@@ -48,14 +48,18 @@ namespace ServiceConfig.View
 
 		public static void SetupTable(SelectionDataGridView grid)
 		{
-			grid.AddTextColumn("Name", true).AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+			DataGridViewTextBoxColumn name = grid.AddTextColumn("Name", true);
+			name.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+			// Mono draws no text in the first row of a grid without headers when the cell has
+			// vertical padding.
+			name.DefaultCellStyle.Padding = new Padding(6, 0, 6, 0);
 			grid.AddSelectionColumns();
 		}
 
 		public void Init(SelectionDataGridView grid)
 		{
 			CreateCells(grid);
-			Height = 28;
+			Height = 34;
 		}
 
 		public object Data
@@ -110,6 +114,7 @@ namespace ServiceConfig.View
 		public void Init(SelectionDataGridView grid)
 		{
 			CreateCells(grid);
+			Height = 34;
 		}
 
 		public ActivityTask Data
@@ -144,6 +149,7 @@ namespace ServiceConfig.View
 		public void Init(SelectionDataGridView grid)
 		{
 			CreateCells(grid);
+			Height = 34;
 		}
 
 		public ActivitySubTask Data

@@ -173,7 +173,7 @@ namespace ServiceConfig.View
 			LanguageBox.Size = new Size(203, 49);
 			LanguageBox.OnValueChanged += LanguageBox_OnValueChanged;
 			PresenceTextBox = new NamedTextBox();
-			PresenceTextBox.Header = "Presence Text ({0}, {1}... stand for the tokens)";
+			PresenceTextBox.Header = "Presence Text";
 			PresenceTextBox.TitleFont = titleFont;
 			PresenceTextBox.Multiline = true;
 			PresenceTextBox.Location = new Point(11, 116);

@@ -4,19 +4,22 @@ using System.IO;
 using System.Windows.Forms;
 using ServiceConfig.Controller;
 using ServiceConfig.Model;
+using ServiceConfig.View.Editor.Activities;
 
 namespace ServiceConfig.View
 {
 	/// <summary>
-	/// The main window: the recent projects and the log in tabs, and the File menu that creates,
-	/// opens and saves the project.
+	/// The main window: the recent projects, one tab per editor of the open project and the log,
+	/// and the File menu that creates, opens and saves the project.
 	/// </summary>
 	public class ServiceConfigForm : Form
 	{
 		public static string UserConfigPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ServiceConfig", "UserConfig.xml");
 
 		public Project Project;
+		public EditorSet Editors;
 		private UserConfig _userConfig;
+		private bool _modified;
 
 		private MenuStrip MainMenu;
 		private FasterTabControl Tabs;
@@ -29,6 +32,7 @@ namespace ServiceConfig.View
 		{
 			InitializeComponent();
 			LogController.SetLogView(LogTab, Log);
+			CreateEditors();
 
 			_userConfig = UserConfigController.Load(UserConfigPath);
 			Global.FileOpenPath = _userConfig.LastFileOpenLocation;
@@ -74,6 +78,49 @@ namespace ServiceConfig.View
 			StartPosition = FormStartPosition.CenterScreen;
 		}
 
+		/// <summary>
+		/// One tab per editor, after the recent projects; their edits go back into the project.
+		/// </summary>
+		private void CreateEditors()
+		{
+			Editors = new EditorSet();
+			Editors.Config = AddEditor("Config", new ConfigEditorView());
+			Editors.Achievements = AddEditor("Achievements", new AchievementEditorView());
+			Editors.AchievementGroup = AddEditor("Achievement Groups", new AchievementGroupEditorView());
+			Editors.RichPresence = AddEditor("Rich Presence", new RichPresenceEditorView());
+			Editors.Activities = AddEditor("Activities", new ActivityEditorView());
+			Editors.ActivityActor = AddEditor("Actors", new ActivityActorEditorView());
+			Editors.ActivityMechanic = AddEditor("Mechanics", new ActivityMechanicEditorView());
+			Editors.ActivityZone = AddEditor("Zones", new ActivityZoneEditorView());
+			Editors.ActivitySubCategory = AddEditor("Sub Categories", new ActivitySubCategoryEditorView());
+			Editors.HeroStats = AddEditor("Hero Stats", new HeroStastsEditorView());
+
+			Editors.Config.OnValueChanged += Editor_OnValueChanged;
+			Editors.Config.OnPlatformsChanged += () => Editors.RefreshVisibility(Project);
+			Editors.Config.OnLanguagesChanged += () => SetupEditors(false);
+			Editors.Achievements.OnValueChanged += Editor_OnValueChanged;
+			Editors.Achievements.OnSaveRequested += Save;
+			Editors.AchievementGroup.OnValueChanged += Editor_OnValueChanged;
+			Editors.AchievementGroup.OnSaveRequested += Save;
+			Editors.RichPresence.OnValueChanged += Editor_OnValueChanged;
+			Editors.Activities.OnValueChanged += Editor_OnValueChanged;
+			Editors.ActivityActor.OnValueChanged += Editor_OnValueChanged;
+			Editors.ActivityMechanic.OnValueChanged += Editor_OnValueChanged;
+			Editors.ActivityZone.OnValueChanged += Editor_OnValueChanged;
+			Editors.ActivitySubCategory.OnValueChanged += Editor_OnValueChanged;
+			Editors.HeroStats.OnValueChanged += Editor_OnValueChanged;
+			Editors.HeroStats.OnSaveRequested += Save;
+		}
+
+		private T AddEditor<T>(string title, T editor) where T : Control
+		{
+			editor.Dock = DockStyle.Fill;
+			TabPage tab = new TabPage(title);
+			tab.Controls.Add(editor);
+			Tabs.TabPages.Insert(Tabs.TabPages.Count - 1, tab);
+			return editor;
+		}
+
 		private void UpdateTitle()
 		{
 			if (Project == null)
@@ -81,12 +128,67 @@ namespace ServiceConfig.View
 				Text = "ServiceConfig";
 				return;
 			}
-			Text = "ServiceConfig - " + (string.IsNullOrEmpty(Project.Path) ? "New Project" : Project.Path);
+			Text = "ServiceConfig - " + (string.IsNullOrEmpty(Project.Path) ? "New Project" : Project.Path) + (_modified ? "*" : "");
 		}
 
 		private void SetProject(Project project)
 		{
 			Project = project;
+			_modified = false;
+			GoalController.LoadGoals(project);
+			SetupEditors(true);
+			UpdateTitle();
+		}
+
+		/// <summary>
+		/// Fills the editors from the project; what they do meanwhile is not an edit.
+		/// </summary>
+		private void SetupEditors(bool withConfig)
+		{
+			Global.IsInGameConfigMode = false;
+			if (withConfig)
+			{
+				Editors.Config.SetupProject(Project);
+			}
+			Editors.Achievements.SetupProject(Project);
+			Editors.AchievementGroup.SetupProject(Project);
+			Editors.RichPresence.SetupProject(Project);
+			Editors.Activities.SetupProject(Project);
+			Editors.ActivityActor.SetupProject(Project);
+			Editors.ActivityMechanic.SetupProject(Project);
+			Editors.ActivityZone.SetupProject(Project);
+			Editors.ActivitySubCategory.SetupProject(Project);
+			Editors.HeroStats.SetupProject(Project);
+			Editors.RefreshVisibility(Project);
+			Global.IsInGameConfigMode = true;
+		}
+
+		/// <summary>
+		/// The editors keep their edits in their grids; this hands them to the project.
+		/// </summary>
+		private void ApplyEditors()
+		{
+			Project.Achievements = Editors.Achievements.GetAchievements();
+			Project.AchievementGroups = Editors.AchievementGroup.GetGroups();
+			Project.TrophySetName = Editors.AchievementGroup.GetTrophySetName();
+			Project.RichPresenceSets = Editors.RichPresence.GetRichPresenceSets();
+			Project.RichPresenceStrings = Editors.RichPresence.GetRichPresenceStrings();
+			Project.ActivitySet.Activities = Editors.Activities.GetActivities();
+			Project.ActivitySet.Actors = Editors.ActivityActor.GetActors();
+			Project.ActivitySet.Mechanics = Editors.ActivityMechanic.GetMechanics();
+			Project.ActivitySet.Zones = Editors.ActivityZone.GetZones();
+			Project.ActivitySet.SubCategories = Editors.ActivitySubCategory.GetSubCategories();
+			Project.HeroStats = Editors.HeroStats.GetHeroStats();
+		}
+
+		private void Editor_OnValueChanged()
+		{
+			if (!Global.IsInGameConfigMode || Project == null)
+			{
+				return;
+			}
+			ApplyEditors();
+			_modified = true;
 			UpdateTitle();
 		}
 
@@ -125,6 +227,7 @@ namespace ServiceConfig.View
 				SaveAs();
 				return;
 			}
+			ApplyEditors();
 			ProjectController.SaveProject(Project, Project.Path);
 			AddRecentProject();
 		}
@@ -141,6 +244,7 @@ namespace ServiceConfig.View
 			if (dialog.ShowDialog() == DialogResult.OK)
 			{
 				Global.FileOpenPath = Path.GetDirectoryName(dialog.FileName);
+				ApplyEditors();
 				ProjectController.SaveProject(Project, dialog.FileName);
 				AddRecentProject();
 			}
@@ -148,6 +252,7 @@ namespace ServiceConfig.View
 
 		private void AddRecentProject()
 		{
+			_modified = false;
 			UserConfigController.AddRecentProject(_userConfig, Project);
 			SaveUserConfig();
 			UpdateTitle();

@@ -63,6 +63,52 @@ namespace ServiceConfig.Tests
 			Assert.Equal(eTrophyGrade.Gold, achievements[1].TrophyGrade);
 		}
 
+		private static void Choose(DataGridView grid, int row, int column, int item)
+		{
+			grid.CurrentCell = grid.Rows[row].Cells[column];
+			grid.BeginEdit(true);
+			((ComboBox)grid.EditingControl).SelectedIndex = item;
+			grid.EndEdit();
+		}
+
+		[Fact]
+		public void GoalAndGroupChosenInTheAchievementGridAreKept()
+		{
+			Global.Goals.Add(new Goal() { Name = "GOAL_COLLECT", MaxProgress = 20 });
+			try
+			{
+				AchievementEditorView view = Show(new AchievementEditorView());
+				view.SetupProject(project);
+				DataGridView grid = Field<DataGridView>(view, "AchievementGrid");
+
+				Choose(grid, 2, 5, 1);
+				Choose(grid, 1, 2, 1);
+
+				var achievements = view.GetAchievements();
+				Assert.Equal("GOAL_COLLECT", achievements[2].Goal.Name);
+				Assert.Equal(20, achievements[2].UnlockLimit());
+				Assert.Equal(1, achievements[1].Group);
+			}
+			finally
+			{
+				Global.Goals.RemoveAll(g => g.Name == "GOAL_COLLECT");
+			}
+		}
+
+		[Fact]
+		public void SubCategoryChosenInTheActivityGridIsItsId()
+		{
+			ActivitySubCategory side = new ActivitySubCategory() { ObjectId = "side", Name = TestProjects.Text("side_NAME", "Side Quest", "Quête") };
+			project.ActivitySet.SubCategories.Add(side);
+			ActivityEditorView view = Show(new ActivityEditorView());
+			view.SetupProject(project);
+			NamedDataGridView table = Field<NamedDataGridView>(view, "Table");
+
+			Choose(table.DataGrid, 0, AcrivityColumns.PS5IMAGE_IDX + 3, 1);
+
+			Assert.Equal("side", view.GetActivities()[0].SubCategory);
+		}
+
 		[Fact]
 		public void AchievementGroupEditorAddsAGroup()
 		{

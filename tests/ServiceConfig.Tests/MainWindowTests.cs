@@ -1,22 +1,30 @@
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Serialization;
 using ServiceConfig.Controller;
 using ServiceConfig.Model;
 using ServiceConfig.View;
 using Xunit;
+using static ServiceConfig.Tests.ViewTestHelpers;
 
 namespace ServiceConfig.Tests
 {
 	public class MainWindowTests
 	{
+		private string folder = TestProjects.NewFolder();
+		private string path;
+
+		public MainWindowTests()
+		{
+			path = Path.Combine(folder, "project.xml");
+			ProjectController.SaveProject(TestProjects.WithContent(), path);
+			ServiceConfigForm.UserConfigPath = Path.Combine(folder, "settings", "UserConfig.xml");
+		}
+
 		[Fact]
 		public void OpeningAProjectPutsItOnTheRecentListKeptInTheSettings()
 		{
-			string folder = TestProjects.NewFolder();
-			string path = Path.Combine(folder, "project.xml");
-			ProjectController.SaveProject(TestProjects.WithContent(), path);
-			ServiceConfigForm.UserConfigPath = Path.Combine(folder, "settings", "UserConfig.xml");
-
 			using (ServiceConfigForm form = new ServiceConfigForm())
 			{
 				form.OpenProject(path);
@@ -28,6 +36,52 @@ namespace ServiceConfig.Tests
 			{
 				UserConfig settings = (UserConfig)new XmlSerializer(typeof(UserConfig)).Deserialize(file);
 				Assert.Equal(new[] { path }, settings.RecentProjects.ToArray());
+			}
+		}
+
+		[Fact]
+		public void AnEditInAnEditorIsSavedToTheFile()
+		{
+			using (ServiceConfigForm form = new ServiceConfigForm())
+			{
+				form.Show();
+				form.OpenProject(path);
+				NamedDataGridView table = Field<NamedDataGridView>(form.Editors.HeroStats, "Table");
+				table.DataGrid.Rows[0].Selected = true;
+
+				Field<NamedTextBox>(form.Editors.HeroStats, "HeroStatTextBox").Text = "Takedowns";
+				Assert.EndsWith("*", form.Text);
+				form.Save();
+				Assert.False(form.Text.EndsWith("*"));
+			}
+
+			Assert.Equal("Takedowns", ProjectController.LoadProject(path).HeroStats[0]["en-US"]);
+		}
+
+		[Fact]
+		public void ConfigEditorChangesReachTheProjectAndTheOtherEditors()
+		{
+			using (ServiceConfigForm form = new ServiceConfigForm())
+			{
+				form.Show();
+				form.OpenProject(path);
+				ConfigEditorView config = form.Editors.Config;
+				NamedTextBox branch = Field<FlowLayoutPanel>(config, "LayoutPanel").Controls.OfType<NamedTextBox>().First(b => b.Header == "Branch");
+				CheckedListBox platforms = Field<CheckedListBox>(config, "PlatformsBox");
+				CheckedListBox languages = Field<CheckedListBox>(config, "LanguagesBox");
+				DataGridView achievements = Field<DataGridView>(form.Editors.Achievements, "AchievementGrid");
+				Assert.True(achievements.Columns["PS5"].Visible);
+
+				branch.Text = "release";
+				platforms.SetItemChecked(platforms.Items.IndexOf(ePlatform.PS5), false);
+				languages.SetItemChecked(languages.Items.IndexOf(Global.LanguageByCode["de-DE"]), true);
+
+				Assert.Equal("release", form.Project.Branch);
+				Assert.Equal(new[] { ePlatform.PS4, ePlatform.XboxOne }, form.Project.SupportedPlatforms.ToArray());
+				Assert.Contains(Global.LanguageByCode["de-DE"], form.Project.SupportedLanguages);
+				Assert.False(achievements.Columns["PS5"].Visible);
+				Assert.Contains(Global.LanguageByCode["de-DE"], Field<ComboBox>(form.Editors.Achievements, "LanguageBox").Items.Cast<Language>());
+				Assert.EndsWith("*", form.Text);
 			}
 		}
 	}

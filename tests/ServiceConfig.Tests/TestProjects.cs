@@ -68,7 +68,7 @@ namespace ServiceConfig.Tests
 			set.AddMember(Text("MAP_HILLS", "Hills", "Collines"));
 			project.RichPresenceSets.Add(set);
 			RichPresenceString presence = new RichPresenceString() { StringName = "PLAYING_MAP" };
-			presence.PresenceString = Text("PLAYING_MAP", "Playing on {MAP}", "Joue sur {MAP}");
+			presence.PresenceString = Text("PLAYING_MAP", "Playing on {0}", "Joue sur {0}");
 			presence.Tokens.Add("MAP");
 			project.RichPresenceStrings.Add(presence);
 

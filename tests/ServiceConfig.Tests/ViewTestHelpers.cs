@@ -1,6 +1,10 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
+using Xunit;
+
+// The program's state (Global) is one per process, as it is when the program runs.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ServiceConfig.Tests
 {
