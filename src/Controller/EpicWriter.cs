@@ -300,7 +300,9 @@ namespace ServiceConfig.Controller
 		/// </summary>
 		public static void CopyGrayscale( string source, string dest )
 		{
-			using ( Image image = Image.FromFile( source ) )
+			// Read and written through streams, as Mono maps a path's \ only for file access.
+			using ( Stream file = File.OpenRead( source ) )
+			using ( Image image = Image.FromStream( file ) )
 			using ( Image newImage = new Bitmap( image.Width, image.Height ) )
 			{
 				using ( Graphics g = Graphics.FromImage( newImage ) )
@@ -327,7 +329,10 @@ namespace ServiceConfig.Controller
 					}
 				}
 
-				newImage.Save( dest, ImageFormat.Png );
+				using ( Stream destFile = File.Create( dest ) )
+				{
+					newImage.Save( destFile, ImageFormat.Png );
+				}
 			}
 		}
 	}

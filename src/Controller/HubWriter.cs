@@ -15,7 +15,10 @@ namespace ServiceConfig.Controller
 {
     class HubWriter
     {
-        static string HuContentUrl = "https://hub.gametools.example/rest/api/content/";
+        // The hub's address comes from SERVICECONFIG_HUB_URL when it is set, so a run can point
+        // the program at another server.
+        static string HubUrl = Environment.GetEnvironmentVariable("SERVICECONFIG_HUB_URL") ?? "https://hub.gametools.example/";
+        static string HuContentUrl = HubUrl + "rest/api/content/";
 
         public static async Task<eTaskResult> Execute(Project project, string hubUsername, string hubPassword, TaskControl c)
         {
@@ -96,8 +99,8 @@ namespace ServiceConfig.Controller
                     if (project.HubPageId.Length > 0 && project.HubQaPageId.Length > 0)
                     {
                         mirroredLinks = "<div class=\"table-wrap\"><p>There are multiple identical copies of this page for different departments. They can be found:</p><ul>";
-                        mirroredLinks += string.Format("<li><a href=\"https://hub.gametools.example/pages/viewpage.action?pageId={0}\" class=\"external-link\" rel=\"nofollow\">Achievements (Design)</a></li>", project.HubPageId);
-                        mirroredLinks += string.Format("<li><a href=\"https://hub.gametools.example/pages/viewpage.action?pageId={0}\" class=\"external-link\" rel=\"nofollow\">Achievements (QA)</a></li>", project.HubQaPageId);
+                        mirroredLinks += string.Format("<li><a href=\"" + HubUrl + "pages/viewpage.action?pageId={0}\" class=\"external-link\" rel=\"nofollow\">Achievements (Design)</a></li>", project.HubPageId);
+                        mirroredLinks += string.Format("<li><a href=\"" + HubUrl + "pages/viewpage.action?pageId={0}\" class=\"external-link\" rel=\"nofollow\">Achievements (QA)</a></li>", project.HubQaPageId);
                         mirroredLinks += "</ul></div>";
                     }
 
@@ -184,7 +187,7 @@ namespace ServiceConfig.Controller
                     c.AddMessage(String.Format("Updating HUB documentation for page '{0}'", pageId));
 
                     // Put
-                    string putUrl = String.Format("https://hub.gametools.example/rest/api/content/{0}", pageId);
+                    string putUrl = String.Format(HuContentUrl + "{0}", pageId);
 
                     StringContent putByteContent = new StringContent(JsonConvert.SerializeObject(hu), System.Text.Encoding.UTF8, "application/json");
                     var putResponse = await client.PutAsync(putUrl, putByteContent);

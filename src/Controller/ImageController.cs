@@ -26,7 +26,8 @@ namespace ServiceConfig.Controller
             }
 
             // The check and the add are not atomic, so two threads may both load the same file;
-            // TryAdd keeps the first and the second caller gets its own uncached copy.
+            // GetOrAdd keeps the first and hands it to both, since GetImagePath finds only cached
+            // images.
             if (ImageSet.ContainsKey(filePath))
             {
                 return ImageSet[filePath];
@@ -41,8 +42,7 @@ namespace ServiceConfig.Controller
                     configImage.Image = Image.FromStream(bitmapTemp);
                 }
 
-                ImageSet.TryAdd(filePath, configImage);
-                return configImage;
+                return ImageSet.GetOrAdd(filePath, configImage);
             }
         }
 

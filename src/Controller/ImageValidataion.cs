@@ -57,7 +57,7 @@ namespace ServiceConfig.Controller
 
                 // The image is never disposed, so the file can stay locked until garbage
                 // collection frees it.
-                Image image = Image.FromFile(filePath);
+                Image image = Image.FromStream(File.OpenRead(filePath));
 
                 // check the image pixel format is one of the supported ones
                 bool bppMatch24 = image.PixelFormat.Equals(PixelFormat.Format24bppRgb);

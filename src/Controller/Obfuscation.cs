@@ -195,8 +195,12 @@ namespace ServiceConfig.Controller
                 }
             }
 
-            // ici stays null if no PNG encoder is found.
-            bitmap.Save(path, ici, ep);
+            // ici stays null if no PNG encoder is found. The file goes through a stream, as Mono
+            // maps a path's \ only for file access.
+            using (System.IO.Stream file = System.IO.File.Create(path))
+            {
+                bitmap.Save(file, ici, ep);
+            }
         }
     }
 }

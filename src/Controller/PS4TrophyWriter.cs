@@ -239,7 +239,7 @@ namespace ServiceConfig.Controller
             // The master file always writes attribute 0; the regular file writes PS4TrophyMode.
             Write(string.Format("<trophytrp fmt_ver=\"3\" attribute=\"{0}\" service_label=\"{1}\">", bMaster ? 0 : project.PS4TrophyMode, project.PS4ServiceLabel));
             Write(string.Format(" <file name=\"TROPCONF.SFM\" path=\"\">"));
-            Write(string.Format("  <trophyconf version=\"1.1\" platform=\"ps4\" policy=\"large\">", TrophyPolicyStr(project.PS4TrophyPolicy)));
+            Write(string.Format("  <trophyconf version=\"1.1\" platform=\"ps4\" policy=\"{0}\">", TrophyPolicyStr(project.PS4TrophyPolicy)));
             Write(string.Format("   <npcommid>{0}</npcommid>", project.PS4CommunicationsId));
 
             // Parsed with the current culture. In mode 1, a master file with a version below 1.0,
@@ -304,7 +304,7 @@ namespace ServiceConfig.Controller
                     trophySet = project.DisplayName;
 
                 Write(string.Format(" <file name=\"TROP{0}.SFM\" path=\"\">", stringLangId));
-                Write(string.Format("  <trophyconf version=\"1.1\" platform=\"ps4\" policy=\"large\">", TrophyPolicyStr(project.PS4TrophyPolicy)));
+                Write(string.Format("  <trophyconf version=\"1.1\" platform=\"ps4\" policy=\"{0}\">", TrophyPolicyStr(project.PS4TrophyPolicy)));
                 Write(string.Format("   <title-name>{0}</title-name>", trophySet));
                 Write(string.Format("   <title-detail>{0}</title-detail>", trophySet));
 

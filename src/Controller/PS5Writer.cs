@@ -1307,7 +1307,8 @@ namespace ServiceConfig.Controller
             using (Process process = Process.Start(new ProcessStartInfo()
             {
                 FileName = "tar.exe",
-                WorkingDirectory = folder,
+                // Mono cannot start a process in a folder whose name ends in a separator.
+                WorkingDirectory = folder.TrimEnd('\\'),
                 Arguments = string.Format("cf \"{0}\" *", destFilePath),
                 RedirectStandardOutput = false,
                 RedirectStandardError = true,

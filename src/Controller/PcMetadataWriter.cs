@@ -142,7 +142,7 @@ namespace ServiceConfig.Controller
 				image = null;
 				try
 				{
-					image = Image.FromFile(imagePath);
+					image = Image.FromStream(File.OpenRead(imagePath));
 
 				}
 				catch
@@ -157,7 +157,7 @@ namespace ServiceConfig.Controller
 					try
 					{
 						imagePath = m_DirectoryPath + "\\" + imagePath;
-						image = Image.FromFile(imagePath);
+						image = Image.FromStream(File.OpenRead(imagePath));
 					}
 					catch
 					{

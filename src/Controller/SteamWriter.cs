@@ -273,7 +273,11 @@ namespace ServiceConfig.Controller
             // First throws if no JPEG encoder is installed.
             ImageCodecInfo jpegCodec = ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Jpeg.Guid);
             EncoderParameters encoderParams = new EncoderParameters() { Param = new[] { new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 100L) } };
-            resized.Save(finalPath, jpegCodec, encoderParams);
+            // Written through a stream, as Mono maps a path's \ only for file access.
+            using (Stream file = File.Create(finalPath))
+            {
+                resized.Save(file, jpegCodec, encoderParams);
+            }
         }
 
         /// <summary>

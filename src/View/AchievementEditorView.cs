@@ -557,7 +557,7 @@ namespace ServiceConfig.View {
                 }
                 if (!string.IsNullOrEmpty(iconPath)) {
                     if (File.Exists(iconPath)) {
-                        this.AchievementArt.Icon = Image.FromFile(iconPath);
+                        this.AchievementArt.Icon = Image.FromStream(File.OpenRead(iconPath));
                     }
                     this.AchievementArt.IconSizeMode = PictureBoxSizeMode.Zoom;
                 } else {

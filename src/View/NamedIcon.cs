@@ -55,7 +55,8 @@ namespace ServiceConfig.View
 		{
 			if (!string.IsNullOrEmpty(path) && File.Exists(path))
 			{
-				Icon = Image.FromFile(path);
+				// Through a stream, as Mono maps a path's \ only for file access.
+				Icon = Image.FromStream(File.OpenRead(path));
 				IconSizeMode = PictureBoxSizeMode.Zoom;
 			}
 			else

@@ -40,7 +40,7 @@ namespace ServiceConfig.View
             if (project != null && !string.IsNullOrEmpty(project.IconPath) && File.Exists(project.IconPath))  // The project is valid with an icon path
             {
                 // Grab the icon image
-                Image image = Image.FromFile(project.IconPath);
+                Image image = Image.FromStream(File.OpenRead(project.IconPath));
                 if (image != null)
                 {
                     // Create the icon image

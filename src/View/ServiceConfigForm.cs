@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using ServiceConfig.Controller;
 using ServiceConfig.Model;
@@ -55,6 +57,9 @@ namespace ServiceConfig.View
 			file.DropDownItems.Add("Save As...", null, (s, e) => SaveAs());
 			file.DropDownItems.Add("Exit", null, (s, e) => Close());
 			MainMenu.Items.Add(file);
+			ToolStripMenuItem tools = new ToolStripMenuItem("Tools");
+			tools.DropDownItems.Add("Export...", null, Export_Click);
+			MainMenu.Items.Add(tools);
 
 			RecentProjects = new RecentProjectsView();
 			RecentProjects.Dock = DockStyle.Fill;
@@ -248,6 +253,133 @@ namespace ServiceConfig.View
 				ProjectController.SaveProject(Project, dialog.FileName);
 				AddRecentProject();
 			}
+		}
+
+		private void Export_Click(object sender, EventArgs e)
+		{
+			if (Project == null)
+			{
+				return;
+			}
+			using (ExportForm form = new ExportForm(Project, _userConfig))
+			{
+				if (form.ShowDialog(this) != DialogResult.OK)
+				{
+					return;
+				}
+			}
+			SaveUserConfig();
+			Export();
+		}
+
+		/// <summary>
+		/// Runs the export the user settings choose in a TaskViewer, one task per step: each
+		/// platform, each code generator whose output path is set, and the hub page.
+		/// </summary>
+		public TaskViewer Export()
+		{
+			ApplyEditors();
+			Project project = Project;
+			UserConfig choices = _userConfig;
+			TaskViewer viewer = new TaskViewer();
+			viewer.Show();
+			foreach (ePlatform platform in project.SupportedPlatforms.Where(p => choices.ExportPlatforms.Contains(p)))
+			{
+				AddStep(viewer, platform + " Export", c => ExportPlatform(project, platform, choices, c));
+			}
+			if (choices.ExportAchievements && !string.IsNullOrEmpty(project.AchievementsConfigPath))
+			{
+				AddStep(viewer, "Achievements Code", c => Achievements2c.CreateAchievements(project, c));
+			}
+			if (choices.ExportPresence)
+			{
+				if (!string.IsNullOrEmpty(project.RichPresenceUtilPath))
+				{
+					AddStep(viewer, "Rich Presence C++ Code", c => Presence2c.CreatePresence(project, c));
+				}
+				if (!string.IsNullOrEmpty(project.RichPresenceCSharpPath))
+				{
+					AddStep(viewer, "Rich Presence C# Code", c => Presence2cs.Create(project, c));
+				}
+				if (!string.IsNullOrEmpty(project.RichPresenceScriptPath))
+				{
+					AddStep(viewer, "Rich Presence Script", c => Presence2script.CreatePresence(project, c));
+				}
+				if (!string.IsNullOrEmpty(project.RichPresenceTextPath))
+				{
+					AddStep(viewer, "Rich Presence Text", c => project.SupportedLanguages.All(l => Presence2text.CreatePresenceStrings(project, l, c)) ? eTaskResult.Success : eTaskResult.Failed);
+				}
+				if (!string.IsNullOrEmpty(project.ActivityUtilPath))
+				{
+					AddStep(viewer, "Activity C++ Code", c => Activity2c.Create(project, c));
+				}
+				if (!string.IsNullOrEmpty(project.ActivityCSharpPath))
+				{
+					AddStep(viewer, "Activity C# Code", c => Activity2cs.Create(project, c));
+				}
+			}
+			if (choices.ExportHub)
+			{
+				AddStep(viewer, "Hub Page", c => HubWriter.Execute(project, choices.HubUsername, choices.HubPassword, c).Result);
+			}
+			viewer.Execute(project);
+			return viewer;
+		}
+
+		/// <summary>
+		/// A step shows in its own TaskControl; one that throws shows Failed with the exception.
+		/// </summary>
+		private static void AddStep(TaskViewer viewer, string header, Func<TaskControl, eTaskResult> step)
+		{
+			TaskControl control = new TaskControl();
+			viewer.AddTask(new Task(() =>
+			{
+				viewer.StartTask(control, header);
+				eTaskResult result;
+				try
+				{
+					result = step(control);
+				}
+				catch (Exception e)
+				{
+					control.AddException(e);
+					result = eTaskResult.Failed;
+				}
+				viewer.AddResult(control, result);
+			}));
+		}
+
+		/// <summary>
+		/// The platform's validators first: if one fails, the Log says why and nothing is written.
+		/// </summary>
+		private static eTaskResult ExportPlatform(Project project, ePlatform platform, UserConfig choices, TaskControl c)
+		{
+			PlatformController controller = PlatformController.GetController(platform);
+			bool valid = true;
+			if (choices.ExportAchievements)
+			{
+				string error = "";
+				if (!controller.ValidateAchievementMeta(project, ref error))
+				{
+					c.AddError(error);
+					valid = false;
+				}
+				foreach (Achievement achievement in project.Achievements)
+				{
+					valid = controller.ValidateAchievementText(achievement) && valid;
+					valid = controller.ValidateAchievementArt(achievement) && valid;
+				}
+			}
+			if (choices.ExportPresence)
+			{
+				valid = controller.ValidateRichPresence(project) && valid;
+			}
+			if (!valid)
+			{
+				c.AddError(platform + " validation failed, the Log tab says why. Nothing was exported.");
+				return eTaskResult.Failed;
+			}
+			return controller.Export(project, c, choices.ExportAchievements, choices.ExportPresence);
 		}
 
 		private void AddRecentProject()

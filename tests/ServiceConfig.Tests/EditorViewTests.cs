@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using ServiceConfig.Controller;
 using ServiceConfig.Model;
 using ServiceConfig.View;
 using ServiceConfig.View.Editor.Activities;
@@ -61,6 +62,22 @@ namespace ServiceConfig.Tests
 			Assert.Equal("ACHIEVEMENT_4_TITLE", achievements[4].Title.Key);
 			Assert.Equal(1, achievements[3].Group);
 			Assert.Equal(eTrophyGrade.Gold, achievements[1].TrophyGrade);
+		}
+
+		[Fact]
+		public void AnIconSharedByTwoPlatformsKeepsItsPathInBoth()
+		{
+			string art = TestProjects.NewFolder();
+			PlatformControllerSocialClub.CreatePlaceholderImages(project, art, true);
+			PlatformControllerXboxSeriesX.CreatePlaceholderImages(project, art, true);
+			AchievementEditorView view = Show(new AchievementEditorView());
+			view.SetupProject(project);
+
+			foreach (Achievement achievement in view.GetAchievements())
+			{
+				Assert.NotEqual("", achievement.SCIconPath);
+				Assert.Equal(achievement.SCIconPath, achievement.XB1IconPath);
+			}
 		}
 
 		private static void Choose(DataGridView grid, int row, int column, int item)

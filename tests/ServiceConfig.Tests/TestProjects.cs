@@ -12,7 +12,7 @@ namespace ServiceConfig.Tests
 	{
 		public static string NewFolder()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "ServiceConfigTests", Guid.NewGuid().ToString("N"));
+			string folder = Path.Combine(Path.GetTempPath(), "serviceconfig-tests", Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
 			return folder;
 		}
