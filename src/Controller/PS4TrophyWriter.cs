@@ -28,7 +28,8 @@ namespace ServiceConfig.Controller
             }
 
             // Writes under HKEY_CURRENT_USER, so the association applies to the current user only.
-            RegistryKey softwareClasses = Registry.CurrentUser.OpenSubKey("Software", true).OpenSubKey("Classes", true);
+            // Windows always has Software\Classes; Mono's own registry may not have it yet.
+            RegistryKey softwareClasses = Registry.CurrentUser.OpenSubKey("Software", true).CreateSubKey("Classes");
 
             //Create file extension -> mime 
             RegistryKey extension = softwareClasses.CreateSubKey(".trp");

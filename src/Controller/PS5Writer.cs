@@ -222,14 +222,15 @@ namespace ServiceConfig.Controller
                 List<ActivityItem> actors = new List<ActivityItem>();
                 List<ActivityZone> zones = new List<ActivityZone>();
 
-                foreach (PS5UdsItem actor in root.entities?.actors)
+                // A file written for a project with no actors or zones leaves those lists out.
+                foreach (PS5UdsItem actor in root.entities?.actors ?? new PS5UdsItem[0])
                 {
                     ActivityItem a = new ActivityItem();
                     FillActivityItem(a, actor, project);
                     actors.Add(a);
                 }
 
-                foreach (PS5UdsItem zone in root.entities?.zones)
+                foreach (PS5UdsItem zone in root.entities?.zones ?? new PS5UdsItem[0])
                 {
                     ActivityZone a = new ActivityZone();
                     FillActivityItem(a, zone, project);

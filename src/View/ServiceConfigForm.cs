@@ -59,6 +59,21 @@ namespace ServiceConfig.View
 			MainMenu.Items.Add(file);
 			ToolStripMenuItem tools = new ToolStripMenuItem("Tools");
 			tools.DropDownItems.Add("Export...", null, Export_Click);
+			tools.DropDownItems.Add("Import PS4 Trophy Definition...", null, (s, e) => Import("Trophy Definitions (*.trx)|*.trx|All files (*.*)|*", path => { PS4TrophyImporter.ImportFromPS4TrophyDefinition(ref Project, path); return true; }));
+			tools.DropDownItems.Add("Import PS5 Trophies...", null, (s, e) => Import("Trophy Definitions (*.json)|*.json|All files (*.*)|*", path => PS5Writer.ImportTrophyObjectsDefinition(ref Project, path)));
+			tools.DropDownItems.Add("Import PS5 Activities...", null, (s, e) => Import("Activity Definitions (*.json)|*.json|All files (*.*)|*", path => PS5Writer.ImportUDSObjectsDefinition(ref Project, path)));
+			tools.DropDownItems.Add("Import Rich Presence Text...", null, (s, e) => Import("Rich Presence Text (*RichPresence.txt)|*RichPresence.txt|All files (*.*)|*", path => { PresenceImporter.ImportFromSolvitraTextFile(ref Project, path); return true; }));
+			ToolStripMenuItem placeholders = new ToolStripMenuItem("Create Placeholder Images");
+			placeholders.DropDownItems.Add("PS4 Trophies...", null, (s, e) => CreatePlaceholders(PlatformControllerPS4.CreatePlaceholderTrophyImages));
+			placeholders.DropDownItems.Add("PS5 Trophies...", null, (s, e) => CreatePlaceholders(PlatformControllerPS5.CreatePlaceholderTrophyImages));
+			placeholders.DropDownItems.Add("PS5 Actors...", null, (s, e) => CreatePlaceholders(PlatformControllerPS5.CreatePlaceholderActorImages));
+			placeholders.DropDownItems.Add("PS5 Mechanics...", null, (s, e) => CreatePlaceholders(PlatformControllerPS5.CreatePlaceholderMechanicImages));
+			placeholders.DropDownItems.Add("PS5 Zones...", null, (s, e) => CreatePlaceholders(PlatformControllerPS5.CreatePlaceholderZoneImages));
+			placeholders.DropDownItems.Add("PS5 Activities...", null, (s, e) => CreatePlaceholders(PlatformControllerPS5.CreatePlaceholderActivityImages));
+			placeholders.DropDownItems.Add("Social Club...", null, (s, e) => CreatePlaceholders(PlatformControllerSocialClub.CreatePlaceholderImages));
+			placeholders.DropDownItems.Add("Xbox Series X...", null, (s, e) => CreatePlaceholders(PlatformControllerXboxSeriesX.CreatePlaceholderImages));
+			tools.DropDownItems.Add(placeholders);
+			tools.DropDownItems.Add("Register .trp File Association", null, (s, e) => PS4TrophyWriter.CreateTrophyAssociations());
 			MainMenu.Items.Add(tools);
 
 			RecentProjects = new RecentProjectsView();
@@ -253,6 +268,62 @@ namespace ServiceConfig.View
 				ProjectController.SaveProject(Project, dialog.FileName);
 				AddRecentProject();
 			}
+		}
+
+		/// <summary>
+		/// Imports the chosen file into the project, which the editors then show.
+		/// </summary>
+		private void Import(string filter, Func<string, bool> import)
+		{
+			if (Project == null)
+			{
+				return;
+			}
+			OpenFileDialog dialog = new OpenFileDialog();
+			dialog.InitialDirectory = Global.FileOpenPath;
+			dialog.Filter = filter;
+			if (dialog.ShowDialog(this) != DialogResult.OK)
+			{
+				return;
+			}
+			Global.FileOpenPath = Path.GetDirectoryName(dialog.FileName);
+			ApplyEditors();
+			if (import(dialog.FileName))
+			{
+				Changed();
+			}
+			else
+			{
+				MessageBox.Show("The import failed, the Log tab says why.", "Import");
+			}
+		}
+
+		/// <summary>
+		/// Writes placeholder images into the chosen folder for the entries without an image, or
+		/// for all of them; the editors then show them.
+		/// </summary>
+		private void CreatePlaceholders(Action<Project, string, bool> create)
+		{
+			if (Project == null)
+			{
+				return;
+			}
+			FolderBrowserDialog dialog = new FolderBrowserDialog();
+			if (dialog.ShowDialog(this) != DialogResult.OK)
+			{
+				return;
+			}
+			bool replaceExisting = MessageBox.Show("Replace the images that are already set?", "Create Placeholder Images", MessageBoxButtons.YesNo) == DialogResult.Yes;
+			ApplyEditors();
+			create(Project, dialog.SelectedPath, replaceExisting);
+			Changed();
+		}
+
+		private void Changed()
+		{
+			SetupEditors(true);
+			_modified = true;
+			UpdateTitle();
 		}
 
 		private void Export_Click(object sender, EventArgs e)

@@ -24,6 +24,30 @@ namespace ServiceConfig.Tests
 			return form;
 		}
 
+		/// <summary>
+		/// Runs the action, closing each message box it shows as a user pressing OK would.
+		/// </summary>
+		public static void ClosingMessageBoxes(Action action)
+		{
+			using (Timer timer = new Timer())
+			{
+				timer.Interval = 100;
+				timer.Tick += (s, e) =>
+				{
+					foreach (Form form in Application.OpenForms)
+					{
+						if (form.Modal)
+						{
+							form.Close();
+							break;
+						}
+					}
+				};
+				timer.Start();
+				action();
+			}
+		}
+
 		public static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
