@@ -26,9 +26,8 @@ namespace ServiceConfig.Controller
 					return project;
 				}
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				LogController.Log($"Could not load project {path}: {e.Message}");
 				return null;
 			}
 		}

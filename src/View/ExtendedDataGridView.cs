@@ -242,19 +242,25 @@ namespace ServiceConfig.View
         /// </summary>
         public static object ChosenValue(DataGridViewCell cell)
         {
+            object chosen = null;
             if (cell is DataGridViewComboBoxCell combo && combo.Value is string text && combo.DataSource is IEnumerable items)
             {
                 foreach (object item in items)
                 {
-                    string shown = string.IsNullOrEmpty(combo.DisplayMember) ? item.ToString() : Convert.ToString(TypeDescriptor.GetProperties(item)[combo.DisplayMember].GetValue(item));
-                    if (shown == text)
+                    object value = string.IsNullOrEmpty(combo.ValueMember) ? item : TypeDescriptor.GetProperties(item)[combo.ValueMember].GetValue(item);
+                    if (Equals(value, text))
                     {
-                        object value = string.IsNullOrEmpty(combo.ValueMember) ? item : TypeDescriptor.GetProperties(item)[combo.ValueMember].GetValue(item);
-                        return Equals(value, text) ? null : value;
+                        // Already a value.
+                        return null;
+                    }
+                    string shown = string.IsNullOrEmpty(combo.DisplayMember) ? item.ToString() : Convert.ToString(TypeDescriptor.GetProperties(item)[combo.DisplayMember].GetValue(item));
+                    if (chosen == null && shown == text)
+                    {
+                        chosen = value;
                     }
                 }
             }
-            return null;
+            return chosen;
         }
 
         protected override void OnCellValueChanged(DataGridViewCellEventArgs e)

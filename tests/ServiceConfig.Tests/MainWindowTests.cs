@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml.Serialization;
 using ServiceConfig.Controller;
 using ServiceConfig.Model;
 using ServiceConfig.View;
@@ -32,11 +31,32 @@ namespace ServiceConfig.Tests
 				Assert.Equal("Test Title", form.Project.TitleName);
 				Assert.Contains(path, form.Text);
 			}
-			using (FileStream file = File.OpenRead(ServiceConfigForm.UserConfigPath))
+			Assert.Equal(new[] { path }, UserConfigController.Load(ServiceConfigForm.UserConfigPath).RecentProjects.ToArray());
+		}
+
+		[Fact]
+		public void ARecentProjectTileOpensItsProjectAndCanBeRemovedFromTheList()
+		{
+			Project project = ProjectController.LoadProject(path);
+			project.IconPath = Path.Combine(folder, "icon.png");
+			Obfuscation.CreatePlaceholderImage(PlatformControllerSocialClub.PlaceholderAchievement, "icon", project.IconPath);
+			ProjectController.SaveProject(project, path);
+			UserConfig settings = new UserConfig();
+			settings.RecentProjects.Add(path);
+			Directory.CreateDirectory(Path.GetDirectoryName(ServiceConfigForm.UserConfigPath));
+			UserConfigController.Save(settings, ServiceConfigForm.UserConfigPath);
+
+			using (ServiceConfigForm form = new ServiceConfigForm())
 			{
-				UserConfig settings = (UserConfig)new XmlSerializer(typeof(UserConfig)).Deserialize(file);
-				Assert.Equal(new[] { path }, settings.RecentProjects.ToArray());
+				ServiceConfigIconView tile = Field<FlowLayoutPanel>(Field<RecentProjectsView>(form, "RecentProjects"), "RecentProjects").Controls.OfType<ServiceConfigIconView>().Single();
+				Assert.Equal("Test Title (dev)", tile.Title.Text);
+
+				Call(tile, "Selected", tile.Icon, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+				Assert.Equal(path, form.Project.Path);
+
+				tile.ContextMenu.MenuItems[0].PerformClick();
 			}
+			Assert.Empty(UserConfigController.Load(ServiceConfigForm.UserConfigPath).RecentProjects);
 		}
 
 		[Fact]
