@@ -7,10 +7,13 @@
 #   python3 hub-server.py <folder> --page <id>
 # Run: python3 hub-server.py <folder> <port> <user> <password>, then point the program at it with
 # SERVICECONFIG_HUB_URL=http://localhost:<port>/
-import base64, cgi, json, os, re, sys
+import base64, json, os, re, sys, threading
+from email.parser import BytesParser
+from email.policy import HTTP
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
 FOLDER = sys.argv[1]
+LOCK = threading.Lock()
 CONTENT = re.compile(r"^/rest/api/content/(\d+)(/child/attachment(?:/([^/]+)/data)?)?$")
 
 
@@ -87,19 +90,21 @@ class Hub(BaseHTTPRequestHandler):
         match = self.route()
         if not match or not match.group(2):
             return match and self.reply(405, {"statusCode": 405, "message": "Method not allowed"})
-        form = cgi.FieldStorage(fp=self.rfile, headers=self.headers, environ={"REQUEST_METHOD": "POST"})
-        upload = form["file"]
+        body = self.rfile.read(int(self.headers["Content-Length"]))
+        form = BytesParser(policy=HTTP).parsebytes(b"Content-Type: " + self.headers["Content-Type"].encode() + b"\r\n\r\n" + body)
+        upload = next(p for p in form.iter_parts() if p.get_param("name", header="content-disposition") == "file")
         folder = attachments(match.group(1))
         attachment = match.group(3)
-        if attachment is None:
-            attachment = "att%d" % (len(os.listdir(folder)) // 2 + 1)
-            with open(os.path.join(folder, attachment + ".title"), "w") as f:
-                f.write(os.path.basename(upload.filename))
-        elif not os.path.exists(os.path.join(folder, attachment + ".title")):
-            self.reply(404, {"statusCode": 404, "message": "No attachment " + attachment})
-            return
-        with open(os.path.join(folder, attachment), "wb") as f:
-            f.write(upload.file.read())
+        with LOCK:
+            if attachment is None:
+                attachment = "att%d" % (len(os.listdir(folder)) // 2 + 1)
+                with open(os.path.join(folder, attachment + ".title"), "w") as f:
+                    f.write(os.path.basename(upload.get_filename()))
+            elif not os.path.exists(os.path.join(folder, attachment + ".title")):
+                self.reply(404, {"statusCode": 404, "message": "No attachment " + attachment})
+                return
+            with open(os.path.join(folder, attachment), "wb") as f:
+                f.write(upload.get_payload(decode=True))
         self.reply(200, attachment_list(match.group(1)))
 
 
