@@ -4,14 +4,14 @@ using ServiceConfig.View;
 
 namespace ServiceConfig
 {
-	static class Program
-	{
-		[STAThread]
-		static void Main()
-		{
-			Application.EnableVisualStyles();
-			Application.SetCompatibleTextRenderingDefault(false);
-			Application.Run(new ServiceConfigForm());
-		}
-	}
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new ServiceConfigForm());
+        }
+    }
 }
