@@ -163,6 +163,10 @@ namespace ServiceConfig.View {
             }
             ExtensionMethods.DoubleBuffered(this.AchievementGrid, true);
             this.AchievementGrid.ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+            // The two columns that fill the rest keep room for a name: Mono sizes an image column
+            // to its image's full width, not zoomed to the row as .NET does.
+            this.AchievementGrid.Columns[this.FRIENDLY_COL].MinimumWidth = 150;
+            this.AchievementGrid.Columns[this.GOAL_COL].MinimumWidth = 150;
             this.AchievementGrid.Columns[this.ID_COL].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
             this.AchievementGrid.Columns[this.XDP_COL].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
             this.AchievementGrid.Columns[this.GROUP_COL].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
@@ -998,10 +1002,10 @@ namespace ServiceConfig.View {
             // cell, which raises this handler again.
             object chosen = e.RowIndex >= 0 ? ExtendedDataGridView.ChosenValue(this.AchievementGrid.Rows[e.RowIndex].Cells[e.ColumnIndex]) : null;
             if (chosen != null) {
+                this.AchievementGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = chosen;
                 if (chosen is Goal goal) {
                     this.RefreshUnlockLimitDisplay(this.AchievementGrid.Rows[e.RowIndex] as AchievementGridViewRow, goal);
                 }
-                this.AchievementGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = chosen;
                 return;
             }
             // Only Unlock column changes rerun UpdateProgressNA. It writes the Goal and Limit
@@ -1396,6 +1400,19 @@ namespace ServiceConfig.View {
             if (e.Control is ComboBox combo) {
                 combo.SelectedIndexChanged -= this.cb_SelectedIndexChanged;
                 combo.SelectedIndexChanged += this.cb_SelectedIndexChanged;
+                combo.SelectionChangeCommitted -= this.cb_SelectionChangeCommitted;
+                combo.SelectionChangeCommitted += this.cb_SelectionChangeCommitted;
+            }
+        }
+
+        /// <summary>
+        /// .NET's editing combo box marks the cell dirty when the user chooses, and the dirty
+        /// handler commits the choice at once. Mono's raises no CurrentCellDirtyStateChanged, so a
+        /// choice that the cell does not show yet is committed here.
+        /// </summary>
+        private void cb_SelectionChangeCommitted(object sender, EventArgs e) {
+            if (sender is ComboBox cb && !Equals(this.AchievementGrid.CurrentCell.FormattedValue, cb.Text)) {
+                this.AchievementGrid.CommitEdit(DataGridViewDataErrorContexts.Commit);
             }
         }
 

@@ -89,30 +89,6 @@ namespace ServiceConfig.Tests
 		}
 
 		[Fact]
-		public void GoalAndGroupChosenInTheAchievementGridAreKept()
-		{
-			Global.Goals.Add(new Goal() { Name = "GOAL_COLLECT", MaxProgress = 20 });
-			try
-			{
-				AchievementEditorView view = Show(new AchievementEditorView());
-				view.SetupProject(project);
-				DataGridView grid = Field<DataGridView>(view, "AchievementGrid");
-
-				Choose(grid, 2, 5, 1);
-				Choose(grid, 1, 2, 1);
-
-				var achievements = view.GetAchievements();
-				Assert.Equal("GOAL_COLLECT", achievements[2].Goal.Name);
-				Assert.Equal(20, achievements[2].UnlockLimit());
-				Assert.Equal(1, achievements[1].Group);
-			}
-			finally
-			{
-				Global.Goals.RemoveAll(g => g.Name == "GOAL_COLLECT");
-			}
-		}
-
-		[Fact]
 		public void SubCategoryChosenInTheActivityGridIsItsId()
 		{
 			ActivitySubCategory side = new ActivitySubCategory() { ObjectId = "side", Name = TestProjects.Text("side_NAME", "Side Quest", "Quête") };

@@ -78,6 +78,46 @@ namespace ServiceConfig.Tests
 			Assert.Equal("Takedowns", ProjectController.LoadProject(path).HeroStats[0]["en-US"]);
 		}
 
+		/// <summary>
+		/// Chooses as a mouse does in the open drop-down under Mono: the item is selected and the
+		/// choice committed, while the cell stays in edit mode.
+		/// </summary>
+		private static void ChooseByMouse(DataGridView grid, int row, int column, int item)
+		{
+			grid.CurrentCell = grid.Rows[row].Cells[column];
+			grid.BeginEdit(true);
+			ComboBox combo = (ComboBox)grid.EditingControl;
+			combo.SelectedIndex = item;
+			Call(combo, "OnSelectionChangeCommitted", System.EventArgs.Empty);
+		}
+
+		[Fact]
+		public void AGoalAndAGroupChosenByMouseInTheAchievementGridAreSaved()
+		{
+			Project project = ProjectController.LoadProject(path);
+			project.SinglePlayerGoalsPath = Path.Combine(folder, "goals.xml");
+			File.WriteAllText(project.SinglePlayerGoalsPath, "<root><Challenges><Item><id>GOAL_WIN</id></Item><Item><id>GOAL_COLLECT</id>"
+				+ "<scoreParam type=\"ChallengeParamAchievementData\"><targetScore value=\"20\"/></scoreParam></Item></Challenges></root>");
+			ProjectController.SaveProject(project, path);
+
+			using (ServiceConfigForm form = new ServiceConfigForm())
+			{
+				form.Show();
+				form.OpenProject(path);
+				DataGridView grid = Field<DataGridView>(form.Editors.Achievements, "AchievementGrid");
+
+				ChooseByMouse(grid, 2, 5, 2);
+				Assert.Equal("20", grid.Rows[2].Cells["Unlock Limit"].FormattedValue);
+				ChooseByMouse(grid, 1, 2, 1);
+				form.Save();
+			}
+
+			Project saved = ProjectController.LoadProject(path);
+			Assert.Equal("GOAL_COLLECT", saved.Achievements[2].Goal.Name);
+			Assert.Equal(20, saved.Achievements[2].UnlockLimit());
+			Assert.Equal(1, saved.Achievements[1].Group);
+		}
+
 		[Fact]
 		public void ConfigEditorChangesReachTheProjectAndTheOtherEditors()
 		{
