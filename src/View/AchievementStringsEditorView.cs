@@ -179,7 +179,8 @@ namespace ServiceConfig.View
 
         private void AchievementStrings_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
-            // The column being edited widens to 300 and every other column is set to 100.
+            // The column being edited widens to 300 and every other column is set to 100, or to
+            // its minimum width, as .NET raises it to (Mono throws instead).
             int sizeNo = 100;
             int sizeYes = 300;
             foreach (DataGridViewColumn c in this.AchievementStrings.Columns)
@@ -190,7 +191,7 @@ namespace ServiceConfig.View
                 }
                 else
                 {
-                    c.Width = sizeNo;
+                    c.Width = Math.Max(sizeNo, c.MinimumWidth);
                 }
             }
         }

@@ -152,8 +152,8 @@ namespace ServiceConfig.View
         }
 
         /// <summary>
-        /// Widens the column being edited to 300 and sets every other column, including Name, to
-        /// 100.
+        /// Widens the column being edited to 300 and sets every other column to 100, or to its
+        /// minimum width (Name keeps 200), as .NET raises it to; Mono throws below the minimum.
         /// </summary>
         private void Strings_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
@@ -168,7 +168,7 @@ namespace ServiceConfig.View
                 }
                 else
                 {
-                    c.Width = SMALL_WIDTH;
+                    c.Width = Math.Max(SMALL_WIDTH, c.MinimumWidth);
                 }
             }
         }

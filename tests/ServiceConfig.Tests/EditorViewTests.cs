@@ -247,6 +247,17 @@ namespace ServiceConfig.Tests
 			Assert.Equal("Takedowns", view.GetHeroStats().Single()["en-US"]);
 		}
 
+		/// <summary>
+		/// Edits the cell in its editing control, as a double-click and typing do.
+		/// </summary>
+		private static void Type(DataGridView grid, DataGridViewCell cell, string text)
+		{
+			grid.CurrentCell = cell;
+			grid.BeginEdit(true);
+			grid.EditingControl.Text = text;
+			grid.EndEdit();
+		}
+
 		[Fact]
 		public void StringsEditorSavesTheEditedTranslation()
 		{
@@ -255,8 +266,10 @@ namespace ServiceConfig.Tests
 			bool saved = false;
 			editor.OnSaved += () => saved = true;
 			DataGridView grid = Field<DataGridView>(editor, "Strings");
+			host = editor;
+			editor.Show();
 
-			grid.Rows[0].Cells["French"].Value = "Éliminations";
+			Type(grid, grid.Rows[0].Cells["French"], "Éliminations");
 			Call(editor, "SaveCB");
 
 			Assert.True(saved);
@@ -271,7 +284,10 @@ namespace ServiceConfig.Tests
 			DataGridView grid = Field<DataGridView>(editor, "AchievementStrings");
 			int row = grid.Rows.Cast<ServiceConfigStringGridViewRow>().ToList().FindIndex(r => r.GameConfigString.Key == "ACHIEVEMENT_2_LOCKED");
 
-			grid.Rows[row].Cells["French"].Value = "Faire deux";
+			host = editor;
+			editor.Show();
+
+			Type(grid, grid.Rows[row].Cells["French"], "Faire deux");
 			Call(editor, "SaveCB");
 
 			Assert.Equal("Faire deux", project.Achievements[2].LockedDescription["fr-FR"]);
