@@ -352,10 +352,10 @@ namespace ServiceConfig.View {
         }
 
         public void SetupProject(Project project) {
-            this.Project = project;
             // Rows.Clear raises RowsRemoved, so a null project still leaves an empty, renumbered
-            // grid.
+            // grid. The selection change it raises writes the text boxes back to the old project.
             this.AchievementGrid.Rows.Clear();
+            this.Project = project;
             if (this.Project == null || this.Project.Achievements == null) {
                 return;
             }

@@ -80,6 +80,21 @@ namespace ServiceConfig.Tests
 			}
 		}
 
+		[Fact]
+		public void SettingUpAnotherProjectLeavesItsTextsAsTheyAre()
+		{
+			AchievementEditorView view = Show(new AchievementEditorView());
+			view.SetupProject(project);
+			DataGridView grid = Field<DataGridView>(view, "AchievementGrid");
+			grid.Rows[1].Selected = true;
+			Project other = TestProjects.WithContent();
+			other.Achievements[1].Title["en-US"] = "Other title";
+
+			view.SetupProject(other);
+
+			Assert.Equal("Other title", other.Achievements[1].Title["en-US"]);
+		}
+
 		private static void Choose(DataGridView grid, int row, int column, int item)
 		{
 			grid.CurrentCell = grid.Rows[row].Cells[column];
