@@ -383,7 +383,9 @@ namespace ServiceConfig.View
                 }
             }
 
-            // update the data pointer of the set item
+            // update the data pointer of the set item; its members stay the objects that the
+            // member rows hold
+            newSet.Members = oldSet.Members;
             foreach (var row in SetsGrid.Rows)
             {
                 var presence = (PresenceRow)row;
@@ -465,17 +467,6 @@ namespace ServiceConfig.View
                 }
             }
 
-            // update the data pointer of the member item
-            foreach (var row in SetMembersGrid.Rows)
-            {
-                var presence = (PresenceRow)row;
-                if (presence.Data is GameConfigString && (presence.Data as GameConfigString) == oldMember)
-                {
-                    presence.Data = member;
-                    break;
-                }
-            }
-
             // update the member
             foreach (var locMember in parent.Members)
             {
@@ -485,6 +476,17 @@ namespace ServiceConfig.View
                 {
                     locMember.Key = member.Key;
                     locMember.Localizations = member.Localizations;
+                    break;
+                }
+            }
+
+            // show the member item again; it keeps the set's object, so a removal finds it
+            foreach (var row in SetMembersGrid.Rows)
+            {
+                var presence = (PresenceRow)row;
+                if (presence.Data is GameConfigString && (presence.Data as GameConfigString) == oldMember)
+                {
+                    presence.Data = oldMember;
                     break;
                 }
             }

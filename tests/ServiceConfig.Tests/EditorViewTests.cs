@@ -150,6 +150,39 @@ namespace ServiceConfig.Tests
 		}
 
 		[Fact]
+		public void RichPresenceMemberEditsAreKeptAfterASetRenameAndARemoval()
+		{
+			RichPresenceEditorView view = Show(new RichPresenceEditorView());
+			view.SetupProject(project);
+			SelectionDataGridView sets = Field<SelectionDataGridView>(view, "SetsGrid");
+			SelectionDataGridView members = Field<SelectionDataGridView>(view, "SetMembersGrid");
+			sets.Rows[0].Selected = true;
+
+			ClickCell(sets, "Edit", 0);
+			NewSetForm setForm = Field<NewSetForm>(view, "_newSetform");
+			Field<NamedTextBox>(setForm, "SetNameBox").Text = "LOCATION";
+			Field<ConfigButton>(setForm, "AddSetBtn").PerformClick();
+			EditMember(view, members, 0, "Harbour");
+			EditMember(view, members, 1, "Mountains");
+			ClickCell(members, "Remove", 1);
+			sets.ClearSelection();
+			sets.Rows[0].Selected = true;
+
+			RichPresenceSet set = view.GetRichPresenceSets().Single();
+			Assert.Equal("LOCATION", set.SetName);
+			Assert.Equal(new[] { "Harbour" }, set.Members.Select(m => m["en-US"]).ToArray());
+			Assert.Equal(1, members.Rows.Count);
+		}
+
+		private static void EditMember(RichPresenceEditorView view, SelectionDataGridView members, int row, string text)
+		{
+			ClickCell(members, "Edit", row);
+			NewSetMemberForm form = Field<NewSetMemberForm>(view, "_newSetMemberForm");
+			Field<NamedTextBox>(form, "DisplayNameBox").Text = text;
+			Field<ConfigButton>(form, "AddMemberBtn").PerformClick();
+		}
+
+		[Fact]
 		public void ActivityEditorAddsATaskToTheSelectedActivity()
 		{
 			ActivityEditorView view = Show(new ActivityEditorView());
