@@ -51,7 +51,7 @@ namespace ServiceConfig.View
         {
             MainMenu = new MenuStrip();
             ToolStripMenuItem file = new ToolStripMenuItem("File");
-            file.DropDownItems.Add("New Project", null, (s, e) => SetProject(new Project()));
+            file.DropDownItems.Add("New Project", null, (s, e) => SetProject(NewProject()));
             file.DropDownItems.Add("Open Project...", null, OpenProject_Click);
             file.DropDownItems.Add("Save", null, (s, e) => Save());
             file.DropDownItems.Add("Save As...", null, (s, e) => SaveAs());
@@ -149,6 +149,19 @@ namespace ServiceConfig.View
                 return;
             }
             Text = "ServiceConfig - " + (string.IsNullOrEmpty(Project.Path) ? "New Project" : Project.Path) + (_modified ? "*" : "");
+        }
+
+        /// <summary>
+        /// A new project holds the default achievement group and sub category, which the editors
+        /// take for their first row, and the first language, which they show a selected row in.
+        /// </summary>
+        private static Project NewProject()
+        {
+            Project project = new Project();
+            project.SupportedLanguages.Add(Global.LanguageMap[0]);
+            project.AchievementGroups.Add(new AchievementGroup(AchievementGroup.Default));
+            project.ActivitySet.SubCategories.Add(new ActivitySubCategory(ActivitySubCategory.Default));
+            return project;
         }
 
         private void SetProject(Project project)

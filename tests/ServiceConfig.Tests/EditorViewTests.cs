@@ -30,12 +30,6 @@ namespace ServiceConfig.Tests
 			host?.Dispose();
 		}
 
-		private static void ClickTool(NamedDataGridView table, string button)
-		{
-			((Button)table.Controls.Find(button, true)[0]).PerformClick();
-			Application.DoEvents();
-		}
-
 		private static void Select(NamedDataGridView table, int row)
 		{
 			table.DataGrid.CurrentCell = table.DataGrid.Rows[row].Cells[0];

@@ -119,6 +119,28 @@ namespace ServiceConfig.Tests
 		}
 
 		[Fact]
+		public void ANewProjectStartsWithTheDefaultGroupAndSubCategory()
+		{
+			using (ServiceConfigForm form = new ServiceConfigForm())
+			{
+				form.Show();
+				((ToolStripMenuItem)form.MainMenuStrip.Items[0]).DropDownItems[0].PerformClick();
+				NamedDataGridView categories = Field<NamedDataGridView>(form.Editors.ActivitySubCategory, "Table");
+				TabControl tabs = Field<TabControl>(form, "Tabs");
+				tabs.SelectedTab = (TabPage)form.Editors.ActivitySubCategory.Parent;
+
+				ClickTool(categories, "AddButton");
+				Assert.Equal(new[] { ActivitySubCategory.DEFAULT_ID, "sub00" }, form.Editors.ActivitySubCategory.GetSubCategories().Select(c => c.ObjectId).ToArray());
+				ClosingMessageBoxes(() => ClickTool(categories, "RemoveButton"));
+				tabs.SelectedTab = (TabPage)form.Editors.Achievements.Parent;
+				Field<Button>(form.Editors.Achievements, "AddButton").PerformClick();
+
+				Assert.Equal(new[] { ActivitySubCategory.DEFAULT_ID }, form.Project.ActivitySet.SubCategories.Select(c => c.ObjectId).ToArray());
+				Assert.Equal(new[] { 0, 0 }, form.Editors.Achievements.GetAchievements().Select(a => a.Group).ToArray());
+			}
+		}
+
+		[Fact]
 		public void ConfigEditorChangesReachTheProjectAndTheOtherEditors()
 		{
 			using (ServiceConfigForm form = new ServiceConfigForm())

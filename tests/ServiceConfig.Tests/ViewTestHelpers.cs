@@ -48,6 +48,12 @@ namespace ServiceConfig.Tests
 			}
 		}
 
+		public static void ClickTool(ServiceConfig.View.NamedDataGridView table, string button)
+		{
+			((Button)table.Controls.Find(button, true)[0]).PerformClick();
+			Application.DoEvents();
+		}
+
 		public static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
