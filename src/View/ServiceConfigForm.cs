@@ -301,7 +301,19 @@ namespace ServiceConfig.View
             }
             Global.FileOpenPath = Path.GetDirectoryName(dialog.FileName);
             ApplyEditors();
-            if (import(dialog.FileName))
+            bool imported;
+            try
+            {
+                imported = import(dialog.FileName);
+            }
+            catch (Exception e)
+            {
+                // An importer that throws, as the PS4 one does on a file that is not XML, fails
+                // the same way as one that returns false.
+                LogController.Log("Import failed: " + e.Message);
+                imported = false;
+            }
+            if (imported)
             {
                 Changed();
             }

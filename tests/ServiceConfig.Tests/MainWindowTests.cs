@@ -141,6 +141,23 @@ namespace ServiceConfig.Tests
 		}
 
 		[Fact]
+		public void AnImportOfAFileThatIsNotXmlFailsAndLeavesTheProject()
+		{
+			string trx = Path.Combine(folder, "broken.trx");
+			File.WriteAllText(trx, "not a trophy definition");
+			using (ServiceConfigForm form = new ServiceConfigForm())
+			{
+				form.Show();
+				form.OpenProject(path);
+
+				ChoosingFile(trx, () => ((ToolStripMenuItem)form.MainMenuStrip.Items[1]).DropDownItems[1].PerformClick());
+
+				Assert.Equal(4, form.Project.Achievements.Count);
+				Assert.Contains("Import failed", Field<RichTextBox>(Field<LogView>(form, "Log"), "LogDisplay").Text);
+			}
+		}
+
+		[Fact]
 		public void ConfigEditorChangesReachTheProjectAndTheOtherEditors()
 		{
 			using (ServiceConfigForm form = new ServiceConfigForm())

@@ -29,6 +29,15 @@ namespace ServiceConfig.Tests
 		/// </summary>
 		public static void ClosingMessageBoxes(Action action)
 		{
+			ChoosingFile(null, action);
+		}
+
+		/// <summary>
+		/// Runs the action, answering its file dialog with the path as a user typing it and
+		/// pressing Open does, and closing each message box as OK does.
+		/// </summary>
+		public static void ChoosingFile(string path, Action action)
+		{
 			using (Timer timer = new Timer())
 			{
 				timer.Interval = 100;
@@ -36,6 +45,12 @@ namespace ServiceConfig.Tests
 				{
 					foreach (Form form in Application.OpenForms)
 					{
+						if (form.Modal && path != null && form.ActiveControl is ComboBox name)
+						{
+							name.Text = path;
+							((Button)form.AcceptButton).PerformClick();
+							break;
+						}
 						if (form.Modal)
 						{
 							form.Close();
