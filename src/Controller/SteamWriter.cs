@@ -243,6 +243,7 @@ namespace ServiceConfig.Controller
                     // file.
                     P4.CheckoutFile(targetChangelist, dest);
                     ResizeImageForSteam(source, dest);
+                    P4.AddFile(targetChangelist, dest);
                 }
             }
 
@@ -250,6 +251,7 @@ namespace ServiceConfig.Controller
             string lockedDest = Path.Combine(destDir, "locked64.jpg");
             P4.CheckoutFile(targetChangelist, lockedDest);
             ResizeImageForSteam(lockedSource, lockedDest);
+            P4.AddFile(targetChangelist, lockedDest);
         }
 
         private readonly Size steamSize = new Size(64, 64);

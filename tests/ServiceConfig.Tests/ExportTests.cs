@@ -231,6 +231,9 @@ namespace ServiceConfig.Tests
 			Assert.Equal("Faire 1", french.ChildAt(1).ValueAsString());
 			Assert.True(File.Exists(In("steam/ach001.jpg")));
 			Assert.True(File.Exists(In("steam/locked64.jpg")));
+			string changelists = File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("P4_STUB_DIR"), "state.json"));
+			Assert.Contains(In("steam/ach001.jpg"), changelists);
+			Assert.Contains(In("steam/locked64.jpg"), changelists);
 		}
 
 		[Fact]
