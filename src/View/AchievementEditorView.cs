@@ -1402,6 +1402,7 @@ namespace ServiceConfig.View {
                 combo.SelectedIndexChanged += this.cb_SelectedIndexChanged;
                 combo.SelectionChangeCommitted -= this.cb_SelectionChangeCommitted;
                 combo.SelectionChangeCommitted += this.cb_SelectionChangeCommitted;
+                ExtendedDataGridView.SelectShownItem(this.AchievementGrid.CurrentCell, combo);
             }
         }
 

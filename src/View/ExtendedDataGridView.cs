@@ -247,7 +247,7 @@ namespace ServiceConfig.View
             {
                 foreach (object item in items)
                 {
-                    object value = string.IsNullOrEmpty(combo.ValueMember) ? item : TypeDescriptor.GetProperties(item)[combo.ValueMember].GetValue(item);
+                    object value = ItemValue(combo, item);
                     if (Equals(value, text))
                     {
                         // Already a value.
@@ -261,6 +261,36 @@ namespace ServiceConfig.View
                 }
             }
             return chosen;
+        }
+
+        /// <summary>
+        /// .NET's editing combo box starts on the cell's value. Mono's starts on the item that its
+        /// DataSource is at, and commits it when the edit ends, so the cell's item is selected.
+        /// </summary>
+        public static void SelectShownItem(DataGridViewCell cell, Control editingControl)
+        {
+            if (cell is DataGridViewComboBoxCell combo && editingControl is ComboBox box && combo.DataSource is IEnumerable items)
+            {
+                foreach (object item in items)
+                {
+                    if (Equals(ItemValue(combo, item), cell.Value))
+                    {
+                        box.SelectedItem = item;
+                        return;
+                    }
+                }
+            }
+        }
+
+        private static object ItemValue(DataGridViewComboBoxCell combo, object item)
+        {
+            return string.IsNullOrEmpty(combo.ValueMember) ? item : TypeDescriptor.GetProperties(item)[combo.ValueMember].GetValue(item);
+        }
+
+        protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+        {
+            SelectShownItem(CurrentCell, e.Control);
+            base.OnEditingControlShowing(e);
         }
 
         protected override void OnCellValueChanged(DataGridViewCellEventArgs e)

@@ -97,6 +97,42 @@ namespace ServiceConfig.Tests
 			grid.EndEdit();
 		}
 
+		private static void ClickAndLeave(DataGridView grid, int row, int column)
+		{
+			grid.CurrentCell = grid.Rows[row].Cells[column];
+			grid.BeginEdit(true);
+			grid.EndEdit();
+		}
+
+		[Fact]
+		public void AnAchievementChoiceLeftWithoutAChoiceKeepsItsValue()
+		{
+			AchievementEditorView view = Show(new AchievementEditorView());
+			view.SetupProject(project);
+			DataGridView grid = Field<DataGridView>(view, "AchievementGrid");
+			int trophy = grid.Columns["Trophy"].Index;
+
+			Choose(grid, 3, trophy, 1);
+			ClickAndLeave(grid, 1, trophy);
+
+			Assert.Equal(eTrophyGrade.Gold, view.GetAchievements()[1].TrophyGrade);
+		}
+
+		[Fact]
+		public void AnActivityChoiceLeftWithoutAChoiceKeepsItsValue()
+		{
+			project.ActivitySet.SubCategories.Add(new ActivitySubCategory() { ObjectId = "side", Name = TestProjects.Text("side_NAME", "Side Quest", "Quête") });
+			project.ActivitySet.Activities.Add(new Activity() { ObjectId = "duel", Name = TestProjects.Text("duel_NAME", "Duel", "Duel"), SubCategory = "side" });
+			ActivityEditorView view = Show(new ActivityEditorView());
+			view.SetupProject(project);
+			NamedDataGridView table = Field<NamedDataGridView>(view, "Table");
+
+			Choose(table.DataGrid, 0, AcrivityColumns.PS5IMAGE_IDX + 3, 0);
+			ClickAndLeave(table.DataGrid, 1, AcrivityColumns.PS5IMAGE_IDX + 3);
+
+			Assert.Equal("side", view.GetActivities()[1].SubCategory);
+		}
+
 		[Fact]
 		public void SubCategoryChosenInTheActivityGridIsItsId()
 		{
