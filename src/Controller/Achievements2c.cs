@@ -160,10 +160,10 @@ namespace ServiceConfig.Controller
                         Write(string.Format("m_AchievementInfos[{0}].SetProgress(0);", i));
                     }
 
-                    // Names and descriptions are placed between quotes without escaping, so a
-                    // quote character in the text breaks the generated C++.
+                    // Names and descriptions are placed between quotes with their backslashes and
+                    // quotes escaped, so the generated C++ holds the text as it is.
                     Write(string.Format("OUTPUT_ONLY(m_AchievementInfos[{0}].SetData(\"{1}\", ACH_SCORE({2},{3}), \"{4}\", \"{5}\");)",
-                        i, ach.FriendlyName, ach.Score, ach.TrophyScore, ach.UnlockedDescription[Global.ENGLISH], ach.LockedDescription[Global.ENGLISH]));
+                        i, CppText(ach.FriendlyName), ach.Score, ach.TrophyScore, CppText(ach.UnlockedDescription[Global.ENGLISH]), CppText(ach.LockedDescription[Global.ENGLISH])));
 
                     AddWhitespace();
                 }
@@ -191,6 +191,11 @@ namespace ServiceConfig.Controller
 				c.AddException(exc);
 				return View.eTaskResult.Failed;
             }
+        }
+
+        private static string CppText(string text)
+        {
+            return text.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
     }
 }

@@ -110,9 +110,9 @@ namespace ServiceConfig.Controller
                                     Translation trans = new Translation();
 
                                     // A localization whose locale is not in SupportedLanguages
-                                    // gives null here, and reading SocialClub then throws and
-                                    // fails the whole export.
+                                    // gives null here and is left out.
                                     Language lang = project.SupportedLanguages.Find(aa => aa.Code == str.Locale);
+                                    if (lang == null) continue;
                                     trans.locale = lang.SocialClub;
 
                                     // Titles longer than 44 characters are cut to 41 characters
@@ -143,6 +143,7 @@ namespace ServiceConfig.Controller
                                     Translation trans = new Translation();
 
                                     Language lang = project.SupportedLanguages.Find(aa => aa.Code == str.Locale);
+                                    if (lang == null) continue;
                                     trans.locale = lang.SocialClub;
                                     trans.Desc = str.Text;
                                     s.translations.Add(trans);
@@ -162,6 +163,7 @@ namespace ServiceConfig.Controller
                                     Translation trans = new Translation();
 
                                     Language lang = project.SupportedLanguages.Find(aa => aa.Code == str.Locale);
+                                    if (lang == null) continue;
                                     trans.locale = lang.SocialClub;
                                     trans.Desc = str.Text;
                                     s.translations.Add(trans);

@@ -213,6 +213,7 @@ namespace ServiceConfig.Controller
             c.AddMessage("Exporting Gamer Stat Definitions - Writing " + filenameNoExt + ".h");
             // Generated files may be read-only when not checked out, so the flag is cleared before
             // the file is opened for writing.
+            P4.CheckoutFile(changeList, headerPath);
             ClearReadonly(headerPath);
             OpenFile(headerPath);
             WriteSolvitraHeader(filenameNoExt + ".h");
@@ -250,6 +251,7 @@ namespace ServiceConfig.Controller
 
             // WRITE CPP
             c.AddMessage("Exporting Gamer Stat Definitions - Writing " + filenameNoExt + ".cpp");
+            P4.CheckoutFile(changeList, cppPath);
             ClearReadonly(cppPath);
             OpenFile(cppPath);
             WriteSolvitraHeader(filenameNoExt + ".cpp");
@@ -262,7 +264,7 @@ namespace ServiceConfig.Controller
             AddWhitespace();
             Write(string.Format("{0}(net, ggpstatconfig)", project.RageDeclareSubchannelDefine));
             Write("#undef __net_channel");
-            Write("#define __net_channel net_ggpstatconfig)");
+            Write("#define __net_channel net_ggpstatconfig");
             AddWhitespace();
             // Each switch below writes one case per stat in enum order. The three functions must
             // cover the same list as the enum.
@@ -315,7 +317,8 @@ namespace ServiceConfig.Controller
             AddWhitespace();
             CloseFile();
 
-            // The generated files are only added, never checked out, unlike the JSON files.
+            // The generated files are checked out before they are written and then added, as the
+            // JSON files are.
             P4.AddFile(changeList, headerPath);
             P4.AddFile(changeList, cppPath);
 
@@ -340,7 +343,8 @@ namespace ServiceConfig.Controller
 
             // Create JSON
             
-            GgpAchievementDefinition achDef = new GgpAchievementDefinition(project.Achievements.Count - 1);
+            GgpAchievementDefinition achDef = new GgpAchievementDefinition(project.Achievements.FindAll(a => a.IsForGgp()).Count);
+            int ggpIndex = 0;
 
             for (int i = 0; i < project.Achievements.Count; i++)
             {
@@ -395,7 +399,7 @@ namespace ServiceConfig.Controller
                     newAch.icon += Path.GetFileNameWithoutExtension(ach.SCIconPath);
                 }
 
-                achDef.achievements[i - 1] = newAch;
+                achDef.achievements[ggpIndex++] = newAch;
             }
 
             // Null values are left out of the output, so hidden achievements get no locked-text

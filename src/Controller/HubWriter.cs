@@ -131,8 +131,8 @@ namespace ServiceConfig.Controller
                             "<td class=\"confluenceTd\">{8}</td>" +
                             "<td class=\"confluenceTd\">{9}</td>" +
                             "{10}" +
-                            "</tr>", a.Index, a.FriendlyName, WebUtility.HtmlEncode(a.LockedDescription[Global.ENGLISH]), WebUtility.HtmlEncode(a.UnlockedDescription[Global.ENGLISH]),
-                            a.UnlockLimit(), a.Score == 0 ? " highlight-yellow" : "", a.Score, a.TrophyGrade.ToString(), a.Hidden ? "Yes" : "No", a.Goal,
+                            "</tr>", a.Index, WebUtility.HtmlEncode(a.FriendlyName), WebUtility.HtmlEncode(a.LockedDescription[Global.ENGLISH]), WebUtility.HtmlEncode(a.UnlockedDescription[Global.ENGLISH]),
+                            a.UnlockLimit(), a.Score == 0 ? " highlight-yellow" : "", a.Score, a.TrophyGrade.ToString(), a.Hidden ? "Yes" : "No", WebUtility.HtmlEncode(a.Goal?.ToString()),
                             includeImages ? "<td class=\"confluenceTd\"><ac:image ac:width=\"96\"><ri:attachment ri:filename=\"" + imageName + "\" /> </ac:image></td>" : "");
 
                         totalScoreValue += a.Score;

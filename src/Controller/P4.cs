@@ -305,7 +305,7 @@ namespace ServiceConfig.Controller
             using (Process process = Process.Start(new ProcessStartInfo()
             {
                 FileName = "p4.exe",
-                Arguments = String.Format("changes -m1 {0}\\...{1}", path, bHave ? "#have" : ""),
+                Arguments = String.Format("changes -m1 \"{0}\\...{1}\"", path, bHave ? "#have" : ""),
                 RedirectStandardOutput = true,
                 UseShellExecute = false,
                 CreateNoWindow = true,
@@ -390,8 +390,9 @@ namespace ServiceConfig.Controller
         public static void AddAllFilesInFolder(string changelist, string folder, string excludeFilters)
         {
             List<string> FilesToAdd = new List<string>();
-            // Collects every subfolder below folder but not folder itself, so files at the top
-            // level are never added.
+            // Collects folder itself and every subfolder below it, so files at the top level are
+            // added too.
+            FilesToAdd.Add(folder);
             GetAllSubfolders(folder, ref FilesToAdd);
             string[] filters = excludeFilters.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var fltr in filters)

@@ -172,6 +172,7 @@ namespace ServiceConfig.Controller
 				{
 					// The image only confirms the file decodes. The raw file bytes are stored, not
 					// re-encoded pixels.
+					image.Dispose();
 					FileInfo f = new FileInfo(imagePath);
 					if (f.Exists)
 					{

@@ -144,7 +144,7 @@ namespace ServiceConfig.Controller
 
             // Now do .cpp
 
-            string fileNameCpp = fileNameH.Replace(".h", ".cpp");
+            string fileNameCpp = Path.ChangeExtension(fileNameH, ".cpp");
             c.AddMessage("Exporting Presence Util - Adding/Checking out " + fileNameCpp + " in P4");
             P4.CheckoutFile(changelist, fileNameCpp);
 
@@ -470,10 +470,8 @@ namespace ServiceConfig.Controller
             WriteRaw("#if LORVIVIO_XBL");
             Write("void CPresence::SetupXboxEvents()");
             OpenBrace();
-            // The shared counter i keeps counting through both platform loops, so callback numbers
-            // keep going past the set count. Since i was last reset to 0 before
-            // GetSetMemberString, with 3 sets the GDK branch passes 0 to 2 and the XDK branch
-            // passes 3 to 5.
+            // Callback numbers are set indices: i was last reset to 0 before GetSetMemberString
+            // and is reset again for the XDK branch, so with 3 sets each branch passes 0 to 2.
             if (useNewGen)
             {
                 WriteRaw("#if LORVIVIO_GDK");
@@ -486,6 +484,7 @@ namespace ServiceConfig.Controller
                     WriteRaw(string.Format("#endif // defined(EventEnabled{0})", setId.SetName));
                 }
                 WriteRaw("#elif LORVIVIO_XDK");
+                i = 0;
                 foreach (RichPresenceSet setId in project.RichPresenceSets)
                 {
                     WriteRaw(string.Format("#if defined(EventEnabled{0})", setId.SetName));

@@ -83,12 +83,13 @@ namespace ServiceConfig.Controller
                     Write($"[{member.Key}]");
                     // We have to be careful, there are some sets with no English translations, so look for English otherwise keys will not exist
                     string data = member[language.Code];
-                    // The member text uses the same English fallback but is written without the
-                    // brace replacement.
+                    // The member text uses the same English fallback and brace replacement.
                     if (string.IsNullOrEmpty(data))
                     {
                         data = member[Global.ENGLISH];
                     }
+                    data = data.Replace("{", "~");
+                    data = data.Replace("}", "~");
                     Write(data);
                     AddWhitespace(1);
                 }

@@ -189,6 +189,7 @@ namespace ServiceConfig.Controller
         {
             Write($"class {className}"); // FYI: The class declaration does not have a trailing semicolon
             OpenBrace();
+            OpenObjects++;
         }
 
         protected static void EndClass(string className)
@@ -285,7 +286,8 @@ namespace ServiceConfig.Controller
         public static void ScrHeader(string text)
         {
             // Even-length text gets a space added, so an equal run of spaces on each side fills
-            // the 80-column width, e.g. 11 characters give (80-2-11)/2 = 33 spaces per side.
+            // 79 columns, the width of the frame around it, e.g. 11 characters give
+            // (80-2-11)/2 = 33 spaces per side.
             if (text.Length % 2 == 0)
             {
                 text += " ";

@@ -280,6 +280,8 @@ namespace ServiceConfig.Controller
             {
                 resized.Save(file, jpegCodec, encoderParams);
             }
+            encoderParams.Dispose();
+            resized.Dispose();
         }
 
         /// <summary>

@@ -57,10 +57,11 @@ namespace ServiceConfig.Controller
                 return eTaskResult.Failed;
             }
 
+            ZipArchive archive = null;
+            ZipArchive existingArchive = null;
             try
             {
-                ZipArchive archive = ZipFile.OpenRead(project.XboxSxPartnerCenterSourceZip);
-                ZipArchive existingArchive = null;
+                archive = ZipFile.OpenRead(project.XboxSxPartnerCenterSourceZip);
                 string changeList = P4.FindOrCreateChangelist(GetPendingChangelist(project));
                 string tempFolder = Path.Combine(project.XboxSxPartnerCenterFolder, TempFolderName);
                 string destZipFile = Path.Combine(project.XboxSxPartnerCenterFolder, DestZipFileName);
@@ -114,6 +115,11 @@ namespace ServiceConfig.Controller
             {
                 c.AddException(e);
                 return eTaskResult.Failed;
+            }
+            finally
+            {
+                archive?.Dispose();
+                existingArchive?.Dispose();
             }
 
             return result;

@@ -15,7 +15,7 @@ namespace ServiceConfig.Controller
     {
         /// <summary>
         /// The id attribute's prefix picks the string group; the id parameter carries the English
-        /// text. No match returns an empty string.
+        /// text. No match returns null.
         /// </summary>
         static string FindLocalisedString(Model.Project project, Model.Language lang, string id, string category)
         {
@@ -71,7 +71,7 @@ namespace ServiceConfig.Controller
                 }
             }
 
-            return "";
+            return null;
         }
 
         static char[] AltCodeSeperator = {','};
@@ -323,10 +323,10 @@ namespace ServiceConfig.Controller
                                     adding = true;
                                 }
 
-                                // An empty result still overwrites any existing text for that
-                                // locale.
+                                // A string that matches no project string (null) keeps the text
+                                // each locale already has.
                                 string LANG = FindLocalisedString(project, lang.Value, inlineText, id);
-                                if (target.InnerText != LANG)
+                                if (LANG != null && target.InnerText != LANG)
                                 {
                                     target.InnerText = LANG;
                                     stringsModified++;

@@ -79,7 +79,7 @@ namespace ServiceConfig.Model
             builder.AppendFormat("\"{0}\"\r\n", ToVdfValue(Key));
             Indent(builder, indent);
             builder.Append("{\r\n");
-            foreach (Vdf child in Values)
+            foreach (Vdf child in Values ?? new List<Vdf>())
             {
                 child.Write(builder, indent + 1);
             }

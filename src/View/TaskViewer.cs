@@ -90,7 +90,8 @@ namespace ServiceConfig.View
         }
 
         /// <summary>
-        /// Returns at once; the tasks then run one after another on a single background task.
+        /// Returns at once; the tasks then run one after another on a single background task, and
+        /// a failure of that task is shown as an "Export failed" message.
         /// </summary>
         public void Execute(Project project)
         {
@@ -121,7 +122,7 @@ namespace ServiceConfig.View
                     AddMessage("Export completed successfully. Pending Changelist: ");
                 }
                 AddMessage(String.Format("CL#{0} - {1}", clNum, Project2c.GetPendingChangelist(project)));
-            });
+            }).ContinueWith(t => AddMessage("Export failed: " + t.Exception.InnerException.Message), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private void TaskPanel_MouseMove(object sender, MouseEventArgs e)

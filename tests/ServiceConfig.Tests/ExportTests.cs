@@ -121,6 +121,15 @@ namespace ServiceConfig.Tests
 				Assert.Equal(new[] { System.Drawing.Color.DarkGreen, System.Drawing.Color.DarkRed, System.Drawing.Color.DarkGreen }, steps.Select(s => s.TaskSummary.BackColor).ToArray());
 				Assert.Contains("validation failed", Field<RichTextBox>(steps[1], "Messages").Text);
 				Assert.Contains(panel.Controls.OfType<Label>(), l => l.Text.StartsWith("Exported completed but with errors"));
+
+				// A second run finds its steps already run, and says that it failed.
+				viewer.Execute(project);
+				end = DateTime.Now.AddSeconds(10);
+				while (!panel.Controls.OfType<Label>().Any(l => l.Text.StartsWith("Export failed")) && DateTime.Now < end)
+				{
+					Application.DoEvents();
+				}
+				Assert.Contains(panel.Controls.OfType<Label>(), l => l.Text.StartsWith("Export failed"));
 				viewer.Close();
 			}
 			Assert.True(File.Exists(In("trophy/trophy.trp")));
@@ -169,13 +178,17 @@ namespace ServiceConfig.Tests
 			Directory.CreateDirectory(In("xdp"));
 			File.WriteAllText(project.XboxOneStringsPath, "<?xml version=\"1.0\" encoding=\"utf-8\"?><Strings>" +
 				"<LocalizedString id=\"AchievementName_1\"><Value locale=\"en-US\">Achievement 1</Value></LocalizedString>" +
-				"<LocalizedString id=\"LockedDescription_1\"><Value locale=\"en-US\">Do thing 1</Value></LocalizedString></Strings>");
+				"<LocalizedString id=\"LockedDescription_1\"><Value locale=\"en-US\">Do thing 1</Value></LocalizedString>" +
+				"<LocalizedString id=\"AchievementName_9\"><Value locale=\"en-US\">Old name</Value><Value locale=\"fr-FR\">Ancien nom</Value></LocalizedString></Strings>");
 
 			Export(ePlatform.XboxOne);
 
 			string strings = File.ReadAllText(project.XboxOneStringsPath);
 			Assert.Contains("<Value locale=\"fr-FR\">Succès 1</Value>", strings);
 			Assert.Contains("<Value locale=\"fr-FR\">Faire 1</Value>", strings);
+			// A string that is no longer in the project keeps its texts.
+			Assert.Contains("<Value locale=\"en-US\">Old name</Value>", strings);
+			Assert.Contains("<Value locale=\"fr-FR\">Ancien nom</Value>", strings);
 		}
 
 		[Fact]
@@ -254,23 +267,33 @@ namespace ServiceConfig.Tests
 		public void GoogleGamesExportWritesTheAchievementsAndGamerStats()
 		{
 			project.GGPGamerStatsPath = In("code/GgpGamerStats.h");
+			Directory.CreateDirectory(In("code"));
+			File.WriteAllText(project.GGPGamerStatsPath, "");
+			// The first achievement is no platinum trophy, so it is for this platform.
+			project.Achievements[0].TrophyGrade = eTrophyGrade.Gold;
 
 			Export(ePlatform.GoogleGames);
 
 			Assert.Contains("Succès 1", File.ReadAllText(In("data/ggp/fr-FR/achievement_strings.json")));
 			Assert.Contains("Victimes", File.ReadAllText(In("data/ggp/fr-FR/gamer_stat_strings.json")));
 			Assert.Contains("kills", File.ReadAllText(In("code/GgpGamerStats.h")));
+			Assert.Equal(4, Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(In("data/ggp/achievements.json")))["achievements"].Count());
+			// The header was there already, so it is checked out.
+			string changelists = File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("P4_STUB_DIR"), "state.json"));
+			Assert.Matches("GgpGamerStats.h\": {\\s*\"action\": \"edit\"", changelists);
 		}
 
 		[Fact]
 		public void AchievementsCodeListsEveryAchievement()
 		{
 			project.AchievementsConfigPath = In("code/Achievements.xml");
+			project.Achievements[3].LockedDescription["en-US"] = "Win \"Gold\"";
 
 			Generate(Achievements2c.CreateAchievements);
 
 			Assert.Contains("NUM_ACHIEVEMENTS = 4", File.ReadAllText(In("code/Achievements.h")));
 			Assert.Contains("\"Achievement 3\"", File.ReadAllText(In("code/Achievements.cpp")));
+			Assert.Contains("\"Win \\\"Gold\\\"\"", File.ReadAllText(In("code/Achievements.cpp")));
 		}
 
 		[Fact]
@@ -282,6 +305,8 @@ namespace ServiceConfig.Tests
 
 			Assert.Contains("PLAYING_MAP", File.ReadAllText(In("code/PresenceUtil.h")));
 			Assert.Contains("MAP_HILLS", File.ReadAllText(In("code/PresenceUtil.cpp")));
+			// Each Xbox branch registers its callbacks by set index.
+			Assert.Contains("events_durango::SetPresenceCallback(0,", File.ReadAllText(In("code/PresenceUtil.cpp")));
 		}
 
 		[Fact]
@@ -347,6 +372,7 @@ namespace ServiceConfig.Tests
 		{
 			project.HubPageId = ExportFixture.HubPageId.ToString();
 			project.HubExportImages = true;
+			project.Achievements[1].FriendlyName = "Win & Lose";
 
 			eTaskResult result = Pumped(System.Threading.Tasks.Task.Run(() => HubWriter.Execute(project, ExportFixture.HubUser, ExportFixture.HubPassword, control)));
 
@@ -354,6 +380,7 @@ namespace ServiceConfig.Tests
 			string page = File.ReadAllText(Path.Combine(fixture.HubFolder, "pages", ExportFixture.HubPageId + ".json"));
 			Assert.Contains("\"number\": 2", page);
 			Assert.Contains("Do thing 3", page);
+			Assert.Contains("Win &amp; Lose", page);
 			string attachments = Path.Combine(fixture.HubFolder, "attachments", ExportFixture.HubPageId.ToString());
 			Assert.Equal(new[] { "achievement00.png", "achievement01.png", "achievement02.png", "achievement03.png" }, Directory.GetFiles(attachments, "*.title").Select(File.ReadAllText).OrderBy(t => t).ToArray());
 			Assert.Equal(eTaskResult.Failed, Pumped(System.Threading.Tasks.Task.Run(() => HubWriter.Execute(project, ExportFixture.HubUser, "wrong", control))));
