@@ -562,6 +562,8 @@ namespace ServiceConfig.View {
                 if (!string.IsNullOrEmpty(iconPath)) {
                     if (File.Exists(iconPath)) {
                         this.AchievementArt.Icon = Image.FromStream(File.OpenRead(iconPath));
+                    } else {
+                        this.AchievementArt.Icon = null;
                     }
                     this.AchievementArt.IconSizeMode = PictureBoxSizeMode.Zoom;
                 } else {
@@ -575,8 +577,10 @@ namespace ServiceConfig.View {
         }
 
         private void ValidateAchievements() {
-            // Renumbering first makes each Index match its row before the checks run.
+            // Renumbering first makes each Index match its row, and the cells are copied into each
+            // row's achievement, before the checks run.
             this.UpdateAchievementIds();
+            this.GetAchievements();
             List<string> list = new List<string>();
             // The count includes the platinum row, so 9 entries plus platinum pass the minimum of
             // 10.
@@ -819,6 +823,7 @@ namespace ServiceConfig.View {
             }
             achievement.UpdateLocalizationKeys();
             LogController.Log("Adding new achievement " + achievement.FriendlyName);
+            this.Project.Achievements.Add(achievement);
             this.AddRow(achievement);
         }
 
@@ -899,6 +904,9 @@ namespace ServiceConfig.View {
         }
 
         private void DuplicateButton_Click(object sender, EventArgs e) {
+            if (this.AchievementGrid.SelectedRows.Count == 0) {
+                return;
+            }
             if (this.AchievementGrid.SelectedRows[0] is AchievementGridViewRow row) {
                 // After copying the source achievement, its fields are overwritten from the cells,
                 // which may hold edits not yet copied back.
@@ -925,6 +933,7 @@ namespace ServiceConfig.View {
                     achievement.FriendlyName = this.GetString(row.Cells[this.FRIENDLY_COL].Value);
                 }
                 achievement.UpdateLocalizationKeys();
+                this.Project.Achievements.Add(achievement);
                 this.AddRow(achievement);
             }
         }
@@ -1132,14 +1141,15 @@ namespace ServiceConfig.View {
 
         private void AchievementLockedBox_OnValueChanged() {
             string code = ((Language)this.LanguageBox.SelectedItem).Code;
-            // Project.Achievements is indexed by grid row, so its order must match the row order.
-            this.Project.Achievements[this.AchievementGrid.SelectedRows[0].Index].LockedDescription[code] = this.AchievementLockedBox.Text;
+            // The selected row's own achievement takes the text, whatever the order of
+            // Project.Achievements.
+            ((AchievementGridViewRow)this.AchievementGrid.SelectedRows[0]).Achievement.LockedDescription[code] = this.AchievementLockedBox.Text;
             this.GeneralValueChanged();
         }
 
         private void AchievementUnlockedBox_OnValueChanged() {
             string code = ((Language)this.LanguageBox.SelectedItem).Code;
-            this.Project.Achievements[this.AchievementGrid.SelectedRows[0].Index].UnlockedDescription[code] = this.AchievementUnlockedBox.Text;
+            ((AchievementGridViewRow)this.AchievementGrid.SelectedRows[0]).Achievement.UnlockedDescription[code] = this.AchievementUnlockedBox.Text;
             this.GeneralValueChanged();
         }
 
@@ -1223,15 +1233,18 @@ namespace ServiceConfig.View {
                         }
                         Image image = Image.FromFile(openFileDialog.FileName);
                         if (image.Width != 240 || image.Height != 240) {
+                            image.Dispose();
                             MessageBox.Show("PlayStation Trophy Icons must be 240x240");
                             return;
                         }
                         // Only 24-bit RGB and the three 32-bit formats pass, so indexed or palette
                         // images are rejected.
                         if (image.PixelFormat != PixelFormat.Format24bppRgb && image.PixelFormat != PixelFormat.Format32bppArgb && image.PixelFormat != PixelFormat.Format32bppPArgb && image.PixelFormat != PixelFormat.Format32bppRgb) {
+                            image.Dispose();
                             MessageBox.Show("Trophy image must be 240x240, 32bit or 24bit png");
                             return;
                         }
+                        image.Dispose();
                         GameConfigImage gameConfigImage = ImageController.LoadImage(openFileDialog.FileName);
                         if (gameConfigImage != null) {
                             this.AchievementGrid.Rows[row].Cells[col].Value = (object)gameConfigImage.Image;
@@ -1280,9 +1293,11 @@ namespace ServiceConfig.View {
                         Image image = Image.FromFile(openFileDialog.FileName);
                         // The size must be exactly 1920x1080, not just a 16:9 ratio.
                         if (image.Width != 1920 || image.Height != 1080) {
+                            image.Dispose();
                             MessageBox.Show("Achievement art must be 1920x1080px");
                             return;
                         }
+                        image.Dispose();
                         GameConfigImage gameConfigImage = ImageController.LoadImage(openFileDialog.FileName);
                         if (gameConfigImage != null) {
                             this.AchievementGrid.Rows[row].Cells[col].Value = (object)gameConfigImage.Image;
@@ -1307,7 +1322,7 @@ namespace ServiceConfig.View {
                             MessageBox.Show("Social Club Achievement Icons must be under 64,000 bytes");
                             return;
                         }
-                        Image.FromFile(openFileDialog.FileName);
+                        Image.FromFile(openFileDialog.FileName).Dispose();
                         GameConfigImage gameConfigImage = ImageController.LoadImage(openFileDialog.FileName);
                         if (gameConfigImage != null) {
                             this.AchievementGrid.Rows[row].Cells[col].Value = (object)gameConfigImage.Image;

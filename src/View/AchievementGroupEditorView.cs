@@ -478,6 +478,10 @@ namespace ServiceConfig.View
 
       private void Table_OnDuplicate(object sender, EventArgs e)
       {
+         if (Table.DataGrid.SelectedRows.Count == 0)
+         {
+            return;
+         }
          AchievementGroupGridViewRow row = Table.DataGrid.SelectedRows[0] as AchievementGroupGridViewRow;
 
          if (row != null)
@@ -625,7 +629,7 @@ namespace ServiceConfig.View
             }
             else
             {
-               Table.DataGrid.RemoveSelection();
+               Table.DataGrid.Rows.Remove(row);
                UpdateAchievementIds();
             }
          }

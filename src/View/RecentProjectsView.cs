@@ -47,6 +47,7 @@ namespace ServiceConfig.View
                     Size iconSize = new Size(128, 128);
                     // Draws a scaled 128x128 copy of the loaded image for the icon.
                     icon.Icon.Image = new Bitmap(image, iconSize);
+                    image.Dispose();
                     icon.Title.Text = string.Format("{0} ({1})", project.TitleName, project.Branch);
                     icon.Icon.SizeMode = PictureBoxSizeMode.StretchImage;
                     icon.ProjectPath = path;
@@ -86,6 +87,7 @@ namespace ServiceConfig.View
             if (iconControl != null)
             {
                 RecentProjects.Controls.Remove(iconControl);
+                iconControl.Dispose();
             }
 
             // Only the placeholder can be left after this, since it was removed when the first

@@ -179,7 +179,7 @@ namespace ServiceConfig.View
             
             SetMembers.Enabled = true;
             SetMembers.Visible = true;
-            SetMembersHeader.Header = name;
+            SetMembersHeader.Header = name + " Members";
         }
 
         private void HideSetMembers()
@@ -506,7 +506,7 @@ namespace ServiceConfig.View
                     var member = presence.Data as GameConfigString;
                     // If the member has no text for the selected language, the English text is
                     // used instead.
-                    selectedMemberStr = member[((Language)LangaugeSelector.SelectedItem).Code];
+                    selectedMemberStr = member[((Language)LangaugeSelector.SelectedItem)?.Code];
                     if (string.IsNullOrEmpty(selectedMemberStr))
                     {
                         selectedMemberStr = member[Global.ENGLISH];
@@ -703,6 +703,12 @@ namespace ServiceConfig.View
 
         private void OnSetRemoved(PresenceRow sender)
         {
+            // Nothing is removed while an editor form is open.
+            if (BringActiveFormTofront())
+            {
+                return;
+            }
+
             RichPresenceSet set = sender.Data as RichPresenceSet;
 
             // The member list is cleared only when the removed set is the one currently shown.
@@ -727,6 +733,11 @@ namespace ServiceConfig.View
 
         private void OnSetMemberRemoved(PresenceRow sender)
         {
+            if (BringActiveFormTofront())
+            {
+                return;
+            }
+
             GameConfigString member = sender.Data as GameConfigString;
 
             // remove the member from the set

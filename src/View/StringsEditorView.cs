@@ -183,27 +183,33 @@ namespace ServiceConfig.View
 
         private void PasteClipboard()
         {
+            if (Strings.CurrentCell == null)
+            {
+                return;
+            }
             int startRow = Strings.CurrentCell.RowIndex;
             int startColumn = Strings.CurrentCell.ColumnIndex;
 
             // Normalises line breaks first so a CRLF clipboard does not leave a trailing carriage
-            // return on each value.
-            string[] pastedRows = Clipboard.GetText().Replace("\r\n", "\n").Split('\n');
+            // return on each value; the text's closing line breaks end it, so they make no row.
+            string[] pastedRows = Clipboard.GetText().Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
             // Never pastes past the last grid row; no rows are added.
             int iRowCnt = Math.Min(Strings.RowCount - startRow, pastedRows.Length); 
 
-            // The last split element is never pasted; text ending in a line break leaves an empty
-            // final element.
-            for (int i = 0; i < Math.Min(iRowCnt, pastedRows.Length - 1); i++)
+            for (int i = 0; i < iRowCnt; i++)
             {
                 string[] pastedValues = pastedRows[i].Split('\t');
 
-                // Extra tab-separated values beyond the last column are dropped.
+                // Extra tab-separated values beyond the last column are dropped, and read-only
+                // cells (Name, en-US) keep their text.
                 int iColumnCnt = Math.Min(Strings.ColumnCount - startColumn, pastedValues.Length);
 
                 for (int j = 0; j < iColumnCnt; j++)
                 {
-                    Strings[startColumn + j, startRow + i].Value = pastedValues[j];
+                    if (!Strings[startColumn + j, startRow + i].ReadOnly)
+                    {
+                        Strings[startColumn + j, startRow + i].Value = pastedValues[j];
+                    }
                 }
             }
         }

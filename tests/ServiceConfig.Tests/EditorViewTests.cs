@@ -56,6 +56,35 @@ namespace ServiceConfig.Tests
 			Assert.Equal("ACHIEVEMENT_4_TITLE", achievements[4].Title.Key);
 			Assert.Equal(1, achievements[3].Group);
 			Assert.Equal(eTrophyGrade.Gold, achievements[1].TrophyGrade);
+
+			// The new achievement's texts, before and after it is moved up, are its own.
+			DataGridView grid = Field<DataGridView>(view, "AchievementGrid");
+			grid.CurrentCell = grid.Rows[4].Cells[1];
+			Field<NamedTextBox>(view, "AchievementLockedBox").Text = "Win it";
+			Field<Button>(view, "MoveUpButton").PerformClick();
+			Field<NamedTextBox>(view, "AchievementUnlockedBox").Text = "Won it";
+			achievements = view.GetAchievements();
+			Assert.Equal("Win it", achievements[3].LockedDescription["en-US"]);
+			Assert.Equal("Won it", achievements[3].UnlockedDescription["en-US"]);
+			Assert.Equal("Did thing 3", achievements[4].UnlockedDescription["en-US"]);
+
+			// Duplicate with no row selected does nothing.
+			grid.ClearSelection();
+			Field<Button>(view, "DuplicateButton").PerformClick();
+			Assert.Equal(5, grid.Rows.Count);
+		}
+
+		[Fact]
+		public void ValidateReportsTheXboxIdsAsTheGridHasThem()
+		{
+			AchievementEditorView view = Show(new AchievementEditorView());
+			view.SetupProject(project);
+			DataGridView grid = Field<DataGridView>(view, "AchievementGrid");
+
+			Type(grid, grid.Rows[2].Cells[1], "101");
+			string shown = ClosingMessageBoxes(() => Field<Button>(view, "ValidateBtn").PerformClick());
+
+			Assert.Contains("Xbox Id 101 is contained in multiple achievements.", shown);
 		}
 
 		[Fact]
@@ -159,6 +188,11 @@ namespace ServiceConfig.Tests
 			Assert.Equal(new[] { 0, 1, 2 }, groups.Select(g => g.Index).ToArray());
 			Assert.Equal("New group 2", groups[2].FriendlyName);
 			Assert.Same(project.TrophySetName, view.GetTrophySetName());
+
+			// Duplicate with no row selected does nothing.
+			Field<NamedDataGridView>(view, "Table").DataGrid.ClearSelection();
+			ClickTool(Field<NamedDataGridView>(view, "Table"), "DuplicateButton");
+			Assert.Equal(3, view.GetGroups().Count);
 		}
 
 		[Fact]
@@ -202,6 +236,12 @@ namespace ServiceConfig.Tests
 			Assert.Equal("LOCATION", set.SetName);
 			Assert.Equal(new[] { "Harbour" }, set.Members.Select(m => m["en-US"]).ToArray());
 			Assert.Equal(1, members.Rows.Count);
+
+			// While the set's form is open, its member is not removed.
+			ClickCell(sets, "Edit", 0);
+			ClickCell(members, "Remove", 0);
+			Assert.Single(set.Members);
+			Assert.Equal(1, members.Rows.Count);
 		}
 
 		private static void EditMember(RichPresenceEditorView view, SelectionDataGridView members, int row, string text)
@@ -215,16 +255,22 @@ namespace ServiceConfig.Tests
 		[Fact]
 		public void ActivityEditorAddsATaskToTheSelectedActivity()
 		{
+			project.ActivitySet.Activities.Add(new Activity() { ObjectId = "duel", Tasks = null });
 			ActivityEditorView view = Show(new ActivityEditorView());
 			view.SetupProject(project);
 			Select(Field<NamedDataGridView>(view, "Table"), 0);
 
 			Field<Button>(view, "TaskAddBtn").PerformClick();
 
-			var tasks = view.GetActivities().Single().Tasks;
+			var tasks = view.GetActivities()[0].Tasks;
 			Assert.Equal(2, tasks.Count);
 			Assert.Equal("New Task", tasks[1].FriendlyName);
 			Assert.Equal(tasks[1].ObjectId + "_NAME", tasks[1].Name.Key);
+
+			// An activity without a task list gets one with the new task.
+			Select(Field<NamedDataGridView>(view, "Table"), 1);
+			Field<Button>(view, "TaskAddBtn").PerformClick();
+			Assert.Equal("New Task", view.GetActivities()[1].Tasks.Single().FriendlyName);
 		}
 
 		[Fact]
@@ -352,6 +398,14 @@ namespace ServiceConfig.Tests
 
 			Assert.True(saved);
 			Assert.Equal("Éliminations", project.HeroStats[0]["fr-FR"]);
+			Assert.Equal("Kills", project.HeroStats[0]["en-US"]);
+
+			// A pasted line from the Name column on fills the French cell only.
+			grid.CurrentCell = grid.Rows[0].Cells[0];
+			Clipboard.SetText("KILLED\tKilled\tTués");
+			Call(editor, "PasteClipboard");
+			Call(editor, "SaveCB");
+			Assert.Equal("Tués", project.HeroStats[0]["fr-FR"]);
 			Assert.Equal("Kills", project.HeroStats[0]["en-US"]);
 		}
 

@@ -25,19 +25,21 @@ namespace ServiceConfig.Tests
 		}
 
 		/// <summary>
-		/// Runs the action, closing each message box it shows as a user pressing OK would.
+		/// Runs the action, closing each message box it shows as a user pressing OK would, and
+		/// returns the boxes' texts.
 		/// </summary>
-		public static void ClosingMessageBoxes(Action action)
+		public static string ClosingMessageBoxes(Action action)
 		{
-			ChoosingFile(null, action);
+			return ChoosingFile(null, action);
 		}
 
 		/// <summary>
 		/// Runs the action, answering its file dialog with the path as a user typing it and
 		/// pressing Open does, and closing each message box as OK does.
 		/// </summary>
-		public static void ChoosingFile(string path, Action action)
+		public static string ChoosingFile(string path, Action action)
 		{
+			string shown = "";
 			using (Timer timer = new Timer())
 			{
 				timer.Interval = 100;
@@ -53,6 +55,8 @@ namespace ServiceConfig.Tests
 						}
 						if (form.Modal)
 						{
+							// Mono's message box keeps its text in this field.
+							shown += form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form);
 							form.Close();
 							break;
 						}
@@ -61,6 +65,7 @@ namespace ServiceConfig.Tests
 				timer.Start();
 				action();
 			}
+			return shown;
 		}
 
 		public static void ClickTool(ServiceConfig.View.NamedDataGridView table, string button)

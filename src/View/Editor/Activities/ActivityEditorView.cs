@@ -559,9 +559,10 @@ namespace ServiceConfig.View.Editor.Activities
             task.ObjectId = ActivityItem.RandomObjectId("Task");
             task.Name[Global.ENGLISH] = "New Task";
             task.ApplyNameKey();
-            // The task is added to the model and to the grid. ReapplyTasksFromTable then rebuilds
-            // the list from the grid, so the grid order is what is kept.
-            _selectedRow.Data.Tasks.Add(task);
+            // The task is added to the model (when it has a task list) and to the grid.
+            // ReapplyTasksFromTable then rebuilds the list from the grid, so the grid order is
+            // what is kept.
+            _selectedRow.Data.Tasks?.Add(task);
 
             AddTask(task);
             TaskDataGridView.SelectLast();
@@ -686,6 +687,7 @@ namespace ServiceConfig.View.Editor.Activities
             // The row is removed first, so the rebuilt task list leaves it out.
             me.DataGridView.Rows.Remove(me);
             ReapplyTasksFromTable();
+            GeneralValueChanged();
         }
 
         private void SubTaskDataGridView_OnEdit(DataGridViewRow me)
@@ -705,6 +707,7 @@ namespace ServiceConfig.View.Editor.Activities
         {
             me.DataGridView.Rows.Remove(me);
             ReapplySubTasksFromTable();
+            GeneralValueChanged();
         }
 
         private void TaskDataGridView_SelectionChanged(object sender, EventArgs e)
