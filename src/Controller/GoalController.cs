@@ -103,9 +103,8 @@ namespace ServiceConfig.Controller
 					continue;
 
 				XmlElement goalElement = goal as XmlElement;
-				// A goal element without a type attribute throws here, and that fails the whole
-				// file.
-				string goalType = goalElement.Attributes.GetNamedItem( "type" ).Value;
+				// A goal element without a type attribute gives "" and is skipped.
+				string goalType = goalElement.GetAttribute( "type" );
 
 				// Only allow stats goals
 				if ( goalType != "StatsGoal" )
@@ -128,8 +127,8 @@ namespace ServiceConfig.Controller
 					{
 						for ( XmlNode param = node.FirstChild; param != null; param = param.NextSibling )
 						{
-							// Only Int goals
-							if ( param.Attributes[ "type" ].Value != "IntGoalParam" )
+							// Only Int goals; comments and untyped children are skipped
+							if ( !(param is XmlElement) || (param as XmlElement).GetAttribute( "type" ) != "IntGoalParam" )
 								continue;
 							// Only Score params
 							if ( param[ "flags" ].InnerText != "IS_SCORE_PARAM" )
@@ -216,7 +215,7 @@ namespace ServiceConfig.Controller
 				if ( target != null )
 				{
 					// Possibly an integer
-					double value = Double.Parse( target.GetAttribute( "value" ) );
+					double value = Double.Parse( target.GetAttribute( "value" ), System.Globalization.CultureInfo.InvariantCulture );
 					double intPart = Math.Floor( value );
 					if ( value == intPart )
 					{
@@ -225,8 +224,9 @@ namespace ServiceConfig.Controller
 					}
 				}
 
-				// Go deeper
-				return FindTarget( false, node as XmlElement, ref maxProgress );
+				// Go deeper; without a target there, the next scoreParam is tried
+				if ( FindTarget( false, node as XmlElement, ref maxProgress ) )
+					return true;
 			}
 
 			return false;

@@ -28,19 +28,18 @@ namespace ServiceConfig.Controller
             // The check and the add are not atomic, so two threads may both load the same file;
             // GetOrAdd keeps the first and hands it to both, since GetImagePath finds only cached
             // images.
-            if (ImageSet.ContainsKey(filePath))
+            if (ImageSet.TryGetValue(filePath, out GameConfigImage cached))
             {
-                return ImageSet[filePath];
+                return cached;
             }
             else
             {
                 GameConfigImage configImage = new GameConfigImage();
                 configImage.FilePath = filePath;
 
-                using (var bitmapTemp = new FileStream(filePath, FileMode.Open, FileAccess.Read))
-                {
-                    configImage.Image = Image.FromStream(bitmapTemp);
-                }
+                // The image keeps its own stream over the file's bytes, since GDI+ reads from it for
+                // the image's lifetime, and the file stays unlocked.
+                configImage.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(filePath)));
 
                 return ImageSet.GetOrAdd(filePath, configImage);
             }

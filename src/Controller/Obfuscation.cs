@@ -201,6 +201,12 @@ namespace ServiceConfig.Controller
             {
                 bitmap.Save(file, ici, ep);
             }
+            bitmap.Dispose();
+            ep.Dispose();
+            font.Dispose();
+            fillBrushText.Dispose();
+            fillBrushGradient.Dispose();
+            sf.Dispose();
         }
     }
 }

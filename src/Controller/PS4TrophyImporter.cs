@@ -16,10 +16,8 @@ namespace ServiceConfig.Controller
             doc.XmlResolver = null;
             doc.Load(path);
             XmlElement root = (XmlElement)doc.DocumentElement;
-            // Every child is cast to XmlElement. This works because whitespace is dropped under
-            // the default PreserveWhitespace of false, but a comment node between entries would
-            // make the cast throw.
-            for (XmlElement child = (XmlElement)root.FirstChild; child != null; child = (XmlElement)child.NextSibling)
+            // A comment or processing instruction between entries is skipped by its name.
+            for (XmlNode child = root.FirstChild; child != null; child = child.NextSibling)
             {
                 if (child.Name != "file")
                     continue;
@@ -30,11 +28,11 @@ namespace ServiceConfig.Controller
                 // order of file entries matters.
                 if (name.Value == "TROPCONF.SFM")
                 {
-                    ReadTrophyConfig(path, ref project, child);
+                    ReadTrophyConfig(path, ref project, (XmlElement)child);
                 }
                 else if (name.Value.EndsWith(".SFM"))
                 {
-                    ReadLocalisations(ref project, child);
+                    ReadLocalisations(ref project, (XmlElement)child);
                 }
             }
         }
@@ -53,6 +51,10 @@ namespace ServiceConfig.Controller
                 // shorter than seven characters throws.
                 string ps4LangId = name.Value.Substring(5, 2);
                 jalnelinLangId = GetSolvitraLanguageId(ps4LangId);
+                if (jalnelinLangId == null)
+                {
+                    return;
+                }
             }
 
             // First throws if LanguageMap has no entry with this name.
@@ -106,13 +108,15 @@ namespace ServiceConfig.Controller
         }
 
         /// <summary>
-        /// Unlisted codes fall back to English. Several codes also share a name (01 and 18 both
-        /// give English), so a later file overwrites an earlier one's strings for that language.
+        /// Unlisted codes give null, and their file is skipped. Several codes share a name (01 and
+        /// 18 both give English), so a later file overwrites an earlier one's strings for that
+        /// language.
         /// </summary>
         private static string GetSolvitraLanguageId(string ps4LangId)
         {
             switch (ps4LangId)
             {
+                case "00": return "Japanese";
                 case "01": return "English";
                 case "02": return "French";
                 case "03": return "Spanish";
@@ -130,7 +134,7 @@ namespace ServiceConfig.Controller
                 case "22": return "French";
             }
 
-            return "English";
+            return null;
         }
 
         /// <summary>

@@ -84,12 +84,6 @@ namespace ServiceConfig.Controller
                     }
                 }
 
-                // Only the first trophySet entry is read. An empty array throws and is reported
-                // through the catch below.
-                project.TrophySetName = root.entities.trophySet[0].metadata.name.ToGameConfigString(project.SupportedLanguages);
-                project.PS5.TrophySetVersion = root.entities.trophySet[0].metadata.trophySetVersion;
-                project.PS5.CommunicationId = root.contextId;
-
                 List<Achievement> achs = new List<Achievement>();
                 List<AchievementGroup> groups = new List<AchievementGroup>();
 
@@ -145,7 +139,12 @@ namespace ServiceConfig.Controller
                 }
 
                 // The project is changed only after every trophy converts. Any exception leaves
-                // the existing groups and achievements untouched.
+                // the existing set, groups and achievements untouched.
+                // Only the first trophySet entry is read. An empty array throws and is reported
+                // through the catch below.
+                project.TrophySetName = root.entities.trophySet[0].metadata.name.ToGameConfigString(project.SupportedLanguages);
+                project.PS5.TrophySetVersion = root.entities.trophySet[0].metadata.trophySetVersion;
+                project.PS5.CommunicationId = root.contextId;
                 project.AchievementGroups = groups;
                 project.Achievements = achs;
 

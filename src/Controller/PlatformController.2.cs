@@ -74,7 +74,7 @@ namespace ServiceConfig.Controller
 					return false;
 				}
 			}
-			else if (!Regex.IsMatch(project.PS4TrophyVersion, @"[0-9][0-9]\.[0-9][0-9]"))
+			else if (!Regex.IsMatch(project.PS4TrophyVersion, @"^[0-9][0-9]\.[0-9][0-9]$"))
 			{
 				err = "Trophy Version must be ##.##";
 				return false;
@@ -536,7 +536,7 @@ namespace ServiceConfig.Controller
 					string newPath = folderPath + @"\mechanic" + name + ".png";
 					string actualSave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newPath : ogTrophyPath;
 					Obfuscation.CreatePlaceholderImage(
-						PlatformControllerPS5.PlaceholderActor, name + " placeholder", actualSave);
+						PlatformControllerPS5.PlaceholderMechanic, name + " placeholder", actualSave);
 
 					item.PS5ImagePath = actualSave;
 				}
@@ -555,7 +555,7 @@ namespace ServiceConfig.Controller
 					string ogInfoPath = item.PS5ImagePath;
 					if (replaceExisting || string.IsNullOrEmpty(ogInfoPath))
 					{
-						string newPath = folderPath + @"\map" + name + ".png";
+						string newPath = folderPath + @"\zone" + name + ".png";
 						string actualSave = string.IsNullOrEmpty(ogInfoPath) || replaceExisting ? newPath : ogInfoPath;
 						Obfuscation.CreatePlaceholderImage(
 							PlatformControllerPS5.PlaceholderZone, name + " placeholder", actualSave);
@@ -568,7 +568,7 @@ namespace ServiceConfig.Controller
 					string ogMapPath = item.PS5MapImagePath;
 					if (replaceExisting || string.IsNullOrEmpty(ogMapPath))
 					{
-						string newPath = folderPath + @"\zone" + name + ".png";
+						string newPath = folderPath + @"\map" + name + ".png";
 						string actualSave = string.IsNullOrEmpty(ogMapPath) || replaceExisting ? newPath : ogMapPath;
 						Obfuscation.CreatePlaceholderImage(
 							PlatformControllerPS5.PlaceholderZoneMap, name + " placeholder", actualSave);

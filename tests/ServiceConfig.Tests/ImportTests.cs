@@ -42,6 +42,8 @@ namespace ServiceConfig.Tests
 			string trx = Path.Combine(folder, "trophdef.trx");
 			project.PS4TrophyVersion = "01.00";
 			project.PS4CommunicationsId = "NPWR12345_00";
+			project.SupportedLanguages.Add(Global.LanguageByCode["ja-JP"]);
+			project.Achievements[2].Title["ja-JP"] = "実績 2";
 			PlatformControllerPS4.CreatePlaceholderTrophyImages(project, folder, false);
 			PS4TrophyWriter.ExportTrophyDefinition(project, trx, control, "", false);
 			Project imported = Empty();
@@ -50,6 +52,8 @@ namespace ServiceConfig.Tests
 
 			Assert.Equal(new[] { eTrophyGrade.Platinum, eTrophyGrade.Gold, eTrophyGrade.Bronze, eTrophyGrade.Bronze }, imported.Achievements.Select(a => a.TrophyGrade).ToArray());
 			Assert.Equal("Succès 2", imported.Achievements[2].Title["fr-FR"]);
+			Assert.Equal("実績 2", imported.Achievements[2].Title["ja-JP"]);
+			Assert.Equal("Achievement 2", imported.Achievements[2].Title["en-US"]);
 			Assert.Equal("Do thing 2", imported.Achievements[2].UnlockedDescription["en-US"]);
 			Assert.True(imported.Achievements[2].Hidden);
 			Assert.Equal(Path.Combine(folder, "TROP002.PNG"), imported.Achievements[2].PS4IconPath);
