@@ -331,6 +331,8 @@ namespace ServiceConfig.Tests
 			view.SetupProject(project);
 			NamedDataGridView table = Field<NamedDataGridView>(view, "ZoneTable");
 			Select(table, 0);
+			// A click on the Zone Image header, as .NET raises it (Mono raises only the header's own event).
+			Call(view, "ZoneTable_OnCellMouseClick", table, new DataGridViewCellMouseEventArgs(AcrivityColumns.PS5IMAGE_IDX, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
 
 			ClickTool(table, "DuplicateButton");
 

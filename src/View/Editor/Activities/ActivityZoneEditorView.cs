@@ -185,6 +185,8 @@ namespace ServiceConfig.View.Editor.Activities
         }
         private void ZoneTable_OnCellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
+            if (e.RowIndex == -1) return;
+
             var row = ZoneTable.DataGrid.Rows[e.RowIndex] as ActivityZoneRow;
             if (e.ColumnIndex == AcrivityColumns.PS5IMAGE_IDX)
             {
