@@ -52,7 +52,7 @@ namespace ServiceConfig.Controller
         public static int HashObjectIdToInt(string objectId)
         {
             // The unsigned hash is cast to int, so values above int.MaxValue become negative.
-            return ((int)HashLiteral.ComputeHash(objectId.ToLower(), 0));
+            return (int)HashLiteral.ComputeHash(objectId.ToLower(), 0);
         }
 
         public static PS5LocString GetLocString(GameConfigString text, string objectId, string suffix, Project project)
@@ -145,7 +145,7 @@ namespace ServiceConfig.Controller
 
         public static void CreatePlaceholderImage(PlaceholderImageMeta meta, string text, string path)
         {
-            RectangleF rect = RectangleF.FromLTRB(0.0f, 0.0f, (float)meta.Width, (float)meta.Height);
+            RectangleF rect = RectangleF.FromLTRB(0.0f, 0.0f, meta.Width, meta.Height);
 
             // Text alignment options
             StringFormat sf = new StringFormat(StringFormat.GenericDefault);
@@ -162,7 +162,7 @@ namespace ServiceConfig.Controller
             // The gradient runs left to right across the vertical middle, from the fill colour to
             // black.
             PointF gradientStart = new PointF(0.0f, meta.Height / 2);
-            PointF gradientEnd = new PointF((float)meta.Width, meta.Height / 2);
+            PointF gradientEnd = new PointF(meta.Width, meta.Height / 2);
             Color baseColor = Color.Black;
 
             // Gradient brush for the fill

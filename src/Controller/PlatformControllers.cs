@@ -159,7 +159,7 @@ namespace ServiceConfig.Controller
 				string ogTrophySetPath = project.PS4TrophyIconPath;
 				if (replaceExisting || string.IsNullOrEmpty(ogTrophySetPath))
 				{
-					string name = string.Format("trpset");
+					string name = "trpset";
 
 					string newTrophySetSave = folderPath + @"\" + name + ".png";
 					string actualTrophySetSave = string.IsNullOrEmpty(ogTrophySetPath) || replaceExisting ? newTrophySetSave : ogTrophySetPath;
@@ -462,8 +462,8 @@ namespace ServiceConfig.Controller
 			// never gets a placeholder, even when replaceExisting is set.
 			foreach (var ag in project.AchievementGroups)
 			{
-				string ogTrophyPath = ag.PS5ImagePath;
-				if (replaceExisting || string.IsNullOrEmpty(ogTrophyPath))
+				string ogGroupPath = ag.PS5ImagePath;
+				if (replaceExisting || string.IsNullOrEmpty(ogGroupPath))
 				{
 					if (ag.Index == AchievementGroup.BASE_GROUP_INDEX)
 					{
@@ -474,12 +474,12 @@ namespace ServiceConfig.Controller
 					// "trp001" trophy files in the same folder.
 					string name = string.Format("trpgrp{0:D3}", ag.Index);
 
-					string newTrophySave = folderPath + @"\" + name + ".png";
-					string actualTrophySave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newTrophySave : ogTrophyPath;
+					string newGroupSave = folderPath + @"\" + name + ".png";
+					string actualGroupSave = string.IsNullOrEmpty(ogGroupPath) || replaceExisting ? newGroupSave : ogGroupPath;
 					Obfuscation.CreatePlaceholderImage(
-						PlatformControllerPS5.PlaceholderTrophy, name + " placeholder", actualTrophySave);
+						PlatformControllerPS5.PlaceholderTrophy, name + " placeholder", actualGroupSave);
 
-					ag.PS5ImagePath = actualTrophySave;
+					ag.PS5ImagePath = actualGroupSave;
 				}
 			}
 
@@ -490,7 +490,7 @@ namespace ServiceConfig.Controller
 				string ogTrophySetPath = project.PS5.TrophySetImagePath;
 				if (replaceExisting || string.IsNullOrEmpty(ogTrophySetPath))
 				{
-					string name = string.Format("trpset");
+					string name = "trpset";
 
 					string newTrophySetSave = folderPath + @"\" + name + ".png";
 					string actualTrophySetSave = string.IsNullOrEmpty(ogTrophySetPath) || replaceExisting ? newTrophySetSave : ogTrophySetPath;
@@ -506,16 +506,16 @@ namespace ServiceConfig.Controller
 		{
 			foreach (var item in project.ActivitySet.Actors)
 			{
-				string ogTrophyPath = item.PS5ImagePath;
-				if (replaceExisting || string.IsNullOrEmpty(ogTrophyPath))
+				string ogImagePath = item.PS5ImagePath;
+				if (replaceExisting || string.IsNullOrEmpty(ogImagePath))
 				{
 					// File names come straight from ObjectId, so the placeholder depends on ids
 					// that are usable in a file name. Ids that are not unique would overwrite each
 					// other's files.
-					string name = string.Format("{0}", item.ObjectId);
+					string name = item.ObjectId;
 
 					string newPath = folderPath + @"\actor" + name + ".png";
-					string actualSave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newPath : ogTrophyPath;
+					string actualSave = string.IsNullOrEmpty(ogImagePath) || replaceExisting ? newPath : ogImagePath;
 					Obfuscation.CreatePlaceholderImage(
 						PlatformControllerPS5.PlaceholderActor, name + " placeholder", actualSave);
 
@@ -528,13 +528,13 @@ namespace ServiceConfig.Controller
 		{
 			foreach (var item in project.ActivitySet.Mechanics)
 			{
-				string ogTrophyPath = item.PS5ImagePath;
-				if (replaceExisting || string.IsNullOrEmpty(ogTrophyPath))
+				string ogImagePath = item.PS5ImagePath;
+				if (replaceExisting || string.IsNullOrEmpty(ogImagePath))
 				{
-					string name = string.Format("{0}", item.ObjectId);
+					string name = item.ObjectId;
 
 					string newPath = folderPath + @"\mechanic" + name + ".png";
-					string actualSave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newPath : ogTrophyPath;
+					string actualSave = string.IsNullOrEmpty(ogImagePath) || replaceExisting ? newPath : ogImagePath;
 					Obfuscation.CreatePlaceholderImage(
 						PlatformControllerPS5.PlaceholderMechanic, name + " placeholder", actualSave);
 
@@ -549,7 +549,7 @@ namespace ServiceConfig.Controller
 			{
 				// The name is built once per zone and shared by both of its images, which differ
 				// only by prefix.
-				string name = string.Format("{0}", item.ObjectId);
+				string name = item.ObjectId;
 
 				{
 					string ogInfoPath = item.PS5ImagePath;
@@ -585,14 +585,14 @@ namespace ServiceConfig.Controller
 			{
 				// The card and large images are filled separately, so an activity can end up with
 				// one placeholder and one real image.
-				string name = string.Format("{0}", item.ObjectId);
+				string name = item.ObjectId;
 
 				{
-					string ogInfoPath = item.PS5ImagePath;
-					if (replaceExisting || string.IsNullOrEmpty(ogInfoPath))
+					string ogCardPath = item.PS5ImagePath;
+					if (replaceExisting || string.IsNullOrEmpty(ogCardPath))
 					{
 						string newPath = folderPath + @"\activitycard" + name + ".png";
-						string actualSave = string.IsNullOrEmpty(ogInfoPath) || replaceExisting ? newPath : ogInfoPath;
+						string actualSave = string.IsNullOrEmpty(ogCardPath) || replaceExisting ? newPath : ogCardPath;
 						Obfuscation.CreatePlaceholderImage(
 							PlatformControllerPS5.PlaceholderActivityCard, name + " placeholder", actualSave);
 
@@ -601,11 +601,11 @@ namespace ServiceConfig.Controller
 				}
 
 				{
-					string ogMapPath = item.PS5LargeImagePath;
-					if (replaceExisting || string.IsNullOrEmpty(ogMapPath))
+					string ogLargePath = item.PS5LargeImagePath;
+					if (replaceExisting || string.IsNullOrEmpty(ogLargePath))
 					{
 						string newPath = folderPath + @"\activity" + name + ".png";
-						string actualSave = string.IsNullOrEmpty(ogMapPath) || replaceExisting ? newPath : ogMapPath;
+						string actualSave = string.IsNullOrEmpty(ogLargePath) || replaceExisting ? newPath : ogLargePath;
 						Obfuscation.CreatePlaceholderImage(
 							PlatformControllerPS5.PlaceholderActivityLarge, name + " placeholder", actualSave);
 
@@ -662,19 +662,19 @@ namespace ServiceConfig.Controller
 		{
 			foreach (Achievement ach in project.Achievements)
 			{
-				string ogTrophyPath = ach.SCIconPath;
-				if (replaceExisting || string.IsNullOrEmpty(ogTrophyPath))
+				string ogIconPath = ach.SCIconPath;
+				if (replaceExisting || string.IsNullOrEmpty(ogIconPath))
 				{
 					// Social Club placeholders use the "ach" prefix with a three-digit padded
 					// index, so index 12 gives "ach012".
 					string name = string.Format("ach{0:D3}", ach.Index);
 
-					string newTrophySave = folderPath + @"\" + name + ".png";
-					string actualTrophySave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newTrophySave : ogTrophyPath;
+					string newIconSave = folderPath + @"\" + name + ".png";
+					string actualIconSave = string.IsNullOrEmpty(ogIconPath) || replaceExisting ? newIconSave : ogIconPath;
 					Obfuscation.CreatePlaceholderImage(
-						PlaceholderAchievement, name + " placeholder", actualTrophySave);
+						PlaceholderAchievement, name + " placeholder", actualIconSave);
 
-					ach.SCIconPath = actualTrophySave;
+					ach.SCIconPath = actualIconSave;
 				}
 			}
 
@@ -756,19 +756,19 @@ namespace ServiceConfig.Controller
 		{
 			foreach (Achievement ach in project.Achievements)
 			{
-				string ogTrophyPath = ach.XB1IconPath;
-				if (replaceExisting || string.IsNullOrEmpty(ogTrophyPath))
+				string ogIconPath = ach.XB1IconPath;
+				if (replaceExisting || string.IsNullOrEmpty(ogIconPath))
 				{
 					// These names match the Social Club ones, for example "ach012". The same
 					// folder for both platforms makes them share files.
 					string name = string.Format("ach{0:D3}", ach.Index);
 
-					string newTrophySave = folderPath + @"\" + name + ".png";
-					string actualTrophySave = string.IsNullOrEmpty(ogTrophyPath) || replaceExisting ? newTrophySave : ogTrophyPath;
+					string newIconSave = folderPath + @"\" + name + ".png";
+					string actualIconSave = string.IsNullOrEmpty(ogIconPath) || replaceExisting ? newIconSave : ogIconPath;
 					Obfuscation.CreatePlaceholderImage(
-						PlaceholderAchievement, name + " placeholder", actualTrophySave);
+						PlaceholderAchievement, name + " placeholder", actualIconSave);
 
-					ach.XB1IconPath = actualTrophySave;
+					ach.XB1IconPath = actualIconSave;
 				}
 			}
 		}
