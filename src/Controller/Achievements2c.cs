@@ -84,7 +84,7 @@ namespace ServiceConfig.Controller
                 ClearReadonly(achFilePathCpp);
                 OpenFile(achFilePathCpp);
 				WriteSolvitraHeader("Achievements.cpp");
-                WriteDoNoEditWarning("Achievements2c");
+                WriteDoNotEditWarning("Achievements2c");
 
                 WriteInclude("Achievements.h");
                 AddWhitespace();

@@ -79,7 +79,7 @@ namespace ServiceConfig.Controller
                 achievements.achievements = new List<ServiceConfig.Model.Xlast.Achievement>();
                 // The next free id comes from the project rather than from the count of exported
                 // achievements, so ids stay stable when achievements are filtered out.
-                achievements.nextId = (project.NextAchievementId).ToString();
+                achievements.nextId = project.NextAchievementId.ToString();
 
                 var strings = game.LocalizedStrings;
                 strings.Locales = new List<SupportedLocale>();
@@ -173,7 +173,7 @@ namespace ServiceConfig.Controller
                         }
 
                         ServiceConfig.Model.Xlast.Achievement ach = new ServiceConfig.Model.Xlast.Achievement();
-                        ach.id = (a.Index).ToString();
+                        ach.id = a.Index.ToString();
                         // The "00" format gives a two-digit name, so index 3 becomes ACH03. The
                         // icon file name is built the same way and must match the file copied into
                         // the zip.
@@ -185,15 +185,15 @@ namespace ServiceConfig.Controller
                         // Hidden achievements do not show their locked text.
                         ach.showUnachieved = a.Hidden ? "false" : "true";
                         ach.achievementType = "Completion";
-                        ach.cred = (a.Score).ToString();
+                        ach.cred = a.Score.ToString();
                         // The image id equals the achievement id, so each achievement points at
                         // the image entry added just below.
-                        ach.imageId = (a.Index).ToString();
+                        ach.imageId = a.Index.ToString();
 
                         achievements.achievements.Add(ach);
 
                         Image image = new Image();
-                        image.id = (a.Index).ToString();
+                        image.id = a.Index.ToString();
                         image.friendlyName = "ACH" + a.Index.ToString("00");
                         image.Path = new ServiceConfig.Model.Xlast.Path();
                         image.Path.path = "Achievement" + a.Index.ToString("00") + ".png";

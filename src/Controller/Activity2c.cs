@@ -72,13 +72,13 @@ namespace ServiceConfig.Controller
             // Write constants
             {
                 // Counts every task plus its subtasks. Two activities with tasks having 2 and 0
-                // subtasks give a = (1+2) + (1+0) = 4.
-                int a = 0;
+                // subtasks give numTasksAndSubTasks = (1+2) + (1+0) = 4.
+                int numTasksAndSubTasks = 0;
                 foreach (var item in project.ActivitySet.Activities)
                 {
                     foreach (var task in item.Tasks)
                     {
-                        a += 1 + task.SubTasks.Count;
+                        numTasksAndSubTasks += 1 + task.SubTasks.Count;
                     }
                 }
 
@@ -89,8 +89,9 @@ namespace ServiceConfig.Controller
                 Write("static const unsigned MECHANICS_COUNT = " + (project.ActivitySet.Mechanics.Count + 1) + ";");
                 Write("static const unsigned ACTIVITIES_COUNT = " + (project.ActivitySet.Activities.Count + 1) + ";");
                 // The combined table holds the empty entry, then the activities, then every task
-                // and subtask. With 2 activities and a = 4 the result is 4 + 2 + 1 = 7.
-                Write("static const unsigned ACTIVITIES_TASKS_AND_SUBTASKS_COUNT = " + (a + project.ActivitySet.Activities.Count + 1) + ";");
+                // and subtask. With 2 activities and numTasksAndSubTasks = 4 the result is
+                // 4 + 2 + 1 = 7.
+                Write("static const unsigned ACTIVITIES_TASKS_AND_SUBTASKS_COUNT = " + (numTasksAndSubTasks + project.ActivitySet.Activities.Count + 1) + ";");
 
                 AddWhitespace();
                 Comment("Index 0 contains the invalid element. So an empty string");
@@ -208,7 +209,7 @@ namespace ServiceConfig.Controller
             // The .cpp file starts with its own banner and do-not-edit warning instead of the
             // include guard used for the header.
             WriteSolvitraHeader(Path.GetFileName(path));
-            WriteDoNoEditWarning("Activity2c");
+            WriteDoNotEditWarning("Activity2c");
             WriteInclude(Path.GetFileNameWithoutExtension(path) + ".h");
             AddWhitespace();
 
@@ -240,7 +241,7 @@ namespace ServiceConfig.Controller
             int numTasks = 0;
             // The last task found overall is remembered so that its final entry in the table gets
             // no trailing comma.
-            object lastTask = null;
+            ActivityTask lastTask = null;
             foreach (Activity activity in project.ActivitySet.Activities)
             {
                 foreach (ActivityTask task in activity.Tasks)
@@ -276,12 +277,12 @@ namespace ServiceConfig.Controller
                             // A task's entry ends the list only if it is the last task and has no
                             // subtasks; if it has subtasks, its last subtask ends the list
                             // instead.
-                            Write("\"" + task.ObjectId + "\"" + (((object)task == lastTask && task.SubTasks.Count == 0) ? "" : ","));
+                            Write("\"" + task.ObjectId + "\"" + ((task == lastTask && task.SubTasks.Count == 0) ? "" : ","));
                             int numSubTasks = 0;
                             foreach (var sub in task.SubTasks)
                             {
                                 numSubTasks++;
-                                Write("\"" + sub.ObjectId + "\"" + (((object)task == lastTask && numSubTasks == task.SubTasks.Count) ? "" : ","));
+                                Write("\"" + sub.ObjectId + "\"" + ((task == lastTask && numSubTasks == task.SubTasks.Count) ? "" : ","));
                             }
                         }
                     }

@@ -19,8 +19,8 @@ namespace ServiceConfig.Controller
 		{
 			// The file name without extension becomes the wrapper class name when string ids are
 			// used.
-			string s = project.ActivityCSharpPath;
-			string csname = Path.GetFileNameWithoutExtension( s );
+			string path = project.ActivityCSharpPath;
+			string csname = Path.GetFileNameWithoutExtension( path );
 
 			c.AddMessage( "Exporting Activity C# script - Finding ServiceConfig changelist in P4" );
 			// Every export in this tool shares one pending changelist, found or created from the
@@ -28,26 +28,26 @@ namespace ServiceConfig.Controller
 			string changelist = P4.FindOrCreateChangelist( GetPendingChangelist( project ) );
 
 			// activities_shared.cs file
-			c.AddMessage( "Exporting Activity C# script - Adding/Checking out " + s + " in P4" );
+			c.AddMessage( "Exporting Activity C# script - Adding/Checking out " + path + " in P4" );
 			// An unmapped file cannot be checked out or added, so the export stops before anything
 			// is written.
-			if ( !P4.IsFileMapped( s ) )
+			if ( !P4.IsFileMapped( path ) )
 			{
-				c.AddError( "File \"" + s + "\" is not mapped to workspace." );
+				c.AddError( "File \"" + path + "\" is not mapped to workspace." );
 				return eTaskResult.Failed;
 			}
-			P4.CheckoutFile( changelist, s );
+			P4.CheckoutFile( changelist, path );
 
 			c.AddMessage( "Exporting Activity C# script - Writing enums..." );
 
 			// Clear readonly attribute, if set
-			ClearReadonly( s );
+			ClearReadonly( path );
 
 			// Write, Comment and TabIndex all act on the file opened here until CloseFile.
-			OpenFile( s );
+			OpenFile( path );
 
 			Comment( "" );
-			WriteDoNoEditWarning( "Activity2cs" );
+			WriteDoNotEditWarning( "Activity2cs" );
 			Comment( "" );
 
 			Comment( "Activity enum values" );
@@ -92,9 +92,9 @@ namespace ServiceConfig.Controller
 
 				WriteActivityItemsStart( project, "ActivityZone" );
 				var i = 0;
-				foreach ( ActivityZone actor in project.ActivitySet.Zones )
+				foreach ( ActivityZone zone in project.ActivitySet.Zones )
 				{
-					WriteActivityItem( project, actor, i == ( project.ActivitySet.Zones.Count - 1 ) );
+					WriteActivityItem( project, zone, i == ( project.ActivitySet.Zones.Count - 1 ) );
 					i++;
 				}
 				WriteActivityItemsEnd( project );
@@ -208,7 +208,7 @@ namespace ServiceConfig.Controller
 			CloseFile();
 
 			// Mark file for add
-			P4.AddFile( changelist, s );
+			P4.AddFile( changelist, path );
 
 			c.AddMessage( "Success" );
 			return eTaskResult.Success;

@@ -255,7 +255,7 @@ namespace ServiceConfig.Controller
             ClearReadonly(cppPath);
             OpenFile(cppPath);
             WriteSolvitraHeader(filenameNoExt + ".cpp");
-            WriteDoNoEditWarning("GgpWriter");
+            WriteDoNotEditWarning("GgpWriter");
             Write("#if LORVIVIO_LINUX");
             AddWhitespace();
             WriteInclude(filenameNoExt + ".h");

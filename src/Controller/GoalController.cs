@@ -159,22 +159,22 @@ namespace ServiceConfig.Controller
 		#region Loads Challenges format
 		private static bool LoadChallenges( XmlElement root )
 		{
-			for ( XmlNode goal2 = root.FirstChild; goal2 != null; goal2 = goal2.NextSibling )
+			for ( XmlNode item = root.FirstChild; item != null; item = item.NextSibling )
 			{
-				if ( (goal2 is XmlElement) == false )
+				if ( (item is XmlElement) == false )
 					continue;
-				if ( goal2.Name != "Item" )
+				if ( item.Name != "Item" )
 					continue;
 
 				Goal g = new Goal();
 
 				// Name is ID
-				g.Name = goal2[ "id" ].InnerText;
+				g.Name = item[ "id" ].InnerText;
 
 				Int32 maxProgress = 0;
 
 				// If no whole-number target is found, MaxProgress keeps the default from Goal.
-				if ( FindTarget( true, goal2 as XmlElement, ref maxProgress ) )
+				if ( FindTarget( true, item as XmlElement, ref maxProgress ) )
 				{
 					g.MaxProgress = maxProgress;
 				}

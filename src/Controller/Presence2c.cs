@@ -75,9 +75,9 @@ namespace ServiceConfig.Controller
             // Set IDs are numbered by list order in the same way; SET_COUNT also serves as the "no
             // set" value in GetSetByTokenIndex.
             i = 0;
-            foreach (RichPresenceSet setId in project.RichPresenceSets)
+            foreach (RichPresenceSet presenceSet in project.RichPresenceSets)
             {
-                Write(string.Format("{0} = {1}, // {2}", setId.SetName, i, setId.SetDescription));
+                Write(string.Format("{0} = {1}, // {2}", presenceSet.SetName, i, presenceSet.SetDescription));
                 ++i;
             }
             Write(string.Format("SET_COUNT = {0}", i));
@@ -157,7 +157,7 @@ namespace ServiceConfig.Controller
             bool useNewGen = string.IsNullOrEmpty(project.RichPresenceCSharpPath);
 
             WriteSolvitraHeader("presenceutil.cpp"); // The file is called PresenceUtil.cpp
-            WriteDoNoEditWarning("Presence2c");
+            WriteDoNotEditWarning("Presence2c");
 
             WriteInclude("presenceutil.h");
             AddWhitespace(1);
@@ -250,10 +250,10 @@ namespace ServiceConfig.Controller
             Write("switch(setId)");
             OpenBrace();
             i = 0;
-            foreach (RichPresenceSet setId in project.RichPresenceSets)
+            foreach (RichPresenceSet presenceSet in project.RichPresenceSets)
             {
-                Write(string.Format("case {0}: // {1}", setId.SetName, setId.SetDescription));
-                Write(string.Format("   return \"{0}\";", setId.SetName));
+                Write(string.Format("case {0}: // {1}", presenceSet.SetName, presenceSet.SetDescription));
+                Write(string.Format("   return \"{0}\";", presenceSet.SetName));
                 ++i;
             }
             Write("default:");
@@ -313,11 +313,11 @@ namespace ServiceConfig.Controller
                         // setIdx is used only in the generated comment. If no set has the token's
                         // name, it ends equal to the set count and the description stays empty.
                         int setIdx = 0;
-                        foreach (RichPresenceSet setId in project.RichPresenceSets)
+                        foreach (RichPresenceSet presenceSet in project.RichPresenceSets)
                         {
-                            if ( setId.SetName == token )
+                            if ( presenceSet.SetName == token )
                             {
-                                setDescription = setId.SetDescription;
+                                setDescription = presenceSet.SetDescription;
                                 break;
                             }
                             ++setIdx;
@@ -333,11 +333,11 @@ namespace ServiceConfig.Controller
                             string token = presenceString.Tokens[j];
                             string setDescription = "";
                             int setIdx = 0;
-                            foreach (RichPresenceSet setId in project.RichPresenceSets)
+                            foreach (RichPresenceSet presenceSet in project.RichPresenceSets)
                             {
-                                if (setId.SetName == token)
+                                if (presenceSet.SetName == token)
                                 {
-                                    setDescription = setId.SetDescription;
+                                    setDescription = presenceSet.SetDescription;
                                     break;
                                 }
                                 ++setIdx;
@@ -475,31 +475,31 @@ namespace ServiceConfig.Controller
             if (useNewGen)
             {
                 WriteRaw("#if LORVIVIO_GDK");
-                foreach (RichPresenceSet setId in project.RichPresenceSets)
+                foreach (RichPresenceSet presenceSet in project.RichPresenceSets)
                 {
                     // Each callback is registered only when its EventEnabled<Set> macro is
                     // defined.
-                    WriteRaw(string.Format("#if defined(EventEnabled{0})", setId.SetName));
-                    Write(string.Format("{0}::SetPresenceCallback({1}, MakeFunctorRet(&EventWrite{2}));", "events_gdk", i++, setId.SetName));
-                    WriteRaw(string.Format("#endif // defined(EventEnabled{0})", setId.SetName));
+                    WriteRaw(string.Format("#if defined(EventEnabled{0})", presenceSet.SetName));
+                    Write(string.Format("{0}::SetPresenceCallback({1}, MakeFunctorRet(&EventWrite{2}));", "events_gdk", i++, presenceSet.SetName));
+                    WriteRaw(string.Format("#endif // defined(EventEnabled{0})", presenceSet.SetName));
                 }
                 WriteRaw("#elif LORVIVIO_XDK");
                 i = 0;
-                foreach (RichPresenceSet setId in project.RichPresenceSets)
+                foreach (RichPresenceSet presenceSet in project.RichPresenceSets)
                 {
-                    WriteRaw(string.Format("#if defined(EventEnabled{0})", setId.SetName));
-                    Write(string.Format("{0}::SetPresenceCallback({1}, MakeFunctorRet(&EventWrite{2}));", "events_durango", i++, setId.SetName));
-                    WriteRaw(string.Format("#endif // defined(EventEnabled{0})", setId.SetName));
+                    WriteRaw(string.Format("#if defined(EventEnabled{0})", presenceSet.SetName));
+                    Write(string.Format("{0}::SetPresenceCallback({1}, MakeFunctorRet(&EventWrite{2}));", "events_durango", i++, presenceSet.SetName));
+                    WriteRaw(string.Format("#endif // defined(EventEnabled{0})", presenceSet.SetName));
                 }
                 WriteRaw("#endif");
             }
             else
             {
-                foreach (RichPresenceSet setId in project.RichPresenceSets)
+                foreach (RichPresenceSet presenceSet in project.RichPresenceSets)
                 {
-                    WriteRaw(string.Format("#if defined(EventEnabled{0})", setId.SetName));
-                    Write(string.Format("{0}::SetPresenceCallback({1}, MakeFunctorRet(&EventWrite{2}));", "events_xbl", i++, setId.SetName));
-                    WriteRaw(string.Format("#endif // defined(EventEnabled{0})", setId.SetName));
+                    WriteRaw(string.Format("#if defined(EventEnabled{0})", presenceSet.SetName));
+                    Write(string.Format("{0}::SetPresenceCallback({1}, MakeFunctorRet(&EventWrite{2}));", "events_xbl", i++, presenceSet.SetName));
+                    WriteRaw(string.Format("#endif // defined(EventEnabled{0})", presenceSet.SetName));
                 }
             }
             CloseBrace("");

@@ -31,7 +31,7 @@ namespace ServiceConfig.Controller
             OpenFile(path);
 
             Comment("");
-            WriteDoNoEditWarning("Presence2cs");
+            WriteDoNotEditWarning("Presence2cs");
             Comment("");
             Comment("Rich presence helper functions and the set of enums used to apply rich presence");
 
@@ -56,9 +56,9 @@ namespace ServiceConfig.Controller
             Write("}");
 
             i = 0;
-            foreach (RichPresenceSet setId in project.RichPresenceSets)
+            foreach (RichPresenceSet presenceSet in project.RichPresenceSets)
             {
-                string setName = ToBumpyCase(setId.SetName);
+                string setName = ToBumpyCase(presenceSet.SetName);
 
                 AddWhitespace(1);
                 Comment(string.Format("Set members for {0}", setName));
@@ -68,7 +68,7 @@ namespace ServiceConfig.Controller
                 string comment = "Used by presence enums: ";
                 foreach (RichPresenceString presenceString in project.RichPresenceStrings)
                 {
-                    if ( presenceString.Tokens.Contains(setId.SetName))
+                    if ( presenceString.Tokens.Contains(presenceSet.SetName))
                     {
                         comment += ToBumpyCase(presenceString.StringName)+ ",";
                     }
@@ -84,21 +84,21 @@ namespace ServiceConfig.Controller
                 Write(string.Format("public enum {0}", setName));
                 Write("{");
                 ++TabIndex;
-                for (int j = 0; j < setId.Members.Count; ++j )
+                for (int j = 0; j < presenceSet.Members.Count; ++j )
                 {
                     // The bang is searched for after ToBumpyCase runs, so the split relies on that
                     // conversion keeping the '!' in place.
-                    string key = ToBumpyCase(setId.Members[j].Key);
+                    string key = ToBumpyCase(presenceSet.Members[j].Key);
                     int bangIndex = key.IndexOf('!');
                     if ( 0 <= bangIndex )
                     {
                         string varPart = key.Substring(0, bangIndex);
                         string platformName = key.Substring(bangIndex+1);
-                        Write(string.Format("{0} = {1}{2} // [{3} ONLY] - {4}", varPart, j, (j == setId.Members.Count - 1) ? "" : ",", platformName, setId.Members[j][Global.ENGLISH]));
+                        Write(string.Format("{0} = {1}{2} // [{3} ONLY] - {4}", varPart, j, (j == presenceSet.Members.Count - 1) ? "" : ",", platformName, presenceSet.Members[j][Global.ENGLISH]));
                     }
                     else
                     {
-                        Write(string.Format("{0} = {1}{2} // {3}", key, j, (j == setId.Members.Count - 1) ? "" : ",", setId.Members[j][Global.ENGLISH]));
+                        Write(string.Format("{0} = {1}{2} // {3}", key, j, (j == presenceSet.Members.Count - 1) ? "" : ",", presenceSet.Members[j][Global.ENGLISH]));
                     }
                 }
                 --TabIndex;
@@ -144,16 +144,16 @@ namespace ServiceConfig.Controller
                 Write("}");
             }
 
-            for (int i2 = 1; i2 <= maxTokens; ++i2)
+            for (int tokenCount = 1; tokenCount <= maxTokens; ++tokenCount)
             {
-                if (tokenCountFlags[i2])
+                if (tokenCountFlags[tokenCount])
                 {
                     AddWhitespace(1);
-                    Write(string.Format("private struct RichPresenceData{0}", i2));
+                    Write(string.Format("private struct RichPresenceData{0}", tokenCount));
                     Write("{");
                     ++TabIndex;
 
-                    for (int j = 0; j < i2; ++j)
+                    for (int j = 0; j < tokenCount; ++j)
                     {
                         Write(string.Format("public int TokenIndex{0};", j));
                     }

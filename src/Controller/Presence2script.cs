@@ -13,10 +13,6 @@ namespace ServiceConfig.Controller
     {
         public static eTaskResult CreatePresence(Project project, TaskControl c)
         {
-            string richPresenceScriptFile = project.RichPresenceScriptPath;
-            string richPresenceEnumFile = project.RichPresenceEnumsScriptPath;
-            string richPresenceEnumCSharpFile = project.RichPresenceSrcEnumsPath;
-
             // Raise the change P4
             c.AddMessage("Exporting Presence Script Utility - Finding ServiceConfig changelist in P4");
             // Every file written below goes into this one pending changelist, found by its
@@ -24,7 +20,7 @@ namespace ServiceConfig.Controller
             string changelist = P4.FindOrCreateChangelist(GetPendingChangelist(project));
 
             // *** RICH PRESENCE ENUMS
-            string richPresenceEnumsPath = richPresenceEnumFile;
+            string richPresenceEnumsPath = project.RichPresenceEnumsScriptPath;
 
             // Ensure the file is checked out
             c.AddMessage("Exporting Presence Script Utility - Adding/Checking out " + richPresenceEnumsPath + " in P4");
@@ -37,7 +33,7 @@ namespace ServiceConfig.Controller
             }
             P4.CheckoutFile(changelist, richPresenceEnumsPath);
             // *** RICH PRESENCE ENUMS - C# form
-            string richPresenceEnumsCSharpPath = richPresenceEnumCSharpFile;
+            string richPresenceEnumsCSharpPath = project.RichPresenceSrcEnumsPath;
 
             // Ensure the file is checked out
             c.AddMessage("Exporting Presence Script Utility - Adding/Checking out " + richPresenceEnumsCSharpPath + " in P4");
@@ -55,7 +51,7 @@ namespace ServiceConfig.Controller
             OpenFile(richPresenceEnumsPath);
 
             Comment("");
-            WriteDoNoEditWarning("Presence2script");
+            WriteDoNotEditWarning("Presence2script");
             Comment("");
 
             // Write the Comment
@@ -95,19 +91,19 @@ namespace ServiceConfig.Controller
                     // Lists each presence string whose tokens name this set, joined by commas; the
                     // trailing comma is trimmed below, and with no users the text ends after the
                     // colon.
-                    string ComentResult = "   Used by presence enums: ";
+                    string commentResult = "   Used by presence enums: ";
                     foreach (RichPresenceString s in project.RichPresenceStrings)
                     {
                         if (s.Tokens.Contains(set.SetName))
                         {
-                            ComentResult += s.StringName + ",";
+                            commentResult += s.StringName + ",";
                         }
                     }
-                    if (ComentResult.EndsWith(","))
+                    if (commentResult.EndsWith(","))
                     {
-                        ComentResult = ComentResult.Substring(0, ComentResult.Length - 1);
+                        commentResult = commentResult.Substring(0, commentResult.Length - 1);
                     }
-                    Comment(ComentResult);
+                    Comment(commentResult);
 
                     // Start the data enum
                     Write($"ENUM {set.SetName}");
@@ -120,11 +116,11 @@ namespace ServiceConfig.Controller
                             // A key such as NAME!PS is written as NAME and the part after the
                             // first '!' goes into the comment as the platform; the member index
                             // stays the enum value either way.
-                            int brushIndex = key.IndexOf('!');
-                            if (brushIndex >= 0) // the key is platform specific!
+                            int bangIndex = key.IndexOf('!');
+                            if (bangIndex >= 0) // the key is platform specific!
                             {
-                                string platformLessToken = key.Substring(0, brushIndex);
-                                string platform = key.Substring(brushIndex + 1);
+                                string platformLessToken = key.Substring(0, bangIndex);
+                                string platform = key.Substring(bangIndex + 1);
 
                                 // The English text of the member is placed after the entry as a
                                 // line comment.
@@ -144,7 +140,7 @@ namespace ServiceConfig.Controller
             CloseFile();
 
             // *** RPESCH
-            string richPresenceScriptPath = $"{richPresenceScriptFile}";
+            string richPresenceScriptPath = project.RichPresenceScriptPath;
 
             // Ensure the file is checked out
             c.AddMessage("Exporting Presence Script Utility - Adding/Checking out " + richPresenceScriptPath + " in P4");
@@ -165,7 +161,7 @@ namespace ServiceConfig.Controller
             Comment("╘═════════════════════════════════════════════════════════════════════════════╛");
             Comment("");
 
-            WriteDoNoEditWarning("Presence2script");
+            WriteDoNotEditWarning("Presence2script");
 
             // Write the includes
             Write("USING \"presence_enum.sch\"");

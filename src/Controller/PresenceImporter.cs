@@ -27,8 +27,8 @@ namespace ServiceConfig.Controller
             string language = fileName.Replace("richpresence", "");
 
             // Now find the language object
-            Language provider = project.SupportedLanguages.Find(a => a.SolvitraName == language);
-            if (provider == null)
+            Language lang = project.SupportedLanguages.Find(a => a.SolvitraName == language);
+            if (lang == null)
             {
                 MessageBox.Show($"We mapped '{Path.GetFileName(path)}' to the language '{language}' but this was not enabled in this project's configuration.", "Language not found");
                 return;
@@ -58,7 +58,7 @@ namespace ServiceConfig.Controller
                 }
                 else if (!string.IsNullOrEmpty(currentKey))
                 {
-                    AddRichPresenceString(ref project, ref provider, currentKey, line.Trim());
+                    AddRichPresenceString(ref project, ref lang, currentKey, line.Trim());
                     currentKey = string.Empty; // reset key string
                     ++count;
                 }
