@@ -198,19 +198,19 @@ namespace ServiceConfig.Controller
 				string defaultLocale = "default";
 				// A quote is escaped for CSV by doubling it, and each text field is wrapped in
 				// quotes.
-				string text0 = ach.Title[ code ].Replace( "\"", "\"\"" );
-				string text1 = ach.LockedDescription[ code ].Replace( "\"", "\"\"" );
-				string text2 = ach.UnlockedDescription[ code ].Replace( "\"", "\"\"" );
+				string defaultTitle = ach.Title[ code ].Replace( "\"", "\"\"" );
+				string defaultLocked = ach.LockedDescription[ code ].Replace( "\"", "\"\"" );
+				string defaultUnlocked = ach.UnlockedDescription[ code ].Replace( "\"", "\"\"" );
 
 				// The title fills both the locked and unlocked title columns. The "default" row
 				// repeats the English text as the fallback.
 				sb.AppendFormat( "{0},{1},\"{2}\",\"{3}\",\"{4}\",\"{5}\",{6},{7},{8}\r\n",
 						achName,
 						defaultLocale,
-						text0,
-						text1,
-						text0,
-						text2,
+						defaultTitle,
+						defaultLocked,
+						defaultTitle,
+						defaultUnlocked,
 						flavorText,
 						iconLocked,
 						icon

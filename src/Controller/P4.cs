@@ -47,7 +47,7 @@ namespace ServiceConfig.Controller
             string p4Username = "";
             ProcessStartInfo p4userinfo = new ProcessStartInfo();
             p4userinfo.FileName = "p4.exe";
-            p4userinfo.Arguments = String.Format("user -o");
+            p4userinfo.Arguments = "user -o";
             p4userinfo.RedirectStandardOutput = true;
             p4userinfo.UseShellExecute = false;
             p4userinfo.CreateNoWindow = true;
@@ -142,7 +142,7 @@ namespace ServiceConfig.Controller
 
             ProcessStartInfo p4change = new ProcessStartInfo();
             p4change.FileName = "p4.exe";
-            p4change.Arguments = String.Format("change -i");
+            p4change.Arguments = "change -i";
             p4change.RedirectStandardOutput = true;
             p4change.RedirectStandardInput = true;
             p4change.UseShellExecute = false;
@@ -272,12 +272,12 @@ namespace ServiceConfig.Controller
 
         public static bool SyncPath(string path)
         {
-            ProcessStartInfo p4add = new ProcessStartInfo();
-            p4add.FileName = "p4.exe";
-            p4add.Arguments = String.Format("sync \"{0}\"", path);
-            p4add.UseShellExecute = false;
-            p4add.CreateNoWindow = true;
-            using (Process process = Process.Start(p4add))
+            ProcessStartInfo p4sync = new ProcessStartInfo();
+            p4sync.FileName = "p4.exe";
+            p4sync.Arguments = String.Format("sync \"{0}\"", path);
+            p4sync.UseShellExecute = false;
+            p4sync.CreateNoWindow = true;
+            using (Process process = Process.Start(p4sync))
             {
                 process.WaitForExit();
                 return process.ExitCode == 0;
@@ -434,14 +434,14 @@ namespace ServiceConfig.Controller
 
         public static void RevertUnchanged(string changelist)
         {
-            ProcessStartInfo p4edit = new ProcessStartInfo();
-            p4edit.FileName = "p4.exe";
+            ProcessStartInfo p4revert = new ProcessStartInfo();
+            p4revert.FileName = "p4.exe";
             // -a reverts only opened files whose content did not change; the changelist itself
             // stays.
-            p4edit.Arguments = String.Format("revert -a -c {0}", changelist);
-            p4edit.UseShellExecute = false;
-            p4edit.CreateNoWindow = true;
-            using (Process process = Process.Start(p4edit))
+            p4revert.Arguments = String.Format("revert -a -c {0}", changelist);
+            p4revert.UseShellExecute = false;
+            p4revert.CreateNoWindow = true;
+            using (Process process = Process.Start(p4revert))
             {
                 process.WaitForExit();
             }

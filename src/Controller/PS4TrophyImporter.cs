@@ -64,21 +64,21 @@ namespace ServiceConfig.Controller
             if (trophyConfig.Name != "trophyconf")
                 return;
 
-            for (XmlElement l2 = (XmlElement)trophyConfig.FirstChild; l2 != null; l2 = (XmlElement)l2.NextSibling)
+            for (XmlElement entry = (XmlElement)trophyConfig.FirstChild; entry != null; entry = (XmlElement)entry.NextSibling)
             {
-                if (l2.Name == "title-name")
+                if (entry.Name == "title-name")
                 {
                     // Platform title 
                     continue;
                 }
-                else if (l2.Name == "title-detail")
+                else if (entry.Name == "title-detail")
                 {
                     // Platform description
                     continue;
                 }
-                else if (l2.Name == "trophy")
+                else if (entry.Name == "trophy")
                 {
-                    XmlAttribute id = (XmlAttribute)l2.Attributes.GetNamedItem("id");
+                    XmlAttribute id = (XmlAttribute)entry.Attributes.GetNamedItem("id");
 
                     ServiceConfig.Model.Achievement achievement = null;
                     foreach (ServiceConfig.Model.Achievement a in project.Achievements)
@@ -95,10 +95,10 @@ namespace ServiceConfig.Controller
 
                     if (achievement != null)
                     {
-                        string name2 = l2["name"].InnerText;
-                        string description = l2["detail"].InnerText;
+                        string title = entry["name"].InnerText;
+                        string description = entry["detail"].InnerText;
 
-                        achievement.Title[language.Code] = name2;
+                        achievement.Title[language.Code] = title;
                         // Locked and unlocked descriptions receive the same text.
                         achievement.LockedDescription[language.Code] = description;
                         achievement.UnlockedDescription[language.Code] = description;

@@ -178,9 +178,9 @@ namespace ServiceConfig.Controller
             return "unknown";
         }
 
-        private static string GetTrophyStr(eTrophyGrade policy)
+        private static string GetTrophyStr(eTrophyGrade grade)
         {
-            switch (policy)
+            switch (grade)
             {
                 case eTrophyGrade.Platinum: return "P";
                 case eTrophyGrade.Gold: return "G";
@@ -239,7 +239,7 @@ namespace ServiceConfig.Controller
             Write("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
             // The master file always writes attribute 0; the regular file writes PS4TrophyMode.
             Write(string.Format("<trophytrp fmt_ver=\"3\" attribute=\"{0}\" service_label=\"{1}\">", bMaster ? 0 : project.PS4TrophyMode, project.PS4ServiceLabel));
-            Write(string.Format(" <file name=\"TROPCONF.SFM\" path=\"\">"));
+            Write(" <file name=\"TROPCONF.SFM\" path=\"\">");
             Write(string.Format("  <trophyconf version=\"1.1\" platform=\"ps4\" policy=\"{0}\">", TrophyPolicyStr(project.PS4TrophyPolicy)));
             Write(string.Format("   <npcommid>{0}</npcommid>", project.PS4CommunicationsId));
 
@@ -277,7 +277,7 @@ namespace ServiceConfig.Controller
             }
 
             Write("   </trophyconf>");
-            Write(" \x003C/file>");
+            Write(" </file>");
 
             List<Language> languages = project.SupportedLanguages;
             // Sorts project.SupportedLanguages in place, so the project's own list order changes.
@@ -346,12 +346,12 @@ namespace ServiceConfig.Controller
                         Write(string.Format("    <name>{0}</name>", name));
                         Write(string.Format("    <detail>{0}</detail>", description));
 
-                        Write(string.Format("   </trophy>"));
+                        Write("   </trophy>");
                     }
                 }
 
                 Write("  </trophyconf>");
-                Write(" \x003C/file>");
+                Write(" </file>");
             }
 
             // The set icon path is written as stored, not made relative.

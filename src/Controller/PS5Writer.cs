@@ -115,23 +115,23 @@ namespace ServiceConfig.Controller
                 // Achievement indices follow the order of trophies in the file, not their trophyId
                 // values.
                 int index = 0;
-                foreach(PS5Trophy ach in root.entities.trophies)
+                foreach(PS5Trophy trophy in root.entities.trophies)
                 {
                     Achievement a = new Achievement();
                     a.Index = index;
-                    a.Title = ach.metadata.name.ToGameConfigString(project.SupportedLanguages);
+                    a.Title = trophy.metadata.name.ToGameConfigString(project.SupportedLanguages);
                     // Expects an English entry in the converted title. If none exists, the
                     // indexer's behaviour decides what happens.
                     a.FriendlyName = a.Title[Global.ENGLISH];
-                    a.Hidden = ach.metadata.hidden;
-                    a.LockedDescription = ach.metadata.description.ToGameConfigString(project.SupportedLanguages);
+                    a.Hidden = trophy.metadata.hidden;
+                    a.LockedDescription = trophy.metadata.description.ToGameConfigString(project.SupportedLanguages);
                     // Both descriptions come from the single description in the file.
-                    a.UnlockedDescription = ach.metadata.description.ToGameConfigString(project.SupportedLanguages);
-                    a.TrophyGrade = PS5TrophyMetadata.StringToGrade(ach.metadata.grade);
+                    a.UnlockedDescription = trophy.metadata.description.ToGameConfigString(project.SupportedLanguages);
+                    a.TrophyGrade = PS5TrophyMetadata.StringToGrade(trophy.metadata.grade);
                     // Runs after TrophyGrade is set, because the score is taken from TrophyScore.
                     a.Score = a.TrophyScore;
                     // Takes the group from the first parent link only, parsed as an integer.
-                    a.Group = int.Parse(ach.links.parentTrophyGroup[0].item.metadata.trophyGroupId);
+                    a.Group = int.Parse(trophy.links.parentTrophyGroup[0].item.metadata.trophyGroupId);
 
                     index++;
 
@@ -354,8 +354,7 @@ namespace ServiceConfig.Controller
             View.eTaskResult result = FillTrophyAssets(root, project, c);
             if (result != View.eTaskResult.Success) return result;
 
-            string jsonString;
-            jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
+            string jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
             {
                 NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore
             });
@@ -406,8 +405,7 @@ namespace ServiceConfig.Controller
             View.eTaskResult result = FillTrophies(root, project, c, true);
             if (result != View.eTaskResult.Success) return result;
 
-            string jsonString;
-            jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
+            string jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
             {
                 NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore
             });
@@ -458,8 +456,7 @@ namespace ServiceConfig.Controller
             if (result != View.eTaskResult.Success) return result;
 
 
-            string jsonString;
-            jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
+            string jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
             {
                 NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore
             });
@@ -765,8 +762,7 @@ namespace ServiceConfig.Controller
             View.eTaskResult result = FillActivityObjectsAssets(root, project, c);
             if (result != View.eTaskResult.Success) return result;
 
-            string jsonString;
-            jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
+            string jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
             {
                 NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore
             });
@@ -813,8 +809,7 @@ namespace ServiceConfig.Controller
             View.eTaskResult result = FillActivityObjects(root, project, c, true);
             if (result != View.eTaskResult.Success) return result;
 
-            string jsonString;
-            jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
+            string jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
             {
                 NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore
             });
@@ -861,8 +856,7 @@ namespace ServiceConfig.Controller
             if (result != View.eTaskResult.Success) return result;
 
 
-            string jsonString;
-            jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
+            string jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(root, Newtonsoft.Json.Formatting.Indented, new Newtonsoft.Json.JsonSerializerSettings()
             {
                 NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore
             });
@@ -904,14 +898,14 @@ namespace ServiceConfig.Controller
 
                 if (!string.IsNullOrEmpty(activity.PS5LargeImagePath))
                 {
-                    string imageDestName = Obfuscation.GetDestFileName(activity.PS5LargeImagePath, a.entityId + ActivityLargeImageSuffux, project);
+                    string imageDestName = Obfuscation.GetDestFileName(activity.PS5LargeImagePath, a.entityId + ActivityLargeImageSuffix, project);
                     SetImage(imageRoot, imageDestName, PS5Image.ActivityLargeType, ref a.images[numImages]);
                     numImages++;
                 }
                 
                 if (!string.IsNullOrEmpty(activity.PS5ImagePath))
                 {
-                    string imageDestName = Obfuscation.GetDestFileName(activity.PS5ImagePath, a.entityId + ActivityCardImageSuffux, project);
+                    string imageDestName = Obfuscation.GetDestFileName(activity.PS5ImagePath, a.entityId + ActivityCardImageSuffix, project);
                     SetImage(imageRoot, imageDestName, PS5Image.ActivityCardType, ref a.images[numImages]);
                     numImages++;
                 }
@@ -957,7 +951,7 @@ namespace ServiceConfig.Controller
                 if (!string.IsNullOrEmpty(zone.PS5ImagePath))
                 {
                     a.images = new PS5Image[1];
-                    string imageDestName = Obfuscation.GetDestFileName(zone.PS5ImagePath, a.entityId + ActivityZoneImageSuffux, project);
+                    string imageDestName = Obfuscation.GetDestFileName(zone.PS5ImagePath, a.entityId + ActivityZoneImageSuffix, project);
                     SetImage(imageRoot, imageDestName, PS5Image.ZoneType, ref a.images[0]);
                 }
                 // A zone may have a card image, a map image, or both. Either one alone is enough
@@ -965,7 +959,7 @@ namespace ServiceConfig.Controller
                 if(!string.IsNullOrEmpty(zone.PS5MapImagePath))
                 {
                     a.mapImages = new PS5Image[1];
-                    string imageDestName = Obfuscation.GetDestFileName(zone.PS5MapImagePath, a.entityId + ActivityZoneMapImageSuffux, project);
+                    string imageDestName = Obfuscation.GetDestFileName(zone.PS5MapImagePath, a.entityId + ActivityZoneMapImageSuffix, project);
                     SetImage(imageRoot, imageDestName, PS5Image.ZoneMapType, ref a.mapImages[0]);
                 }
 
@@ -1042,14 +1036,14 @@ namespace ServiceConfig.Controller
                     a.metadata.images = new PS5Image[numImages];
                     if (!string.IsNullOrEmpty(act.PS5LargeImagePath))
                     {
-                        string imageDestName = Obfuscation.GetDestFileName(act.PS5LargeImagePath, a.objectId + ActivityLargeImageSuffux, project);
+                        string imageDestName = Obfuscation.GetDestFileName(act.PS5LargeImagePath, a.objectId + ActivityLargeImageSuffix, project);
                         SetImage(imageFolder, imageDestName, PS5Image.ActivityLargeType, ref a.metadata.images[imageIndex]);
                         imageIndex++;
                     }
 
                     if (!string.IsNullOrEmpty(act.PS5ImagePath))
                     {
-                        string imageDestName = Obfuscation.GetDestFileName(act.PS5ImagePath, a.objectId + ActivityCardImageSuffux, project);
+                        string imageDestName = Obfuscation.GetDestFileName(act.PS5ImagePath, a.objectId + ActivityCardImageSuffix, project);
                         SetImage(imageFolder, imageDestName, PS5Image.ActivityCardType, ref a.metadata.images[imageIndex]);
                         imageIndex++;
                     }
@@ -1085,7 +1079,7 @@ namespace ServiceConfig.Controller
                     if (includeImages && !string.IsNullOrEmpty(zone.PS5ImagePath))
                     {
                         root.entities.zones[i].metadata.images = new PS5Image[1];
-                        string imageDestName = Obfuscation.GetDestFileName(zone.PS5ImagePath, root.entities.zones[i].objectId + ActivityZoneImageSuffux, project);
+                        string imageDestName = Obfuscation.GetDestFileName(zone.PS5ImagePath, root.entities.zones[i].objectId + ActivityZoneImageSuffix, project);
                         SetImage(imageFolder, imageDestName, PS5Image.ZoneType, ref root.entities.zones[i].metadata.images[0]);
                     }
 
@@ -1096,7 +1090,7 @@ namespace ServiceConfig.Controller
                         root.entities.zones[i].metadata.map = new PS5UdsMap();
                        
                         root.entities.zones[i].metadata.map.images = new PS5Image[1];
-                        string imageDestName = Obfuscation.GetDestFileName(zone.PS5MapImagePath, root.entities.zones[i].objectId + ActivityZoneMapImageSuffux, project);
+                        string imageDestName = Obfuscation.GetDestFileName(zone.PS5MapImagePath, root.entities.zones[i].objectId + ActivityZoneMapImageSuffix, project);
                         SetImage(imageFolder, imageDestName, PS5Image.ZoneMapType, ref root.entities.zones[i].metadata.map.images[0]);
                     }
                     i++;
@@ -1130,16 +1124,16 @@ namespace ServiceConfig.Controller
         {
             // Tasks can only point to sub tasks
             dest.links = new PS5Links();
-            int num = 0;
+            int subTaskIndex = 0;
 
 
             dest.links.subTasks = new PS5ActivityTaskLink[data.SubTasks.Count];
-            foreach (ActivitySubTask task in data.SubTasks)
+            foreach (ActivitySubTask subTask in data.SubTasks)
             {   
-                dest.links.subTasks[num] = new PS5ActivityTaskLink();
-                dest.links.subTasks[num].item = CreatePS5ActivitySubTask(task, project);
-                dest.links.subTasks[num].position = num + 1;
-                num++;
+                dest.links.subTasks[subTaskIndex] = new PS5ActivityTaskLink();
+                dest.links.subTasks[subTaskIndex].item = CreatePS5ActivitySubTask(subTask, project);
+                dest.links.subTasks[subTaskIndex].position = subTaskIndex + 1;
+                subTaskIndex++;
             }
         }
 
@@ -1211,26 +1205,26 @@ namespace ServiceConfig.Controller
                 string srcCardImageFileName = a.PS5ImagePath;
                 string srcLargeImageFileName = a.PS5LargeImagePath;
 
-                string destCardImageName = Obfuscation.GetDestFileName(srcCardImageFileName, asset + ActivityCardImageSuffux, project);
-                string destLargeImageName = Obfuscation.GetDestFileName(srcLargeImageFileName, asset + ActivityLargeImageSuffux, project);
+                string destCardImageName = Obfuscation.GetDestFileName(srcCardImageFileName, asset + ActivityCardImageSuffix, project);
+                string destLargeImageName = Obfuscation.GetDestFileName(srcLargeImageFileName, asset + ActivityLargeImageSuffix, project);
 
                 Obfuscation.CopyImage(srcCardImageFileName, activityImageRoot + destCardImageName, PlatformControllerPS5.PlaceholderActivityCard, asset + " card placeholder", project);
                 Obfuscation.CopyImage(srcLargeImageFileName, activityImageRoot + destLargeImageName, PlatformControllerPS5.PlaceholderActivityLarge, asset + " large placeholder", project);
 
             }
 
-            foreach (ActivityItem act in project.ActivitySet.Actors)
+            foreach (ActivityItem actor in project.ActivitySet.Actors)
             {
-                string asset = Obfuscation.GetOutputObjectId(act.ObjectId, project);
-                string srcImageFileName = act.PS5ImagePath;
+                string asset = Obfuscation.GetOutputObjectId(actor.ObjectId, project);
+                string srcImageFileName = actor.PS5ImagePath;
                 string destImageName = Obfuscation.GetDestFileName(srcImageFileName, asset, project);
                 Obfuscation.CopyImage(srcImageFileName, actorImageRoot + destImageName, PlatformControllerPS5.PlaceholderActor, asset + " actor placeholder", project);
             }
 
-            foreach (ActivityItem act in project.ActivitySet.Mechanics)
+            foreach (ActivityItem mechanic in project.ActivitySet.Mechanics)
             {
-                string asset = Obfuscation.GetOutputObjectId(act.ObjectId, project);
-                string srcImageFileName = act.PS5ImagePath;
+                string asset = Obfuscation.GetOutputObjectId(mechanic.ObjectId, project);
+                string srcImageFileName = mechanic.PS5ImagePath;
                 string destImageName = Obfuscation.GetDestFileName(srcImageFileName, asset, project);
                 Obfuscation.CopyImage(srcImageFileName, mechanicImageRoot + destImageName, PlatformControllerPS5.PlaceholderMechanic, asset + " mechanic placeholder", project);
             }
@@ -1241,8 +1235,8 @@ namespace ServiceConfig.Controller
                 string srcImageFileName = zone.PS5ImagePath;
                 string srcMapImageFileName = zone.PS5MapImagePath;
 
-                string destImageName = Obfuscation.GetDestFileName(srcImageFileName, asset + ActivityZoneImageSuffux, project);
-                string destMapImageName = Obfuscation.GetDestFileName(srcMapImageFileName, asset + ActivityZoneMapImageSuffux, project);
+                string destImageName = Obfuscation.GetDestFileName(srcImageFileName, asset + ActivityZoneImageSuffix, project);
+                string destMapImageName = Obfuscation.GetDestFileName(srcMapImageFileName, asset + ActivityZoneMapImageSuffix, project);
 
                 Obfuscation.CopyImage(srcImageFileName, zoneImageRoot + destImageName, PlatformControllerPS5.PlaceholderZone, asset + " zone placeholder", project);
                 Obfuscation.CopyImage(srcMapImageFileName, zoneImageRoot + destMapImageName, PlatformControllerPS5.PlaceholderZoneMap, asset + " zone map placeholder", project);
@@ -1277,8 +1271,7 @@ namespace ServiceConfig.Controller
         /// </summary>
         public static string FormatIso8601(DateTime data)
         {
-            string s = data.ToString("s") + "Z";
-            return s;
+            return data.ToString("s") + "Z";
         }
 
         static string UbpMetaFileName = "metadata.json";
@@ -1292,10 +1285,10 @@ namespace ServiceConfig.Controller
 
         static string TrophySetImageName = "trophyset";
         static string RewardImageSuffix = "_reward";
-        static string ActivityCardImageSuffux = "_card";
-        static string ActivityLargeImageSuffux = "_large";
-        static string ActivityZoneImageSuffux = "_zone";
-        static string ActivityZoneMapImageSuffux = "_map";
+        static string ActivityCardImageSuffix = "_card";
+        static string ActivityLargeImageSuffix = "_large";
+        static string ActivityZoneImageSuffix = "_zone";
+        static string ActivityZoneMapImageSuffix = "_map";
 
         /// <summary>
         /// Runs tar.exe in the folder and archives "*", so entries are stored relative to the

@@ -30,10 +30,9 @@ namespace ServiceConfig.Controller
 
 		private static UInt32 atFinalizeHash(UInt32 partialHashValue)
 		{
-			UInt32 hashValue;
 			// Final mixing step for atDataHash. Unsigned arithmetic wraps modulo 2^32, and the
 			// game must reproduce it exactly for keys to match.
-			hashValue = partialHashValue + (partialHashValue << 3);
+			UInt32 hashValue = partialHashValue + (partialHashValue << 3);
 			hashValue ^= (hashValue >> 11);
 			hashValue += (hashValue << 15);
 			return hashValue;
@@ -41,13 +40,12 @@ namespace ServiceConfig.Controller
 
 		private static UInt32 atDataHash(byte[] data, UInt32 size, UInt32 initValue)
 		{
-			UInt32 hashValue;
-			hashValue = initValue;
+			UInt32 hashValue = initValue;
 			// Adds one byte per step and mixes with shifts of 10 and 6. Empty input returns only
 			// the finalized initValue.
 			for (UInt32 index = 0; index < size; index++)
 			{
-				hashValue += (UInt32)data[index];
+				hashValue += data[index];
 				hashValue += (hashValue << 10);
 				hashValue ^= (hashValue >> 6);
 			}
@@ -131,15 +129,12 @@ namespace ServiceConfig.Controller
 				return null;
 			}
 			
-			ImageRecord imageRecord;
-			imageRecord = null;
+			ImageRecord imageRecord = null;
 
-			string imagePath;
-			imagePath = this.m_Project.Achievements[(int)achIndex].SCIconPath;
+			string imagePath = this.m_Project.Achievements[(int)achIndex].SCIconPath;
 			if (imagePath != null)
 			{
-				Image image;
-				image = null;
+				Image image = null;
 				try
 				{
 					image = Image.FromStream(File.OpenRead(imagePath));
@@ -217,14 +212,14 @@ namespace ServiceConfig.Controller
 
 				UInt32 baseKey = achievementIndex;
 
-				String Title = ach.Title[lang.Code];
-				String Unlock = ach.UnlockedDescription[lang.Code];
-				String Locked = ach.LockedDescription[lang.Code];
+				String title = ach.Title[lang.Code];
+				String unlock = ach.UnlockedDescription[lang.Code];
+				String locked = ach.LockedDescription[lang.Code];
 
 				// Must be aligned with PC Strings database keys in game code
-				strings.AddRecord(new UTF8StringRecord(baseKey * 3 - 2, Title));
-				strings.AddRecord(new UTF8StringRecord(baseKey * 3 - 1, Unlock));
-				strings.AddRecord(new UTF8StringRecord(baseKey * 3 - 0, Locked));
+				strings.AddRecord(new UTF8StringRecord(baseKey * 3 - 2, title));
+				strings.AddRecord(new UTF8StringRecord(baseKey * 3 - 1, unlock));
+				strings.AddRecord(new UTF8StringRecord(baseKey * 3 - 0, locked));
 
 				achievementIndex++;
 			}
@@ -342,11 +337,9 @@ namespace ServiceConfig.Controller
 
 		private void CreateRichPresenceTemplateTable(Database db, Language language)
 		{
-			Database.Table templates;
-
 			String tableName = "Rich_Presence_Templates_" + language.SocialClub;
 
-			templates = new Database.Table(tableName);
+			Database.Table templates = new Database.Table(tableName);
 
 			UInt32 index = 0;
 			// Get all the strings
@@ -393,9 +386,7 @@ namespace ServiceConfig.Controller
 
 		private void CreateRichPresenceContextDefaultValuesTable(Database db)
 		{
-			Database.Table defaultValues;
-			
-			defaultValues = new Database.Table("Rich_Presence_Context_Default_Values");
+			Database.Table defaultValues = new Database.Table("Rich_Presence_Context_Default_Values");
 
 			foreach (var pStr in this.m_Project.RichPresenceStrings)
 			{
@@ -432,9 +423,7 @@ namespace ServiceConfig.Controller
 
 		private void CreateRichPresencePropertiesTable(Database db)
 		{
-			Database.Table properties;
-			
-			properties = new Database.Table("Rich_Presence_Properties");
+			Database.Table properties = new Database.Table("Rich_Presence_Properties");
 
 			foreach (var pStr in this.m_Project.RichPresenceStrings)
 			{
@@ -490,7 +479,7 @@ namespace ServiceConfig.Controller
 			// Directory.CreateDirectory also creates any missing parent directories.
 			if (!Directory.Exists(pcbuilddir))
 			{
-				DirectoryInfo di = Directory.CreateDirectory(pcbuilddir);
+				Directory.CreateDirectory(pcbuilddir);
 			}
 
 			string cl = P4.FindOrCreateChangelist(Project2c.GetPendingChangelist(m_Project));
@@ -604,8 +593,7 @@ namespace ServiceConfig.Controller
 				{
 					get
 					{
-						Record r = (Record)m_Records[id];
-						return r;
+						return m_Records[id];
 					}
 				}
 				public System.Collections.IDictionaryEnumerator GetRecords()
@@ -680,10 +668,7 @@ namespace ServiceConfig.Controller
 					m_NumRecords = GetNumRecords();
 
 					// Sequential or not
-					IndexType optimumIndexType;
-					optimumIndexType = Sequential ? IndexType.ARRAY_INDEX : IndexType.HASHTABLE_INDEX;
-
-					m_IndexType = optimumIndexType;
+					m_IndexType = Sequential ? IndexType.ARRAY_INDEX : IndexType.HASHTABLE_INDEX;
 
 					// If rrrmax <= 255, use byte offsets
 					// elsif rrrmax <= 65535 use ushort offsets
@@ -732,7 +717,7 @@ namespace ServiceConfig.Controller
 					m_TotalIndexSize = totaloffsetsize + totalkeysize;
 
 					// How many dummy table slots (ie. empty space) if we index sequentially?
-					UInt64 numDummyRecords = (UInt64)(m_MaxKey - m_MinKey + 1 - m_NumRecords);
+					UInt64 numDummyRecords = m_MaxKey - m_MinKey + 1 - m_NumRecords;
 
 					//
 					// If exact keyed records, check if it is actually smaller to make a sequential table instead of index table
@@ -754,9 +739,9 @@ namespace ServiceConfig.Controller
 							// From here on, m_NumRecords includes the gap slots. WriteMetaData and
 							// WriteData recover the gap count by subtracting the real record
 							// count.
-							m_NumRecords += (UInt32)(numDummyRecords);
+							m_NumRecords += (UInt32)numDummyRecords;
 
-							m_TotalIndexSize = (UInt32)(dataTableSize);
+							m_TotalIndexSize = (UInt32)dataTableSize;
 
 							Sequential = true;
 						}
@@ -852,7 +837,7 @@ namespace ServiceConfig.Controller
 								}
 								else
 								{
-									bw.Write((UInt32)totalOffset);
+									bw.Write(totalOffset);
 								}
 								numentriesneeded++;
 								iters--;
@@ -883,7 +868,7 @@ namespace ServiceConfig.Controller
 							}
 							else
 							{
-								bw.Write((UInt32)key);
+								bw.Write(key);
 							}
 
 							if (m_OffsetSize == 1)
@@ -896,7 +881,7 @@ namespace ServiceConfig.Controller
 							}
 							else
 							{
-								bw.Write((UInt32)totalOffset);
+								bw.Write(totalOffset);
 							}
 						}
 					}
@@ -929,7 +914,7 @@ namespace ServiceConfig.Controller
 					// This code should not be executed in practice, as we don't write dummy records (these don't seem to be supported)
 					// 
 
-					UInt32 nextkey99 = this.m_MinKey;
+					UInt32 nextkey = this.m_MinKey;
 					UInt32 actualOffset = this.m_MinKey;
 					System.Collections.IDictionaryEnumerator iter2 = GetRecords();
 					iter2.Reset();
@@ -938,11 +923,11 @@ namespace ServiceConfig.Controller
 						Record r = (Record)iter2.Value;
 
 						// Pad out emtpy space in index
-						UInt32 iters = r.GetKey() - nextkey99;
+						UInt32 iters = r.GetKey() - nextkey;
 
-						nextkey99 = r.GetKey();
+						nextkey = r.GetKey();
 
-						if (nextkey99 == this.m_MinKey)
+						if (nextkey == this.m_MinKey)
 						{
 							iters = 1;
 						}
@@ -1036,9 +1021,7 @@ namespace ServiceConfig.Controller
 			}
 			public bool DoesTableExist(String tableName)
 			{
-				UInt32 tableId;
-
-				tableId = PcMetadataWriter.atStringHash(tableName.ToLower(), 0);
+				UInt32 tableId = PcMetadataWriter.atStringHash(tableName.ToLower(), 0);
 				return m_Tables.DoesRecordExist(tableId);
 			}
 			public void AddTable(Table t)

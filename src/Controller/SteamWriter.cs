@@ -82,8 +82,8 @@ namespace ServiceConfig.Controller
         /// </summary>
         private void AddLocMapById(string steamKey, string steamLoc)
         {
-            const int c_keyIndex = 2;
-            const int c_valueIndex = 3;
+            const int c_pageIndex = 2;
+            const int c_bitIndex = 3;
             const string c_achieveTag = "NEW_ACHIEVEMENT_";
 
             if (!steamKey.StartsWith(c_achieveTag, StringComparison.OrdinalIgnoreCase))
@@ -98,13 +98,13 @@ namespace ServiceConfig.Controller
             // Split on '_' gives NEW, ACHIEVEMENT, p, b, suffix, so parts 2 and 3 are the numbers;
             // a non-numeric part throws FormatException.
             string[] parts = steamKey.Split('_');
-            int part34Key = int.Parse(parts[c_keyIndex]);
-            int part56Value = int.Parse(parts[c_valueIndex]);
+            int page = int.Parse(parts[c_pageIndex]);
+            int bit = int.Parse(parts[c_bitIndex]);
 
             const int c_pageSize = 32;
             // Pages hold 32 entries and start at 1, so for example NEW_ACHIEVEMENT_2_5_NAME gives
             // (2-1)*32+5 = 37.
-            int bitPosition = ((part34Key - 1) * c_pageSize) + part56Value;
+            int bitPosition = ((page - 1) * c_pageSize) + bit;
             foreach (Achievement achieve in m_Project.Achievements)
             {
                 if (achieve.IsForSteam())
@@ -138,7 +138,6 @@ namespace ServiceConfig.Controller
             if (!File.Exists(m_SteamVdfPath))
                 throw new FileNotFoundException(m_SteamVdfPath);
 
-            string[] lines = File.ReadAllLines(m_SteamVdfPath);
             Vdf steamRoot = Vdf.LoadFromString(File.ReadAllText(m_SteamVdfPath));
 
             int langCount = steamRoot.ChildCount();
@@ -218,10 +217,9 @@ namespace ServiceConfig.Controller
             // The file is added and checked out in the pending changelist before it is
             // overwritten, so the write lands in a tracked, writable file.
             string targetChangelist = P4.FindOrCreateChangelist(GetPendingChangelist(m_Project));
-            string filePath = m_SteamVdfPath;
-            P4.AddFile(targetChangelist, filePath);
-            P4.CheckoutFile(targetChangelist, filePath);
-            File.WriteAllText(filePath, finalOutput);
+            P4.AddFile(targetChangelist, m_SteamVdfPath);
+            P4.CheckoutFile(targetChangelist, m_SteamVdfPath);
+            File.WriteAllText(m_SteamVdfPath, finalOutput);
         }
 
         /// <summary>

@@ -132,7 +132,7 @@ namespace ServiceConfig.Controller
         static eTaskResult ExportAchievements(Project project, TaskControl c, ZipArchive archive, string changeList)
         {
             ZipArchiveEntry sourceEntry = archive.GetEntry(AchievementFileName);
-            Dictionary<string, string> loc = new Dictionary<string, string>();
+            Dictionary<string, string> iconIds = new Dictionary<string, string>();
             if (sourceEntry != null)
             {
                 using (Stream stream = sourceEntry.Open())
@@ -146,7 +146,7 @@ namespace ServiceConfig.Controller
                         // A duplicate AchievementNameId in the export makes Add throw, and a
                         // missing child element throws on InnerText; either one fails the whole
                         // task through the catch in Execute.
-                        loc.Add(achName, icon);
+                        iconIds.Add(achName, icon);
                     }
                 }
             }
@@ -159,7 +159,7 @@ namespace ServiceConfig.Controller
                 {
                     // Only Xbox achievements are counted, so the array size matches the number of
                     // entries filled by the second loop.
-                    count += ach.IsForXbox() ? 1 : 0;
+                    count++;
                 }
             }
             xml.Achievement = new XboxAchievement[count];
@@ -180,9 +180,9 @@ namespace ServiceConfig.Controller
                     xmlAch.IsHidden = ach.Hidden;
                     xmlAch.AchievementId = ach.XboxId;
 
-                    if (loc.ContainsKey(xmlAch.AchievementNameId))
+                    if (iconIds.ContainsKey(xmlAch.AchievementNameId))
                     {
-                        xmlAch.IconImageId = loc[xmlAch.AchievementNameId];
+                        xmlAch.IconImageId = iconIds[xmlAch.AchievementNameId];
                     }
                     else
                     {
@@ -314,8 +314,8 @@ namespace ServiceConfig.Controller
                 }
             }
 
-            List<XboxStatEvent> evt = new List<XboxStatEvent>();
-            List<XboxStatRule> rule = new List<XboxStatRule>();
+            List<XboxStatEvent> events = new List<XboxStatEvent>();
+            List<XboxStatRule> rules = new List<XboxStatRule>();
             Dictionary<string, string> ruleIdToRuleId = new Dictionary<string, string>();
             if (historyXml != null)
             {
@@ -326,7 +326,7 @@ namespace ServiceConfig.Controller
                     // project below.
                     if (e.EventType != XboxStatEvent.BasicEventType || e.name.StartsWith("Hero", StringComparison.OrdinalIgnoreCase))
                     {
-                        evt.Add(e);
+                        events.Add(e);
                         foreach (XboxStatRuleId ruleId in e.StatRuleIds)
                         {
                             // A rule ID referenced by two kept events makes Add throw, which fails
@@ -342,7 +342,7 @@ namespace ServiceConfig.Controller
                     // events are not duplicated when the set rules are added again below.
                     if (ruleIdToRuleId.ContainsKey(r.id))
                     {
-                        rule.Add(r);
+                        rules.Add(r);
                     }
                 }
             }
@@ -384,12 +384,12 @@ namespace ServiceConfig.Controller
                 setRule.Parameter.Field = cleanSetName;
                 setRule.StatName.Literal = bumpySetName;
 
-                evt.Add(setEvent);
-                rule.Add(setRule);
+                events.Add(setEvent);
+                rules.Add(setRule);
             }
 
-            xml.Events = evt.ToArray();
-            xml.StatRules = rule.ToArray();
+            xml.Events = events.ToArray();
+            xml.StatRules = rules.ToArray();
 
             string fullpath = Path.Combine(project.XboxSxPartnerCenterFolder, StatsFileName);
             Serialize(xml, XboxUserStats.xmlns, fullpath, changeList);
@@ -492,7 +492,7 @@ namespace ServiceConfig.Controller
             {
                 XboxLocalizedString presenceStr = new XboxLocalizedString();
                 presenceStr.Id = string.Format(XboxRichPresenceString.LocalizedStringIdFormat, str.StringName);
-                presenceStr.Set(str.PresenceString, useTestStrings ? string.Format($"presence_hidden") : "");
+                presenceStr.Set(str.PresenceString, useTestStrings ? "presence_hidden" : "");
                 locList.Add(presenceStr);
             }
 
@@ -504,7 +504,7 @@ namespace ServiceConfig.Controller
                     // Must use the same ID format and bumpy set name as ExportPresenceSets, or set
                     // members would point at strings that do not exist.
                     memberStr.Id = string.Format(XboxSetMember.LocalizedStringIdFormat, ToBumpyCase(set.SetName), str.Key);
-                    memberStr.Set(str, useTestStrings ? string.Format($"presence_set_hidden") : "");
+                    memberStr.Set(str, useTestStrings ? "presence_set_hidden" : "");
                     locList.Add(memberStr);
                 }
             }

@@ -14,16 +14,16 @@ namespace ServiceConfig.Controller
     class XdpWriter : Project2c
     {
         /// <summary>
-        /// The id attribute's prefix picks the string group; the id parameter carries the English
-        /// text. No match returns null.
+        /// The id attribute's prefix picks the string group; englishText is matched against the
+        /// project's English texts. No match returns null.
         /// </summary>
-        static string FindLocalisedString(Model.Project project, Model.Language lang, string id, string category)
+        static string FindLocalisedString(Model.Project project, Model.Language lang, string englishText, string category)
         {
             if (category.StartsWith("AchievementName"))
             {
                 foreach (Model.Achievement a in project.Achievements)
                 {
-                    if( a.Title[Global.ENGLISH] == id )
+                    if( a.Title[Global.ENGLISH] == englishText )
                         return a.Title[lang.Code];
                 }
             }
@@ -31,7 +31,7 @@ namespace ServiceConfig.Controller
             {
                 foreach (Model.Achievement a in project.Achievements)
                 {
-                    if (a.UnlockedDescription[Global.ENGLISH] == id)
+                    if (a.UnlockedDescription[Global.ENGLISH] == englishText)
                         return a.UnlockedDescription[lang.Code];
                 }
             }
@@ -39,7 +39,7 @@ namespace ServiceConfig.Controller
             {
                 foreach (Model.Achievement a in project.Achievements)
                 {
-                    if (a.LockedDescription[Global.ENGLISH] == id)
+                    if (a.LockedDescription[Global.ENGLISH] == englishText)
                         return a.LockedDescription[lang.Code];
                 }
             }
@@ -47,7 +47,7 @@ namespace ServiceConfig.Controller
             {
                 foreach (Model.RichPresenceString s in project.RichPresenceStrings)
                 {
-                    if (s.PresenceString[Global.ENGLISH] == id)
+                    if (s.PresenceString[Global.ENGLISH] == englishText)
                         return s.PresenceString[lang.Code];
                 }
             }
@@ -57,7 +57,7 @@ namespace ServiceConfig.Controller
                 {
                     foreach (Model.GameConfigString s in ss.Members)
                     {
-                        if (s[Global.ENGLISH] == id)
+                        if (s[Global.ENGLISH] == englishText)
                             return s[lang.Code];
                     }
                 }
@@ -66,7 +66,7 @@ namespace ServiceConfig.Controller
             {
                 foreach (Model.GameConfigString s in project.HeroStats)
                 {
-                    if (s[Global.ENGLISH] == id)
+                    if (s[Global.ENGLISH] == englishText)
                         return s[lang.Code];
                 }
             }
@@ -74,7 +74,7 @@ namespace ServiceConfig.Controller
             return null;
         }
 
-        static char[] AltCodeSeperator = {','};
+        static char[] AltCodeSeparator = {','};
         static bool EnableSorting = true;		//!< Sort string values by language alphabetically
         static bool RemoveUnsupportedLanguages = true; //!< Remove translated strings for unsupported languages
 
@@ -203,10 +203,10 @@ namespace ServiceConfig.Controller
                 if (!string.IsNullOrEmpty(lang.AltCode))
                 {
                     // Support multiple variants
-                    string[] alts = lang.AltCode.Split(AltCodeSeperator, StringSplitOptions.RemoveEmptyEntries);
-                    foreach (string srt in alts)
+                    string[] alts = lang.AltCode.Split(AltCodeSeparator, StringSplitOptions.RemoveEmptyEntries);
+                    foreach (string altCode in alts)
                     {
-                        slnetLangMap.Add(srt, lang);
+                        slnetLangMap.Add(altCode, lang);
                     }
                 }
             }
@@ -325,10 +325,10 @@ namespace ServiceConfig.Controller
 
                                 // A string that matches no project string (null) keeps the text
                                 // each locale already has.
-                                string LANG = FindLocalisedString(project, lang.Value, inlineText, id);
-                                if (LANG != null && target.InnerText != LANG)
+                                string localised = FindLocalisedString(project, lang.Value, inlineText, id);
+                                if (localised != null && target.InnerText != localised)
                                 {
-                                    target.InnerText = LANG;
+                                    target.InnerText = localised;
                                     stringsModified++;
                                 }
                                 if (adding)
