@@ -223,9 +223,9 @@ namespace ServiceConfig.Model
 			Required = other.Required;
 
 			SubTasks = new List<ActivitySubTask>();
-			foreach (var task in other.SubTasks)
+			foreach (var subTask in other.SubTasks)
 			{
-				SubTasks.Add(new ActivitySubTask(task));
+				SubTasks.Add(new ActivitySubTask(subTask));
 			}
 		}
 

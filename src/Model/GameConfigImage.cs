@@ -1,9 +1,6 @@
-using System.Xml.Serialization;
-using System.Windows.Forms;
 using System;
 using System.Drawing;
-using System.Xml.Schema;
-using ServiceConfig.Model;
+
 namespace ServiceConfig.Model
 {
 	/// <summary>

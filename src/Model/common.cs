@@ -12,7 +12,7 @@ namespace ServiceConfig.Model
         [Newtonsoft.Json.JsonPropertyAttribute(Order = 3, PropertyName = "da-DK")]
         public string daDK;
         [Newtonsoft.Json.JsonPropertyAttribute(Order = 4, PropertyName = "de-DE")]
-        public string deDe;
+        public string deDE;
         [Newtonsoft.Json.JsonPropertyAttribute(Order = 5, PropertyName = "el-GR")]
         public string elGR;
         [Newtonsoft.Json.JsonPropertyAttribute(Order = 6, PropertyName = "en-GB")]
@@ -129,7 +129,7 @@ namespace ServiceConfig.Model
             if (String.IsNullOrEmpty(text))
                 return;
 
-            if (locale == "de-DE") deDe = text;
+            if (locale == "de-DE") deDE = text;
             else if (locale == "en-US") { enUS = text; SetOtherToEnglish(text); }
             else if (locale == "es-ES") esES = text;
             else if (locale == "fr-FR") frFR = text;
@@ -178,7 +178,7 @@ namespace ServiceConfig.Model
             if (String.IsNullOrEmpty(locale))
                 return "";
 
-            if (locale == "de-DE") return deDe;
+            if (locale == "de-DE") return deDE;
             else if (locale == "en-US") return enUS;
             else if (locale == "es-ES") return esES;
             else if (locale == "fr-FR") return frFR;
@@ -274,7 +274,7 @@ namespace ServiceConfig.Model
         }
 
         [Newtonsoft.Json.JsonPropertyAttribute(Order = 1, PropertyName = "de-DE")]
-        public PS5Image deDe;
+        public PS5Image deDE;
         [Newtonsoft.Json.JsonPropertyAttribute(Order = 2, PropertyName = "en-US")]
         public PS5Image enUS;
         [Newtonsoft.Json.JsonPropertyAttribute(Order = 3, PropertyName = "es-ES")]
@@ -599,19 +599,19 @@ namespace ServiceConfig.Model
         /// set, and player counts only when above 0.
         /// </summary>
         static public readonly int MinAvailableYear = 2020;
-        public bool ShouldSerializecategory() { return IsActivity() ? true : false; }
-        public bool ShouldSerializename() { return (IsActivity() || IsTask()) ? true : false; }
-        public bool ShouldSerializedescription() { return IsActivity() ? true : false; }
-        public bool ShouldSerializeavailableByDefault() { return IsActivity() ? true : false; }
-        public bool ShouldSerializesupportedPlatforms() { return (IsActivity() && isOnlineMultiplay) ? true : false; }
-        public bool ShouldSerializeisRequiredForCompletion() { return ((IsActivity() && (category != CategoryOpenEnded)) || IsTask()) ? true : false; }
-        public bool ShouldSerializeisOnlineMultiplay() { return IsActivity() ? true : false; }
-        public bool ShouldSerializeisTeamActivity() { return (IsActivity() && (category == CategoryCompetitive)) ? true : false; }
-        public bool ShouldSerializeavailableFrom() { return IsActivity() ? true : false; }
-        public bool ShouldSerializeavailableUntil() { return IsActivity() ? true : false; }
-        public bool ShouldSerializenumberOfPlayers() { return (IsActivity() && (numberOfPlayers > 0)) ? true : false; }
-        public bool ShouldSerializenumberOfTotalPlayers() { return (IsActivity() && (numberOfTotalPlayers > 0)) ? true : false; }
-        public bool ShouldSerializeimages() { return IsActivity() ? true : false; }
+        public bool ShouldSerializecategory() { return IsActivity(); }
+        public bool ShouldSerializename() { return IsActivity() || IsTask(); }
+        public bool ShouldSerializedescription() { return IsActivity(); }
+        public bool ShouldSerializeavailableByDefault() { return IsActivity(); }
+        public bool ShouldSerializesupportedPlatforms() { return IsActivity() && isOnlineMultiplay; }
+        public bool ShouldSerializeisRequiredForCompletion() { return (IsActivity() && (category != CategoryOpenEnded)) || IsTask(); }
+        public bool ShouldSerializeisOnlineMultiplay() { return IsActivity(); }
+        public bool ShouldSerializeisTeamActivity() { return IsActivity() && (category == CategoryCompetitive); }
+        public bool ShouldSerializeavailableFrom() { return IsActivity(); }
+        public bool ShouldSerializeavailableUntil() { return IsActivity(); }
+        public bool ShouldSerializenumberOfPlayers() { return IsActivity() && (numberOfPlayers > 0); }
+        public bool ShouldSerializenumberOfTotalPlayers() { return IsActivity() && (numberOfTotalPlayers > 0); }
+        public bool ShouldSerializeimages() { return IsActivity(); }
 
         public String[] supportedPlatforms = {"PS5"};
 
