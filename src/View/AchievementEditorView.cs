@@ -84,10 +84,6 @@ namespace ServiceConfig.View {
         /// int. The user messages and tooltips spell these numbers out, so update both together.
         /// </summary>
         private const float MIN_ACHIEVEMENTS = 10f;
-        /// <summary>
-        /// MAX_ACHIEVEMENTS is also the 100-percent size of a layout column and row in
-        /// InitializeComponent, so changing the limit changes the layout.
-        /// </summary>
         private const float MAX_ACHIEVEMENTS = 100f;
         private const float REQUIRED_GAMERSCORE = 1000f;
         private const float MAX_INDIVIDUAL_GAMERSCORE = 200f;
@@ -118,7 +114,7 @@ namespace ServiceConfig.View {
         private NamedHeader CurrentAchievementHdr;
         private ComboBox LanguageBox;
         private Label label1;
-        private ToolTip AchievementsToolip;
+        private ToolTip AchievementsToolTip;
         private Button ValidateBtn;
         private Button EditLocBtn;
         private ImageList imageList1;
@@ -212,7 +208,7 @@ namespace ServiceConfig.View {
             DataGridViewTextBoxColumn textBoxColumn = new DataGridViewTextBoxColumn();
             textBoxColumn.Name = name;
             textBoxColumn.ReadOnly = readOnly;
-            this.AchievementGrid.Columns.Add((DataGridViewColumn)textBoxColumn);
+            this.AchievementGrid.Columns.Add(textBoxColumn);
             Padding padding = new Padding(6);
             textBoxColumn.DefaultCellStyle.Padding = padding;
             return textBoxColumn;
@@ -244,7 +240,7 @@ namespace ServiceConfig.View {
             imageColumn.ImageLayout = DataGridViewImageCellLayout.Zoom;
             // Empty image cells draw nothing instead of the grid's placeholder. Their Value stays
             // null, which is how the click handler tells add from clear.
-            imageColumn.DefaultCellStyle.NullValue = (object)null;
+            imageColumn.DefaultCellStyle.NullValue = null;
             imageColumn.MinimumWidth = 64;
             Padding padding = new Padding(10, 1, 10, 1);
             imageColumn.DefaultCellStyle.Padding = padding;
@@ -256,55 +252,55 @@ namespace ServiceConfig.View {
             AchievementGridViewRow row = new AchievementGridViewRow();
             row.CreateCells(this.AchievementGrid);
             row.Achievement = ach;
-            row.Cells[this.ID_IDX].Value = (object)ach.Index;
-            row.Cells[this.XDP_IDX].Value = (object)ach.XboxId;
-            row.Cells[this.FRIENDLY_IDX].Value = (object)ach.FriendlyName;
-            row.Cells[this.UNLOCK_IDX].Value = (object)ach.Unlock;
-            row.Cells[this.SCORE_IDX].Value = (object)ach.Score;
-            row.Cells[this.LIMIT_IDX].Value = (object)ach.UnlockLimit();
+            row.Cells[this.ID_IDX].Value = ach.Index;
+            row.Cells[this.XDP_IDX].Value = ach.XboxId;
+            row.Cells[this.FRIENDLY_IDX].Value = ach.FriendlyName;
+            row.Cells[this.UNLOCK_IDX].Value = ach.Unlock;
+            row.Cells[this.SCORE_IDX].Value = ach.Score;
+            row.Cells[this.LIMIT_IDX].Value = ach.UnlockLimit();
             // The cell holds the project's group object for the stored index. GetAchievements maps
             // it back to an index with GetAchievementGroupIdx.
-            row.Cells[this.GROUP_IDX].Value = (object)ProjectController.GetAchievementGroup(this.Project, ach.Group);
+            row.Cells[this.GROUP_IDX].Value = ProjectController.GetAchievementGroup(this.Project, ach.Group);
             if (Global.Goals.Count > 1) {
                 // For goal unlocks the cell must hold the matching entry from Global.Goals so it
                 // is among the combo's items. A missing or invalid goal shows as N/A.
-                Goal goal = ach.Goal == null || !ach.Goal.IsValid() ? Goal.NA : Global.Goals.Find((Predicate<Goal>)(a => a == ach.Goal));
+                Goal goal = ach.Goal == null || !ach.Goal.IsValid() ? Goal.NA : Global.Goals.Find(a => a == ach.Goal);
                 if (ach.Unlock != eUnlockType.Goal) {
                     // Non-goal unlocks keep the achievement's own goal object, and null becomes
                     // N/A below.
                     goal = ach.Goal;
                 }
-                row.Cells[this.GOAL_IDX].Value = (object)(goal == null ? Goal.NA : goal);
+                row.Cells[this.GOAL_IDX].Value = (goal == null ? Goal.NA : goal);
             } else {
-                row.Cells[this.GOAL_IDX].Value = (object)Goal.NA;
+                row.Cells[this.GOAL_IDX].Value = Goal.NA;
             }
-            row.Cells[this.TROPHY_IDX].Value = (object)ach.TrophyGrade;
-            row.Cells[this.HIDDEN_IDX].Value = (object)ach.Hidden;
+            row.Cells[this.TROPHY_IDX].Value = ach.TrophyGrade;
+            row.Cells[this.HIDDEN_IDX].Value = ach.Hidden;
             // The icon loads run in parallel, and each writes a different cell of a row not yet in
             // the grid. Parallel.Invoke returns only after all of them finish, so the row is
             // complete before Rows.Add.
             Parallel.Invoke(() => {
                 GameConfigImage gameConfigImage = ImageController.LoadImage(ach.PS4IconPath);
-                row.Cells[this.PS4_IDX].Value = (object)(gameConfigImage != null ? gameConfigImage.Image : null);
+                row.Cells[this.PS4_IDX].Value = (gameConfigImage != null ? gameConfigImage.Image : null);
             }, () => {
                 GameConfigImage gameConfigImage = ImageController.LoadImage(ach.PS5.IconPath);
-                row.Cells[this.PS5_IDX].Value = (object)(gameConfigImage != null ? gameConfigImage.Image : null);
+                row.Cells[this.PS5_IDX].Value = (gameConfigImage != null ? gameConfigImage.Image : null);
             }, () => {
                 if (this.UseRewards) {
                     GameConfigImage gameConfigImage = ImageController.LoadImage(ach.PS5.RewardIconPath);
-                    row.Cells[this.PS5_REWARD_IDX].Value = (object)(gameConfigImage != null ? gameConfigImage.Image : null);
+                    row.Cells[this.PS5_REWARD_IDX].Value = (gameConfigImage != null ? gameConfigImage.Image : null);
                 }
             }, () => {
                 GameConfigImage gameConfigImage = ImageController.LoadImage(ach.XB1IconPath);
-                row.Cells[this.XB1_IDX].Value = (object)(gameConfigImage != null ? gameConfigImage.Image : null);
+                row.Cells[this.XB1_IDX].Value = (gameConfigImage != null ? gameConfigImage.Image : null);
             }, () => {
                 GameConfigImage gameConfigImage = ImageController.LoadImage(ach.SCIconPath);
-                row.Cells[this.SC_IDX].Value = (object)(gameConfigImage != null ? gameConfigImage.Image : null);
+                row.Cells[this.SC_IDX].Value = (gameConfigImage != null ? gameConfigImage.Image : null);
             });
             row.Height = 34;
             // Rows.Add raises RowsAdded, which recounts, rescores, renumbers and raises
             // OnValueChanged.
-            this.AchievementGrid.Rows.Add((DataGridViewRow)row);
+            this.AchievementGrid.Rows.Add(row);
         }
 
         /// <summary>
@@ -470,7 +466,7 @@ namespace ServiceConfig.View {
                 if (this.GetInt(row.Cells[this.UNLOCK_COL].Value) == 1) {
                     Goal goal = row.Cells[this.GOAL_COL].Value as Goal;
                     if (goal.IsValid()) {
-                        row.Cells[this.GOAL_COL].Value = (object)Goal.NA;
+                        row.Cells[this.GOAL_COL].Value = Goal.NA;
                     }
                     row.Cells[this.GOAL_COL].ReadOnly = true;
                     row.Cells[this.LIMIT_COL].ReadOnly = false;
@@ -489,7 +485,7 @@ namespace ServiceConfig.View {
             if (row == null) {
                 return;
             }
-            row.Cells[this.LIMIT_IDX].Value = (object)goal.MaxProgress;
+            row.Cells[this.LIMIT_IDX].Value = goal.MaxProgress;
         }
 
         /// <summary>
@@ -516,15 +512,15 @@ namespace ServiceConfig.View {
                 return;
             }
             this.AchievementLoc.Visible = true;
-            bool flag = false;
-            // The platinum row shows only its title unless PlatinumUnlocked is set. The flag stops
+            bool titleOnly = false;
+            // The platinum row shows only its title unless PlatinumUnlocked is set. titleOnly stops
             // the loop before the descriptions, reward name and art are loaded.
             if (this.AchievementGrid.SelectedRows[0].Index == (int)AchievementEditorView.PLATINUM_INDEX && !this.PlatinumUnlocked) {
                 this.AchievementLockedBox.Visible = false;
                 this.AchievementUnlockedBox.Visible = false;
                 this.RewardNameBox.Visible = false;
                 this.AchievementArt.Visible = false;
-                flag = true;
+                titleOnly = true;
             } else {
                 this.AchievementLockedBox.Visible = true;
                 this.AchievementUnlockedBox.Visible = true;
@@ -543,7 +539,7 @@ namespace ServiceConfig.View {
                 this.CurrentAchievementHdr.Header = this.Project.Achievements[i].FriendlyName + " - " + this.LanguageBox.SelectedItem.ToString();
                 string code = ((Language)this.LanguageBox.SelectedItem).Code;
                 this.AchievementTitleBox.Text = this.Project.Achievements[i].Title[code];
-                if (flag) {
+                if (titleOnly) {
                     break;
                 }
                 this.AchievementUnlockedBox.Text = this.Project.Achievements[i].UnlockedDescription[code];
@@ -589,93 +585,93 @@ namespace ServiceConfig.View {
                 list.Add("There must be between 10-100 achievements.");
             }
             var gsScore = this.CalculateGamerscore();
-            int item = gsScore.Item1;
-            int item2 = gsScore.Item2;
+            int gamerscore = gsScore.Item1;
+            int trophyScore = gsScore.Item2;
             if (gsScore.Item3 > MAX_INDIVIDUAL_GAMERSCORE) {
                 list.Add("Max individual gamer score is 200 pts");
             }
-            if (item != REQUIRED_GAMERSCORE) {
+            if (gamerscore != REQUIRED_GAMERSCORE) {
                 list.Add("Gamer score must be 1000 pts");
             }
-            if (item2 < MIN_TROPHYSCORE || item2 > MAX_TROPHYSCORE) {
+            if (trophyScore < MIN_TROPHYSCORE || trophyScore > MAX_TROPHYSCORE) {
                 list.Add("Trophy score must be 950-1050 pts");
             }
             // Only valid goals are tracked, so any number of N/A goals never collide.
-            HashSet<string> hashSet = new HashSet<string>();
-            foreach (AchievementGridViewRow item3 in this.AchievementGrid.Rows) {
-                Achievement achievement = item3.Achievement;
+            HashSet<string> goalNames = new HashSet<string>();
+            foreach (AchievementGridViewRow row in this.AchievementGrid.Rows) {
+                Achievement achievement = row.Achievement;
                 if (achievement.Goal.IsValid()) {
-                    if (hashSet.Contains(achievement.Goal.Name)) {
+                    if (goalNames.Contains(achievement.Goal.Name)) {
                         list.Add(string.Format("Goal {0} is contained in multiple achievements.", achievement.Goal.Name));
                     } else {
-                        hashSet.Add(achievement.Goal.Name);
+                        goalNames.Add(achievement.Goal.Name);
                     }
                 }
             }
             // Every repeat after the first adds its own message. Three rows with Xbox Id 5 give
             // two messages. The platinum row is included.
             List<int> xboxIds = new List<int>();
-            foreach (AchievementGridViewRow item4 in this.AchievementGrid.Rows) {
-                Achievement achievement = item4.Achievement;
+            foreach (AchievementGridViewRow row in this.AchievementGrid.Rows) {
+                Achievement achievement = row.Achievement;
                 if (xboxIds.Contains(achievement.XboxId)) {
                     list.Add(string.Format("Xbox Id {0} is contained in multiple achievements.", achievement.XboxId));
                 } else {
                     xboxIds.Add(achievement.XboxId);
                 }
             }
-            bool flag = true;
-            bool result = true;
-            bool flag2 = true;
-            int num = 0;
-            int num2 = 0;
-            int num3 = 0;
-            foreach (AchievementGridViewRow item5 in this.AchievementGrid.Rows) {
-                Achievement achievement = item5.Achievement;
+            bool allArt = true;
+            bool allGrouped = true;
+            bool allGoalsSet = true;
+            int longestTitle = 0;
+            int numLongTitles = 0;
+            int rowIndex = 0;
+            foreach (AchievementGridViewRow row in this.AchievementGrid.Rows) {
+                Achievement achievement = row.Achievement;
                 // The first row (platinum) is skipped for the icon, group, goal and title-length
                 // checks.
-                if (num3 == 0) {
-                    num3++;
+                if (rowIndex == 0) {
+                    rowIndex++;
                     continue;
                 }
                 if (string.IsNullOrEmpty(achievement.XB1IconPath) || string.IsNullOrEmpty(achievement.PS4IconPath) || string.IsNullOrEmpty(achievement.SCIconPath)) {
-                    flag = false;
+                    allArt = false;
                 }
                 if (achievement.Group == -1) {
-                    result = false;
+                    allGrouped = false;
                 }
                 if (achievement.Unlock == eUnlockType.Goal && !achievement.Goal.IsValid()) {
-                    flag2 = false;
+                    allGoalsSet = false;
                 }
                 foreach (LocalizationString localizationString in achievement.Title.Localizations) {
                     // Each title of 44 or more characters in any locale gets its own line. The
                     // summary below adds the count and the longest length, so titles of 44 and 50
                     // give two lines plus "2 ... (longest: 50)".
                     if (localizationString.Text.Length >= 44) {
-                        if (localizationString.Text.Length > num) {
-                            num = localizationString.Text.Length;
+                        if (localizationString.Text.Length > longestTitle) {
+                            longestTitle = localizationString.Text.Length;
                         }
-                        num2++;
+                        numLongTitles++;
                         list.Add(string.Format("Achievement '{0}' in '{1}` was too long ({2} chars). Text: {3}", achievement.FriendlyName, localizationString.Locale, localizationString.Text.Length, localizationString.Text));
                     }
                 }
-                num3++;
+                rowIndex++;
             }
-            if (num2 > 0) {
-                list.Add(string.Format("{0} achievement names were too long (longest: {1})", num2, num));
+            if (numLongTitles > 0) {
+                list.Add(string.Format("{0} achievement names were too long (longest: {1})", numLongTitles, longestTitle));
             }
-            if (!flag) {
+            if (!allArt) {
                 list.Add("An achievement was missing an icon or art image.");
             }
-            if (!result) {
+            if (!allGrouped) {
                 list.Add("An achievement was missing a group.");
             }
-            if (!flag2) {
+            if (!allGoalsSet) {
                 list.Add("A 'Goal' achievement had the default 'N/A' goal.");
             }
             string text = string.Empty;
             if (list.Count > 0) {
-                foreach (string item6 in list) {
-                    text += item6;
+                foreach (string line in list) {
+                    text += line;
                     text += Environment.NewLine;
                 }
             } else {
@@ -689,10 +685,10 @@ namespace ServiceConfig.View {
             int count = this.AchievementGrid.Rows.Count;
             if (count < (int)MIN_ACHIEVEMENTS || count > (int)MAX_ACHIEVEMENTS) {
                 this.TotalAchievementsLbl.BackColor = Color.DarkRed;
-                this.AchievementsToolip.SetToolTip(this.TotalAchievementsLbl, "There must be between 10-100 achievements.");
+                this.AchievementsToolTip.SetToolTip(this.TotalAchievementsLbl, "There must be between 10-100 achievements.");
             } else {
                 this.TotalAchievementsLbl.BackColor = Color.DarkGreen;
-                this.AchievementsToolip.SetToolTip(this.TotalAchievementsLbl, "");
+                this.AchievementsToolTip.SetToolTip(this.TotalAchievementsLbl, "");
             }
             this.TotalAchievementsLbl.Text = "Total Achievements: " + count;
         }
@@ -706,57 +702,57 @@ namespace ServiceConfig.View {
         /// 950-1050.
         /// </summary>
         private Tuple<int, int, int> CalculateGamerscore() {
-            int num = 0;
-            int num2 = 0;
-            int num3 = 0;
-            foreach (AchievementGridViewRow item in this.AchievementGrid.Rows) {
+            int totalGamerscore = 0;
+            int totalTrophyPoints = 0;
+            int maxGamerscore = 0;
+            foreach (AchievementGridViewRow row in this.AchievementGrid.Rows) {
                 // These literal names must match SCORE_COL and TROPHY_COL. Renaming a column
                 // header without changing them breaks the lookup.
-                int @int = this.GetInt(item.Cells["Gamerscore"].Value);
-                num += @int;
-                if (@int > num3) {
-                    num3 = @int;
+                int score = this.GetInt(row.Cells["Gamerscore"].Value);
+                totalGamerscore += score;
+                if (score > maxGamerscore) {
+                    maxGamerscore = score;
                 }
-                switch ((eTrophyGrade)this.GetInt(item.Cells["Trophy"].Value)) {
+                switch ((eTrophyGrade)this.GetInt(row.Cells["Trophy"].Value)) {
                     case eTrophyGrade.Bronze:
-                        num2 += 15;
+                        totalTrophyPoints += 15;
                         break;
                     case eTrophyGrade.Silver:
-                        num2 += 30;
+                        totalTrophyPoints += 30;
                         break;
                     case eTrophyGrade.Gold:
-                        num2 += 90;
+                        totalTrophyPoints += 90;
                         break;
                 }
             }
-            return new Tuple<int, int, int>(num, num2, num3);
+            return new Tuple<int, int, int>(totalGamerscore, totalTrophyPoints, maxGamerscore);
         }
 
         private void UpdateGamerScore() {
             var gsScore = this.CalculateGamerscore();
-            int item = gsScore.Item1;
-            int item2 = gsScore.Item2;
+            int gamerscore = gsScore.Item1;
+            int trophyScore = gsScore.Item2;
             // The per-achievement limit is checked first, so when both fail, only its tooltip
             // shows.
             if (gsScore.Item3 > MAX_INDIVIDUAL_GAMERSCORE) {
                 this.GamerScoreLbl.BackColor = Color.DarkRed;
-                this.AchievementsToolip.SetToolTip(this.GamerScoreLbl, "Max individual gamer score is 200 pts");
-            } else if (item != REQUIRED_GAMERSCORE) {
+                this.AchievementsToolTip.SetToolTip(this.GamerScoreLbl, "Max individual gamer score is 200 pts");
+            } else if (gamerscore != REQUIRED_GAMERSCORE) {
                 this.GamerScoreLbl.BackColor = Color.DarkRed;
-                this.AchievementsToolip.SetToolTip(this.GamerScoreLbl, "Gamer score must be 1000 pts");
+                this.AchievementsToolTip.SetToolTip(this.GamerScoreLbl, "Gamer score must be 1000 pts");
             } else {
                 this.GamerScoreLbl.BackColor = Color.DarkGreen;
-                this.AchievementsToolip.SetToolTip(this.GamerScoreLbl, "");
+                this.AchievementsToolTip.SetToolTip(this.GamerScoreLbl, "");
             }
-            if (item2 < MIN_TROPHYSCORE || item2 > MAX_TROPHYSCORE) {
+            if (trophyScore < MIN_TROPHYSCORE || trophyScore > MAX_TROPHYSCORE) {
                 this.TrophyTotalLbl.BackColor = Color.DarkRed;
-                this.AchievementsToolip.SetToolTip(this.TrophyTotalLbl, "Trophy score must be 950-1050 pts");
+                this.AchievementsToolTip.SetToolTip(this.TrophyTotalLbl, "Trophy score must be 950-1050 pts");
             } else {
                 this.TrophyTotalLbl.BackColor = Color.DarkGreen;
-                this.AchievementsToolip.SetToolTip(this.TrophyTotalLbl, "");
+                this.AchievementsToolTip.SetToolTip(this.TrophyTotalLbl, "");
             }
-            this.GamerScoreLbl.Text = "Gamerscore: " + item;
-            this.TrophyTotalLbl.Text = "Trophy Points: " + item2;
+            this.GamerScoreLbl.Text = "Gamerscore: " + gamerscore;
+            this.TrophyTotalLbl.Text = "Trophy Points: " + trophyScore;
         }
 
         /// <summary>
@@ -806,12 +802,9 @@ namespace ServiceConfig.View {
 
         private void AddButton_Click(object sender, EventArgs e) {
             Achievement achievement = new Achievement();
-            Project project = this.Project;
             // NextAchievementId equals the row count after the last renumbering, so the new row
             // gets the Index of the position it is appended to. RowsAdded renumbers it anyway.
-            short num = project.NextAchievementId;
-            project.NextAchievementId = (short)(num + 1);
-            achievement.Index = num;
+            achievement.Index = this.Project.NextAchievementId++;
             // The row count before adding matches the new row's index. With 5 rows the name is
             // "Achievement5".
             achievement.FriendlyName = "Achievement" + this.GetNumRows();
@@ -828,18 +821,16 @@ namespace ServiceConfig.View {
         }
 
         private void RemoveButton_Click(object sender, EventArgs e) {
-            bool flag = false;
+            bool confirmed = false;
             if (this.AchievementGrid.SelectedRows != null && this.AchievementGrid.SelectedRows.Count > 0) {
-                string str = "Are you sure you want to delete the selected rows?";
-                string str2 = "Confirm Row Deletion";
-                if (MessageBox.Show(str, str2, MessageBoxButtons.OKCancel) == DialogResult.OK) {
-                    flag = true;
+                if (MessageBox.Show("Are you sure you want to delete the selected rows?", "Confirm Row Deletion", MessageBoxButtons.OKCancel) == DialogResult.OK) {
+                    confirmed = true;
                 }
             } else {
                 // With nothing selected, no confirmation is asked and the loop below does nothing.
-                flag = true;
+                confirmed = true;
             }
-            if (!flag) {
+            if (!confirmed) {
                 return;
             }
             // Resetting to 0 first means the selection change caused by removing the row does not
@@ -852,10 +843,10 @@ namespace ServiceConfig.View {
                     this.AlertCannotDeletePlatinumTrophy();
                     continue;
                 }
-                int @int = this.GetInt(this.AchievementGrid.SelectedRows[0].Cells[this.ID_IDX].Value);
-                LogController.Log("Removing achievement id " + @int);
+                int id = this.GetInt(this.AchievementGrid.SelectedRows[0].Cells[this.ID_IDX].Value);
+                LogController.Log("Removing achievement id " + id);
                 for (int i = 0; i < this.Project.Achievements.Count; i++) {
-                    if (this.Project.Achievements[i].Index == @int) {
+                    if (this.Project.Achievements[i].Index == id) {
                         this.Project.Achievements.RemoveAt(i);
                         break;
                     }
@@ -873,32 +864,32 @@ namespace ServiceConfig.View {
         /// NextAchievementId becomes 3, the row count.
         /// </summary>
         private void UpdateAchievementIds() {
-            bool flag = false;
-            short num = 0;
+            bool changed = false;
+            short index = 0;
             foreach (AchievementGridViewRow row in this.AchievementGrid.Rows) {
-                if (num == 0) {
-                    num++;
+                if (index == 0) {
+                    index++;
                     continue;
                 }
                 Achievement achievement = row.Achievement;
-                if (achievement.Index != num) {
-                    LogController.Log($"   Updating achievement '{achievement.FriendlyName}' id from {achievement.Index} to {num}");
-                    achievement.Index = num;
-                    row.Cells[this.ID_IDX].Value = (object)num;
-                    flag = true;
+                if (achievement.Index != index) {
+                    LogController.Log($"   Updating achievement '{achievement.FriendlyName}' id from {achievement.Index} to {index}");
+                    achievement.Index = index;
+                    row.Cells[this.ID_IDX].Value = index;
+                    changed = true;
                 }
-                num = (short)(num + 1);
+                index++;
             }
             if (this.Project != null) {
                 // With only the platinum row, this is 1. With an empty grid, it is 0.
-                this.Project.NextAchievementId = num;
+                this.Project.NextAchievementId = index;
             }
             // Every row's keys are refreshed, and any change they report counts toward raising
             // OnValueChanged. Calls that change nothing stay silent.
             foreach (AchievementGridViewRow row in this.AchievementGrid.Rows) {
-                flag |= row.Achievement.UpdateLocalizationKeys();
+                changed |= row.Achievement.UpdateLocalizationKeys();
             }
-            if (flag) {
+            if (changed) {
                 this.GeneralValueChanged();
             }
         }
@@ -912,10 +903,7 @@ namespace ServiceConfig.View {
                 // which may hold edits not yet copied back.
                 Achievement achievement = new Achievement(row.Achievement);
                 LogController.Log($"Duplicating achievement {achievement.Index} - {achievement.FriendlyName} ");
-                Project project = this.Project;
-                short num = project.NextAchievementId;
-                project.NextAchievementId = (short)(num + 1);
-                achievement.Index = num;
+                achievement.Index = this.Project.NextAchievementId++;
                 achievement.XboxId = this.GetInt(row.Cells[this.XDP_COL].Value);
                 achievement.Hidden = this.GetBool(row.Cells[this.HIDDEN_COL].Value);
                 achievement.Score = this.GetInt(row.Cells[this.SCORE_COL].Value);
@@ -1126,7 +1114,7 @@ namespace ServiceConfig.View {
             if (this.AchievementGrid.SelectedRows == null) {
                 return;
             }
-            this.AchievementGrid.SelectedRows[0].Cells[this.FRIENDLY_IDX].Value = (object)this.AchievementTitleBox.Text;
+            this.AchievementGrid.SelectedRows[0].Cells[this.FRIENDLY_IDX].Value = this.AchievementTitleBox.Text;
             // The achievement is matched by Index against the selected row's position. This relies
             // on row n holding Index n.
             foreach (Achievement achievement in this.Project.Achievements) {
@@ -1198,7 +1186,7 @@ namespace ServiceConfig.View {
                 string code = ((Language)this.LanguageBox.SelectedItem).Code;
                 // The Friendly Name column shows the title in the selected language, and falls
                 // back to FriendlyName when that title is empty.
-                row.Cells[this.FRIENDLY_IDX].Value = (object)((achievement.Title[code].Length > 0) ? achievement.Title[code] : achievement.FriendlyName);
+                row.Cells[this.FRIENDLY_IDX].Value = ((achievement.Title[code].Length > 0) ? achievement.Title[code] : achievement.FriendlyName);
             }
             bool isInGameConfigMode = Global.IsInGameConfigMode;
             Global.IsInGameConfigMode = false;
@@ -1247,7 +1235,7 @@ namespace ServiceConfig.View {
                         image.Dispose();
                         GameConfigImage gameConfigImage = ImageController.LoadImage(openFileDialog.FileName);
                         if (gameConfigImage != null) {
-                            this.AchievementGrid.Rows[row].Cells[col].Value = (object)gameConfigImage.Image;
+                            this.AchievementGrid.Rows[row].Cells[col].Value = gameConfigImage.Image;
                         }
                     }
                 }
@@ -1268,7 +1256,7 @@ namespace ServiceConfig.View {
                     if (platformController != null && platformController.ValidateAchievementArt(openFileDialog.FileName, ref response)) {
                         GameConfigImage gameConfigImage = ImageController.LoadImage(openFileDialog.FileName);
                         if (gameConfigImage != null) {
-                            this.AchievementGrid.Rows[row].Cells[col].Value = (object)gameConfigImage.Image;
+                            this.AchievementGrid.Rows[row].Cells[col].Value = gameConfigImage.Image;
                         }
                     } else {
                         MessageBox.Show(response);
@@ -1300,7 +1288,7 @@ namespace ServiceConfig.View {
                         image.Dispose();
                         GameConfigImage gameConfigImage = ImageController.LoadImage(openFileDialog.FileName);
                         if (gameConfigImage != null) {
-                            this.AchievementGrid.Rows[row].Cells[col].Value = (object)gameConfigImage.Image;
+                            this.AchievementGrid.Rows[row].Cells[col].Value = gameConfigImage.Image;
                         }
                     }
                 }
@@ -1325,7 +1313,7 @@ namespace ServiceConfig.View {
                         Image.FromFile(openFileDialog.FileName).Dispose();
                         GameConfigImage gameConfigImage = ImageController.LoadImage(openFileDialog.FileName);
                         if (gameConfigImage != null) {
-                            this.AchievementGrid.Rows[row].Cells[col].Value = (object)gameConfigImage.Image;
+                            this.AchievementGrid.Rows[row].Cells[col].Value = gameConfigImage.Image;
                         }
                     }
                 }
@@ -1333,8 +1321,7 @@ namespace ServiceConfig.View {
         }
 
         private void ClearImage(int row, int col) {
-            object value = this.AchievementGrid.Rows[row].Cells[col].Value;
-            this.AchievementGrid.Rows[row].Cells[col].Value = (object)null;
+            this.AchievementGrid.Rows[row].Cells[col].Value = null;
         }
 
         /// <summary>
@@ -1399,7 +1386,7 @@ namespace ServiceConfig.View {
         /// </summary>
         private void AchievementGrid_CellParsing(object sender, DataGridViewCellParsingEventArgs e) {
             if (e.ColumnIndex == this.GOAL_IDX) {
-                e.Value = (object)this.CurrentGoal;
+                e.Value = this.CurrentGoal;
                 e.ParsingApplied = true;
                 if (e.RowIndex >= 0 && e.RowIndex < this.AchievementGrid.Rows.Count) {
                     this.RefreshUnlockLimitDisplay(this.AchievementGrid.Rows[e.RowIndex] as AchievementGridViewRow, this.CurrentGoal);
@@ -1499,7 +1486,7 @@ namespace ServiceConfig.View {
             this.RemoveButton = new Button();
             this.AddButton = new Button();
             this.namedHeader1 = new NamedHeader();
-            this.AchievementsToolip = new ToolTip(components);
+            this.AchievementsToolTip = new ToolTip(components);
             this.imageList1 = new ImageList(components);
             this.TableLayoutPanel = new TableLayoutPanel();
             ((ISupportInitialize)this.AchievementGrid).BeginInit();
@@ -1658,7 +1645,7 @@ namespace ServiceConfig.View {
             this.EditLocBtn.Name = "EditLocBtn";
             this.EditLocBtn.Size = new Size(30, 30);
             this.EditLocBtn.TabIndex = 12;
-            this.AchievementsToolip.SetToolTip(this.EditLocBtn, "Edit all achievement localizations");
+            this.AchievementsToolTip.SetToolTip(this.EditLocBtn, "Edit all achievement localizations");
             this.EditLocBtn.UseVisualStyleBackColor = true;
             this.EditLocBtn.Click += new EventHandler(this.EditLocBtn_Click);
             this.ValidateBtn.FlatStyle = FlatStyle.Flat;
@@ -1667,7 +1654,7 @@ namespace ServiceConfig.View {
             this.ValidateBtn.Name = "ValidateBtn";
             this.ValidateBtn.Size = new Size(30, 30);
             this.ValidateBtn.TabIndex = 11;
-            this.AchievementsToolip.SetToolTip(this.ValidateBtn, "Validate the achievement config");
+            this.AchievementsToolTip.SetToolTip(this.ValidateBtn, "Validate the achievement config");
             this.ValidateBtn.UseVisualStyleBackColor = true;
             this.ValidateBtn.Click += new EventHandler(this.ValidateBtn_Click);
             this.LanguageBox.Anchor = AnchorStyles.Top | AnchorStyles.Right;
@@ -1695,7 +1682,7 @@ namespace ServiceConfig.View {
             this.TrophyTotalLbl.TabIndex = 7;
             this.TrophyTotalLbl.Text = "Trophy Points: 0";
             this.TrophyTotalLbl.TextAlign = ContentAlignment.MiddleCenter;
-            this.AchievementsToolip.SetToolTip(this.TrophyTotalLbl, "OK");
+            this.AchievementsToolTip.SetToolTip(this.TrophyTotalLbl, "OK");
             this.GamerScoreLbl.BackColor = Color.DarkGreen;
             this.GamerScoreLbl.Font = new Font("Calibri", 12f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
             this.GamerScoreLbl.ForeColor = SystemColors.ControlLightLight;
@@ -1705,7 +1692,7 @@ namespace ServiceConfig.View {
             this.GamerScoreLbl.TabIndex = 6;
             this.GamerScoreLbl.Text = "Total Gamerscore: 0";
             this.GamerScoreLbl.TextAlign = ContentAlignment.MiddleCenter;
-            this.AchievementsToolip.SetToolTip(this.GamerScoreLbl, "OK");
+            this.AchievementsToolTip.SetToolTip(this.GamerScoreLbl, "OK");
             this.TotalAchievementsLbl.BackColor = Color.DarkGreen;
             this.TotalAchievementsLbl.Font = new Font("Calibri", 12f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
             this.TotalAchievementsLbl.ForeColor = SystemColors.ControlLightLight;
@@ -1716,14 +1703,14 @@ namespace ServiceConfig.View {
             this.TotalAchievementsLbl.TabIndex = 5;
             this.TotalAchievementsLbl.Text = "Total Achievements: 0";
             this.TotalAchievementsLbl.TextAlign = ContentAlignment.MiddleCenter;
-            this.AchievementsToolip.SetToolTip(this.TotalAchievementsLbl, "OK");
+            this.AchievementsToolTip.SetToolTip(this.TotalAchievementsLbl, "OK");
             this.MoveDownButton.FlatStyle = FlatStyle.Flat;
             this.MoveDownButton.Image = Resources.icon_down_arrow;
             this.MoveDownButton.Location = new Point(144, 1);
             this.MoveDownButton.Name = "MoveDownButton";
             this.MoveDownButton.Size = new Size(30, 30);
             this.MoveDownButton.TabIndex = 4;
-            this.AchievementsToolip.SetToolTip(this.MoveDownButton, "Move the selected achievement down");
+            this.AchievementsToolTip.SetToolTip(this.MoveDownButton, "Move the selected achievement down");
             this.MoveDownButton.UseVisualStyleBackColor = true;
             this.MoveDownButton.Click += new EventHandler(this.MoveDownButton_Click);
             this.MoveUpButton.FlatStyle = FlatStyle.Flat;
@@ -1732,7 +1719,7 @@ namespace ServiceConfig.View {
             this.MoveUpButton.Name = "MoveUpButton";
             this.MoveUpButton.Size = new Size(30, 30);
             this.MoveUpButton.TabIndex = 3;
-            this.AchievementsToolip.SetToolTip(this.MoveUpButton, "Move the selected achievement up");
+            this.AchievementsToolTip.SetToolTip(this.MoveUpButton, "Move the selected achievement up");
             this.MoveUpButton.UseVisualStyleBackColor = true;
             this.MoveUpButton.Click += new EventHandler(this.MoveUpButton_Click);
             this.DuplicateButton.FlatStyle = FlatStyle.Flat;
@@ -1741,7 +1728,7 @@ namespace ServiceConfig.View {
             this.DuplicateButton.Name = "DuplicateButton";
             this.DuplicateButton.Size = new Size(30, 30);
             this.DuplicateButton.TabIndex = 2;
-            this.AchievementsToolip.SetToolTip(this.DuplicateButton, "Duplicate the selected achievement");
+            this.AchievementsToolTip.SetToolTip(this.DuplicateButton, "Duplicate the selected achievement");
             this.DuplicateButton.UseVisualStyleBackColor = true;
             this.DuplicateButton.Click += new EventHandler(this.DuplicateButton_Click);
             this.RemoveButton.FlatStyle = FlatStyle.Flat;
@@ -1750,7 +1737,7 @@ namespace ServiceConfig.View {
             this.RemoveButton.Name = "RemoveButton";
             this.RemoveButton.Size = new Size(30, 30);
             this.RemoveButton.TabIndex = 1;
-            this.AchievementsToolip.SetToolTip(this.RemoveButton, "Remove the selected achievement");
+            this.AchievementsToolTip.SetToolTip(this.RemoveButton, "Remove the selected achievement");
             this.RemoveButton.UseVisualStyleBackColor = true;
             this.RemoveButton.Click += new EventHandler(this.RemoveButton_Click);
             this.AddButton.FlatStyle = FlatStyle.Flat;
@@ -1760,7 +1747,7 @@ namespace ServiceConfig.View {
             this.AddButton.Name = "AddButton";
             this.AddButton.Size = new Size(30, 30);
             this.AddButton.TabIndex = 0;
-            this.AchievementsToolip.SetToolTip(this.AddButton, "Add a new achievement");
+            this.AchievementsToolTip.SetToolTip(this.AddButton, "Add a new achievement");
             this.AddButton.UseVisualStyleBackColor = true;
             this.AddButton.Click += new EventHandler(this.AddButton_Click);
             this.namedHeader1.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
@@ -1776,7 +1763,7 @@ namespace ServiceConfig.View {
             this.imageList1.ImageSize = new Size(16, 16);
             this.imageList1.TransparentColor = Color.Transparent;
             this.TableLayoutPanel.ColumnCount = 1;
-            this.TableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, MAX_ACHIEVEMENTS));
+            this.TableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
             this.TableLayoutPanel.Controls.Add(this.AchievementLoc, 0, 3);
             this.TableLayoutPanel.Controls.Add(this.panel1, 0, 1);
             this.TableLayoutPanel.Controls.Add(this.AchievementGrid, 0, 2);
@@ -1787,7 +1774,7 @@ namespace ServiceConfig.View {
             this.TableLayoutPanel.RowCount = 4;
             this.TableLayoutPanel.RowStyles.Add(new RowStyle());
             this.TableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 40f));
-            this.TableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, MAX_ACHIEVEMENTS));
+            this.TableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
             this.TableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 360f));
             this.TableLayoutPanel.Size = new Size(1273, 740);
             this.TableLayoutPanel.TabIndex = 27;
