@@ -19,7 +19,7 @@ namespace ServiceConfig.View
          this.CurrentPanel = new System.Windows.Forms.Panel();
          this.AchievementGroupArt = new ServiceConfig.View.NamedIcon();
          this.AchievementGroupNameBox = new ServiceConfig.View.NamedTextBox();
-         this.AchievementsToolip = new System.Windows.Forms.ToolTip(this.components);
+         this.AchievementsToolTip = new System.Windows.Forms.ToolTip(this.components);
          this.ImageList = new System.Windows.Forms.ImageList(this.components);
          this.LayoutPanel = new System.Windows.Forms.TableLayoutPanel();
          this.AchievementSetNameBox = new ServiceConfig.View.NamedTextBox();
@@ -66,7 +66,7 @@ namespace ServiceConfig.View
          this.AchievementGroupNameBox.Size = new System.Drawing.Size(551, 43);
          this.AchievementGroupNameBox.TabIndex = 22;
          this.AchievementGroupNameBox.TitleFont = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-         this.AchievementGroupNameBox.OnValueChanged += new ServiceConfig.View.NamedTextBox.ValueChangedHandler(this.AchievementTitleBox_OnValueChanged);
+         this.AchievementGroupNameBox.OnValueChanged += new ServiceConfig.View.NamedTextBox.ValueChangedHandler(this.AchievementGroupNameBox_OnValueChanged);
          // 
          // ImageList
          // 
@@ -153,7 +153,7 @@ namespace ServiceConfig.View
 
       private ServiceConfig.View.NamedTextBox AchievementGroupNameBox;
       private System.Windows.Forms.Panel CurrentPanel;
-      private System.Windows.Forms.ToolTip AchievementsToolip;
+      private System.Windows.Forms.ToolTip AchievementsToolTip;
       private System.Windows.Forms.ImageList ImageList;
       private ServiceConfig.View.NamedIcon AchievementGroupArt;
       private ServiceConfig.View.NamedTextBox AchievementSetNameBox;

@@ -129,15 +129,15 @@ namespace ServiceConfig.View
       private void AddRow(AchievementGroup grp)
       {
          // Create row
-         AchievementGroupGridViewRow achRow = new AchievementGroupGridViewRow();
-         achRow.CreateCells(Table.DataGrid);
-         achRow.Data = grp;
+         AchievementGroupGridViewRow groupRow = new AchievementGroupGridViewRow();
+         groupRow.CreateCells(Table.DataGrid);
+         groupRow.Data = grp;
 
          // Populate cells
-         achRow.Cells[ID_IDX].Value    = grp.Index;
+         groupRow.Cells[ID_IDX].Value    = grp.Index;
 
          // Friendly name
-         Table.DataGrid.SetGameConfigCell(achRow.Cells[FRIENDLY_IDX], grp.Name, Table.LanguageCode);
+         Table.DataGrid.SetGameConfigCell(groupRow.Cells[FRIENDLY_IDX], grp.Name, Table.LanguageCode);
 
          // Parallel.Invoke returns only once its action has finished, so the image is in the cell
          // before the row is added below.
@@ -146,13 +146,13 @@ namespace ServiceConfig.View
             // Images
             GameConfigImage image = ImageController.LoadImage(grp.PS5ImagePath);
 
-            achRow.Cells[PS5_IDX].Value = image?.Image;
+            groupRow.Cells[PS5_IDX].Value = image?.Image;
          } );
 
          // Fixed height for the image thumbnail in the PS5 column.
-         achRow.Height = 34;
+         groupRow.Height = 34;
 
-         Table.DataGrid.Rows.Add(achRow);
+         Table.DataGrid.Rows.Add(groupRow);
       }
       
       public void RefreshVisibility(Project project)
@@ -253,7 +253,7 @@ namespace ServiceConfig.View
          return Table.DataGrid.Rows.Count;
       }
       
-      private void AlertCannotDeletePlatinumTrophy()
+      private void AlertCannotDeleteBaseGroup()
       {
          string text    = "The base group cannot be moved or deleted";
          string caption = "Invalid Action";
@@ -349,7 +349,7 @@ namespace ServiceConfig.View
          }
       }
 
-      private void AchievementTitleBox_OnValueChanged()
+      private void AchievementGroupNameBox_OnValueChanged()
       {
          // @Hack, this happens when the rows are first added, which resets the main Data object
          if(_selectedRow == null)
@@ -377,7 +377,7 @@ namespace ServiceConfig.View
       /// <summary>
       /// A save in the strings editor marks this panel changed and passes the save request on.
       /// </summary>
-      private void AchievementStringsEditor_OnSaved()
+      private void StringsEditor_OnSaved()
       {
          GeneralValueChanged();
 
@@ -387,7 +387,7 @@ namespace ServiceConfig.View
          }
       }
       
-      private void AchievementStringsEditor_OnFormClosed(object sender, FormClosedEventArgs e)
+      private void StringsEditor_OnFormClosed(object sender, FormClosedEventArgs e)
       {
          _stringsEditor = null;
 
@@ -407,19 +407,19 @@ namespace ServiceConfig.View
 
       private void Table_OnAdd(object sender, EventArgs e)
       {
-         AchievementGroup achievement = new AchievementGroup();
+         AchievementGroup group = new AchievementGroup();
 
          // New groups go at the end, so their Index equals their position. With 3 rows, this gives
          // Index 3 and "New group 3".
-         achievement.Index              = GetNumRows();
+         group.Index              = GetNumRows();
 
-         achievement.Name[Global.ENGLISH] = $"New group {GetNumRows()}";
+         group.Name[Global.ENGLISH] = $"New group {GetNumRows()}";
 
-         achievement.UpdateLocalizationKeys();
+         group.UpdateLocalizationKeys();
 
-         LogController.Log($"Adding new group {achievement.FriendlyName}");
+         LogController.Log($"Adding new group {group.FriendlyName}");
 
-         AddRow(achievement);
+         AddRow(group);
 
          GeneralValueChanged();
       }
@@ -544,20 +544,20 @@ namespace ServiceConfig.View
          _stringsEditor.AddString(_trophySetName);
 
          // Add unique achievements
-         foreach(AchievementGroup ach in Project.AchievementGroups)
+         foreach(AchievementGroup group in Project.AchievementGroups)
          {
-            if(ach.Index == AchievementGroup.BASE_GROUP_INDEX)
+            if(group.Index == AchievementGroup.BASE_GROUP_INDEX)
             {
                continue;
             }
 
-            _stringsEditor.AddString(ach.Name);
+            _stringsEditor.AddString(group.Name);
          }
 
          _stringsEditor.Show();
 
-         _stringsEditor.FormClosed   += AchievementStringsEditor_OnFormClosed;
-         _stringsEditor.OnSaved      += AchievementStringsEditor_OnSaved;
+         _stringsEditor.FormClosed   += StringsEditor_OnFormClosed;
+         _stringsEditor.OnSaved      += StringsEditor_OnSaved;
 
          // Editing here stays off while the strings editor is open, so both cannot change the same
          // strings. The close handler turns it back on.
@@ -579,7 +579,7 @@ namespace ServiceConfig.View
          // Protect the base group
          if(index == AchievementGroup.BASE_GROUP_INDEX)
          {
-            AlertCannotDeletePlatinumTrophy();
+            AlertCannotDeleteBaseGroup();
 
             return;
          }
@@ -606,7 +606,7 @@ namespace ServiceConfig.View
          // Also, we don't allow re-ordering to the 2nd slot, because that should be the "rarest group"
          if((index == AchievementGroup.BASE_GROUP_INDEX) || (index == AchievementGroup.BASE_GROUP_INDEX + 1))
          {
-            AlertCannotDeletePlatinumTrophy();
+            AlertCannotDeleteBaseGroup();
             return;
          }
 
@@ -625,7 +625,7 @@ namespace ServiceConfig.View
             // Don't allow the default group to be removed
             if(row.Index == AchievementGroup.BASE_GROUP_INDEX)
             {
-               AlertCannotDeletePlatinumTrophy();
+               AlertCannotDeleteBaseGroup();
             }
             else
             {

@@ -8,7 +8,7 @@ namespace ServiceConfig.View
     /// The columns every activity item table starts with: id, name, hidden and its PS5 image.
     /// Views add their own columns after the image.
     /// </summary>
-    public static class AcrivityColumns
+    public static class ActivityColumns
     {
         public const int OBJECT_ID_IDX = 0;
         public const int NAME_IDX = 1;

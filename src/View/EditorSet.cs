@@ -28,7 +28,7 @@ namespace ServiceConfig.View
 
         public ActivitySubCategoryEditorView ActivitySubCategory { get; set; }
 
-        public HeroStastsEditorView HeroStats { get; set; }
+        public HeroStatsEditorView HeroStats { get; set; }
 
         /// <summary>
         /// Only the achievement and achievement group views change visibility with the project.

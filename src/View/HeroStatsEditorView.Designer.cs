@@ -1,6 +1,6 @@
 namespace ServiceConfig.View
 {
-    partial class HeroStastsEditorView
+    partial class HeroStatsEditorView
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -21,7 +21,7 @@ namespace ServiceConfig.View
             this.CurrentPanel = new System.Windows.Forms.Panel();
             this.HeroStatTextBox = new NamedTextBox();
             this.HeroStatIdBox = new NamedTextBox();
-            this.Toolip = new System.Windows.Forms.ToolTip(this.components);
+            this.ToolTip = new System.Windows.Forms.ToolTip(this.components);
             this.ImageList = new System.Windows.Forms.ImageList(this.components);
             this.LayoutPanel = new System.Windows.Forms.TableLayoutPanel();
             this.Table = new NamedDataGridView();
@@ -125,12 +125,12 @@ namespace ServiceConfig.View
             this.CurrentHeader.Size = new System.Drawing.Size(1267, 29);
             this.CurrentHeader.TabIndex = 30;
             // 
-            // HeroStastsEditorView
+            // HeroStatsEditorView
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.LayoutPanel);
-            this.Name = "HeroStastsEditorView";
+            this.Name = "HeroStatsEditorView";
             this.Padding = new System.Windows.Forms.Padding(0, 0, 12, 0);
             this.Size = new System.Drawing.Size(1285, 740);
             this.CurrentPanel.ResumeLayout(false);
@@ -142,7 +142,7 @@ namespace ServiceConfig.View
 
         private NamedTextBox HeroStatIdBox;
         private System.Windows.Forms.Panel CurrentPanel;
-        private System.Windows.Forms.ToolTip Toolip;
+        private System.Windows.Forms.ToolTip ToolTip;
         private System.Windows.Forms.ImageList ImageList;
         private System.Windows.Forms.TableLayoutPanel LayoutPanel;
         private NamedDataGridView Table;

@@ -29,7 +29,7 @@ namespace ServiceConfig.View
         }
     }
 
-    public partial class HeroStastsEditorView : UserControl
+    public partial class HeroStatsEditorView : UserControl
     {
         public Project Project;
         /// <summary>
@@ -59,7 +59,7 @@ namespace ServiceConfig.View
         #endregion
         
         #region INIT, UI
-        public HeroStastsEditorView()
+        public HeroStatsEditorView()
         {
             InitializeComponent();
             Table.DataGrid.AddTextColumn(ID_COL, true);

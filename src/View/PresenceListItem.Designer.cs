@@ -20,9 +20,9 @@ namespace ServiceConfig.View
             this.NameString = new System.Windows.Forms.Label();
             this.PresenceTooltip = new System.Windows.Forms.ToolTip(this.components);
             this.EditBtn = new System.Windows.Forms.PictureBox();
-            this.RemoteBtn = new System.Windows.Forms.PictureBox();
+            this.RemoveBtn = new System.Windows.Forms.PictureBox();
             ((System.ComponentModel.ISupportInitialize)(this.EditBtn)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.RemoteBtn)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.RemoveBtn)).BeginInit();
             this.SuspendLayout();
             // 
             // NameString
@@ -57,18 +57,18 @@ namespace ServiceConfig.View
             this.EditBtn.Click += new System.EventHandler(this.EditBtn_Click);
             this.EditBtn.MouseMove += new System.Windows.Forms.MouseEventHandler(this.EditBtn_MouseMove);
             // 
-            // RemoteBtn
+            // RemoveBtn
             // 
-            this.RemoteBtn.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.RemoteBtn.Image = global::ServiceConfig.Properties.Resources.icon_remove;
-            this.RemoteBtn.Location = new System.Drawing.Point(235, 5);
-            this.RemoteBtn.Name = "RemoteBtn";
-            this.RemoteBtn.Size = new System.Drawing.Size(18, 18);
-            this.RemoteBtn.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.RemoteBtn.TabIndex = 0;
-            this.RemoteBtn.TabStop = false;
-            this.RemoteBtn.Click += new System.EventHandler(this.RemoteBtn_Click);
-            this.RemoteBtn.MouseMove += new System.Windows.Forms.MouseEventHandler(this.RemoteBtn_MouseMove);
+            this.RemoveBtn.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.RemoveBtn.Image = global::ServiceConfig.Properties.Resources.icon_remove;
+            this.RemoveBtn.Location = new System.Drawing.Point(235, 5);
+            this.RemoveBtn.Name = "RemoveBtn";
+            this.RemoveBtn.Size = new System.Drawing.Size(18, 18);
+            this.RemoveBtn.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.RemoveBtn.TabIndex = 0;
+            this.RemoveBtn.TabStop = false;
+            this.RemoveBtn.Click += new System.EventHandler(this.RemoveBtn_Click);
+            this.RemoveBtn.MouseMove += new System.Windows.Forms.MouseEventHandler(this.RemoveBtn_MouseMove);
             // 
             // PresenceListItem
             // 
@@ -77,20 +77,20 @@ namespace ServiceConfig.View
             this.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.Controls.Add(this.NameString);
             this.Controls.Add(this.EditBtn);
-            this.Controls.Add(this.RemoteBtn);
+            this.Controls.Add(this.RemoveBtn);
             this.Name = "PresenceListItem";
             this.Size = new System.Drawing.Size(287, 30);
             this.PresenceTooltip.SetToolTip(this, "Test");
             this.MouseEnter += new System.EventHandler(this.PresenceListItem_MouseEnter);
             this.MouseLeave += new System.EventHandler(this.PresenceListItem_MouseLeave);
             ((System.ComponentModel.ISupportInitialize)(this.EditBtn)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.RemoteBtn)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.RemoveBtn)).EndInit();
             this.ResumeLayout(false);
 
         }
         #endregion
 
-        private System.Windows.Forms.PictureBox RemoteBtn;
+        private System.Windows.Forms.PictureBox RemoveBtn;
         private System.Windows.Forms.PictureBox EditBtn;
         private System.Windows.Forms.Label NameString;
         private System.Windows.Forms.ToolTip PresenceTooltip;

@@ -133,7 +133,7 @@ namespace ServiceConfig.View
             }
         }
 
-        private void RemoteBtn_Click(object sender, EventArgs e)
+        private void RemoveBtn_Click(object sender, EventArgs e)
         {
             // OnRemove is raised only when the user answers Yes.
             DialogResult result = MessageBox.Show("Are you sure you want to remove this presence item?", "Confirm Removal", MessageBoxButtons.YesNo);
@@ -146,7 +146,7 @@ namespace ServiceConfig.View
             }
         }
 
-        private void RemoteBtn_MouseMove(object sender, MouseEventArgs e)
+        private void RemoveBtn_MouseMove(object sender, MouseEventArgs e)
         {
             // The icons are PictureBoxes, so the hand cursor is set on every move.
             Cursor.Current = Cursors.Hand;

@@ -27,7 +27,7 @@ namespace ServiceConfig.View
             this.RichPresenceGrid = new SelectionDataGridView();
             this.SetsGrid = new SelectionDataGridView();
             this.CheckLongString = new ConfigButton();
-            this.LangaugeSelector = new NamedDropdownBox();
+            this.LanguageSelector = new NamedDropdownBox();
             this.FormatStringsHdr = new NamedHeader();
             this.NamedSetsHeader = new NamedHeader();
             this.RichPresenceHeader = new NamedHeader();
@@ -208,15 +208,15 @@ namespace ServiceConfig.View
             this.CheckLongString.UseVisualStyleBackColor = false;
             this.CheckLongString.Click += new System.EventHandler(this.CheckLongString_Click);
             // 
-            // LangaugeSelector
+            // LanguageSelector
             // 
-            this.LangaugeSelector.Header = "Display Language:";
-            this.LangaugeSelector.Location = new System.Drawing.Point(4, 0);
-            this.LangaugeSelector.Name = "LangaugeSelector";
-            this.LangaugeSelector.SelectedIndex = -1;
-            this.LangaugeSelector.SelectedItem = null;
-            this.LangaugeSelector.Size = new System.Drawing.Size(179, 49);
-            this.LangaugeSelector.TabIndex = 11;
+            this.LanguageSelector.Header = "Display Language:";
+            this.LanguageSelector.Location = new System.Drawing.Point(4, 0);
+            this.LanguageSelector.Name = "LanguageSelector";
+            this.LanguageSelector.SelectedIndex = -1;
+            this.LanguageSelector.SelectedItem = null;
+            this.LanguageSelector.Size = new System.Drawing.Size(179, 49);
+            this.LanguageSelector.TabIndex = 11;
             // 
             // FormatStringsHdr
             // 
@@ -263,7 +263,7 @@ namespace ServiceConfig.View
             this.Controls.Add(this.RichPresenceGrid);
             this.Controls.Add(this.SetsGrid);
             this.Controls.Add(this.CheckLongString);
-            this.Controls.Add(this.LangaugeSelector);
+            this.Controls.Add(this.LanguageSelector);
             this.Controls.Add(this.FormatStringsHdr);
             this.Controls.Add(this.SetMembers);
             this.Controls.Add(this.AddSetBtn);
@@ -291,7 +291,7 @@ namespace ServiceConfig.View
         private System.Windows.Forms.PictureBox AddMemberBtn;
         private System.Windows.Forms.Panel SetMembers;
         private NamedHeader FormatStringsHdr;
-        private NamedDropdownBox LangaugeSelector;
+        private NamedDropdownBox LanguageSelector;
         private ConfigButton CheckLongString;
         private SelectionDataGridView SetMembersGrid;
         private SelectionDataGridView SetsGrid;

@@ -34,18 +34,18 @@ namespace ServiceConfig.View
             // select the first language
             foreach (var lang in Global.LanguageMap)
             {
-                LangaugeSelector.Items.Add(lang);
+                LanguageSelector.Items.Add(lang);
             }
 
             // Global.LanguageMap[0] is the preferred default, so LanguageMap must not be empty. If
             // that language is not in the list, the first item is used.
-            if (LangaugeSelector.Items.Contains(Global.LanguageMap[0]))
+            if (LanguageSelector.Items.Contains(Global.LanguageMap[0]))
             {
-                LangaugeSelector.SelectedItem = Global.LanguageMap[0];
+                LanguageSelector.SelectedItem = Global.LanguageMap[0];
             }
             else
             {
-                LangaugeSelector.SelectedIndex = 0;
+                LanguageSelector.SelectedIndex = 0;
             }
         }
 
@@ -104,22 +104,22 @@ namespace ServiceConfig.View
 
             // The global language list from the constructor is replaced with the project's own
             // supported languages.
-            LangaugeSelector.Items.Clear();
+            LanguageSelector.Items.Clear();
             foreach (Language lang in project.SupportedLanguages)
             {
-                LangaugeSelector.Items.Add(lang);
+                LanguageSelector.Items.Add(lang);
             }
 
             // A project with no supported languages leaves the selector without a selection.
-            if (LangaugeSelector.Items.Count > 0)
+            if (LanguageSelector.Items.Count > 0)
             {
-                if (LangaugeSelector.Items.Contains(Global.LanguageMap[0]))
+                if (LanguageSelector.Items.Contains(Global.LanguageMap[0]))
                 {
-                    LangaugeSelector.SelectedItem = Global.LanguageMap[0];
+                    LanguageSelector.SelectedItem = Global.LanguageMap[0];
                 }
                 else
                 {
-                    LangaugeSelector.SelectedIndex = 0;
+                    LanguageSelector.SelectedIndex = 0;
                 }
             }
 
@@ -209,7 +209,7 @@ namespace ServiceConfig.View
         /// Only one editor form may be open at a time. A true result means the open form was raised
         /// and the caller must drop its own action.
         /// </summary>
-        private bool BringActiveFormTofront()
+        private bool BringActiveFormToFront()
         {
             if (_newSetMemberForm != null)
             {
@@ -246,7 +246,7 @@ namespace ServiceConfig.View
 
         private void AddRichPresenceBtn_Click(object sender, EventArgs e)
         {
-            if (!BringActiveFormTofront())
+            if (!BringActiveFormToFront())
             {
                 _newRichPresenceForm = new NewRichPresenceForm(_project);
                 _newRichPresenceForm.OnStringAdded += OnStringAdded;
@@ -257,7 +257,7 @@ namespace ServiceConfig.View
 
         private void AddSetBtn_Click(object sender, EventArgs e)
         {
-            if (!BringActiveFormTofront())
+            if (!BringActiveFormToFront())
             {
                 _newSetform = new NewSetForm();
                 _newSetform.OnSetAdded += OnSetAdded;
@@ -287,7 +287,7 @@ namespace ServiceConfig.View
                 return;
             }
 
-            if (!BringActiveFormTofront())
+            if (!BringActiveFormToFront())
             {
                 _newSetMemberForm = new NewSetMemberForm(_activeSet, _project.SupportedLanguages);
                 _newSetMemberForm.OnMemberAdded += OnMemberAdded;
@@ -506,7 +506,7 @@ namespace ServiceConfig.View
                     var member = presence.Data as GameConfigString;
                     // If the member has no text for the selected language, the English text is
                     // used instead.
-                    selectedMemberStr = member[((Language)LangaugeSelector.SelectedItem)?.Code];
+                    selectedMemberStr = member[((Language)LanguageSelector.SelectedItem)?.Code];
                     if (string.IsNullOrEmpty(selectedMemberStr))
                     {
                         selectedMemberStr = member[Global.ENGLISH];
@@ -532,9 +532,9 @@ namespace ServiceConfig.View
                 {
                     isEmpty = false;
                     var str = pli.Data as RichPresenceString;
-                    if (LangaugeSelector.SelectedItem != null)
+                    if (LanguageSelector.SelectedItem != null)
                     {
-                        String formatted = str.PresenceString[((Language)LangaugeSelector.SelectedItem).Code];
+                        String formatted = str.PresenceString[((Language)LanguageSelector.SelectedItem).Code];
                         if (string.IsNullOrEmpty(formatted))
                         {
                             formatted = str.PresenceString[Global.ENGLISH];
@@ -621,7 +621,7 @@ namespace ServiceConfig.View
                                         foreach (var member in tst.Members)
                                         {
                                             string setVar = "[" + tst.SetName + "]";
-                                            string varVal = member[((Language)LangaugeSelector.SelectedItem).Code];
+                                            string varVal = member[((Language)LanguageSelector.SelectedItem).Code];
 
                                             if (string.IsNullOrEmpty(varVal))
                                             {
@@ -652,7 +652,7 @@ namespace ServiceConfig.View
 
         private void OnPliEdit(PresenceRow pliSender)
         {
-            if (BringActiveFormTofront())
+            if (BringActiveFormToFront())
             {
                 return;
             }
@@ -704,7 +704,7 @@ namespace ServiceConfig.View
         private void OnSetRemoved(PresenceRow sender)
         {
             // Nothing is removed while an editor form is open.
-            if (BringActiveFormTofront())
+            if (BringActiveFormToFront())
             {
                 return;
             }
@@ -733,7 +733,7 @@ namespace ServiceConfig.View
 
         private void OnSetMemberRemoved(PresenceRow sender)
         {
-            if (BringActiveFormTofront())
+            if (BringActiveFormToFront())
             {
                 return;
             }
@@ -755,7 +755,7 @@ namespace ServiceConfig.View
         private void OnPliRemove(PresenceRow sender)
         {
             // The row is removed only if no editor form is open.
-            if (!BringActiveFormTofront())
+            if (!BringActiveFormToFront())
             {
                 sender.DataGridView.Rows.Remove(sender);
                 GeneralOnValueChanged();

@@ -113,7 +113,7 @@ namespace ServiceConfig.View
             Editors.ActivityMechanic = AddEditor("Mechanics", new ActivityMechanicEditorView());
             Editors.ActivityZone = AddEditor("Zones", new ActivityZoneEditorView());
             Editors.ActivitySubCategory = AddEditor("Sub Categories", new ActivitySubCategoryEditorView());
-            Editors.HeroStats = AddEditor("Hero Stats", new HeroStastsEditorView());
+            Editors.HeroStats = AddEditor("Hero Stats", new HeroStatsEditorView());
 
             Editors.Config.OnValueChanged += Editor_OnValueChanged;
             Editors.Config.OnPlatformsChanged += () => Editors.RefreshVisibility(Project);

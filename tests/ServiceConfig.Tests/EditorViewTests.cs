@@ -156,8 +156,8 @@ namespace ServiceConfig.Tests
 			view.SetupProject(project);
 			NamedDataGridView table = Field<NamedDataGridView>(view, "Table");
 
-			Choose(table.DataGrid, 0, AcrivityColumns.PS5IMAGE_IDX + 3, 0);
-			ClickAndLeave(table.DataGrid, 1, AcrivityColumns.PS5IMAGE_IDX + 3);
+			Choose(table.DataGrid, 0, ActivityColumns.PS5IMAGE_IDX + 3, 0);
+			ClickAndLeave(table.DataGrid, 1, ActivityColumns.PS5IMAGE_IDX + 3);
 
 			Assert.Equal("side", view.GetActivities()[1].SubCategory);
 		}
@@ -171,7 +171,7 @@ namespace ServiceConfig.Tests
 			view.SetupProject(project);
 			NamedDataGridView table = Field<NamedDataGridView>(view, "Table");
 
-			Choose(table.DataGrid, 0, AcrivityColumns.PS5IMAGE_IDX + 3, 1);
+			Choose(table.DataGrid, 0, ActivityColumns.PS5IMAGE_IDX + 3, 1);
 
 			Assert.Equal("side", view.GetActivities()[0].SubCategory);
 		}
@@ -332,7 +332,7 @@ namespace ServiceConfig.Tests
 			NamedDataGridView table = Field<NamedDataGridView>(view, "ZoneTable");
 			Select(table, 0);
 			// A click on the Zone Image header, as .NET raises it (Mono raises only the header's own event).
-			Call(view, "ZoneTable_OnCellMouseClick", table, new DataGridViewCellMouseEventArgs(AcrivityColumns.PS5IMAGE_IDX, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+			Call(view, "ZoneTable_OnCellMouseClick", table, new DataGridViewCellMouseEventArgs(ActivityColumns.PS5IMAGE_IDX, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
 
 			ClickTool(table, "DuplicateButton");
 
@@ -364,7 +364,7 @@ namespace ServiceConfig.Tests
 		[Fact]
 		public void HeroStatsEditorRenamesTheSelectedStat()
 		{
-			HeroStastsEditorView view = Show(new HeroStastsEditorView());
+			HeroStatsEditorView view = Show(new HeroStatsEditorView());
 			view.SetupProject(project);
 			Select(Field<NamedDataGridView>(view, "Table"), 0);
 

@@ -32,7 +32,7 @@ namespace ServiceConfig.View.Editor.Activities
             InitializeComponent();
 
             // Setup the columns
-            AcrivityColumns.SetupTable(Table.DataGrid, PS5IMAGE_COL);
+            ActivityColumns.SetupTable(Table.DataGrid, PS5IMAGE_COL);
         }
 
 
@@ -71,7 +71,7 @@ namespace ServiceConfig.View.Editor.Activities
             row.CreateCells(Table.DataGrid);
 
             // Setup the actions
-            AcrivityColumns.InitRow(Table.DataGrid, data, row, Table.LanguageCode);
+            ActivityColumns.InitRow(Table.DataGrid, data, row, Table.LanguageCode);
 
             // Set data, add to table
             row.Data = data;
@@ -233,7 +233,7 @@ namespace ServiceConfig.View.Editor.Activities
 
             // PS5 Image
             ActivityItemRow row = Table.DataGrid.Rows[e.RowIndex] as ActivityItemRow;
-            if (e.ColumnIndex == AcrivityColumns.PS5IMAGE_IDX)
+            if (e.ColumnIndex == ActivityColumns.PS5IMAGE_IDX)
             {
                 string imagePath = "";
                 // The new path is applied only when the edit reports success.
@@ -246,7 +246,7 @@ namespace ServiceConfig.View.Editor.Activities
             }
 
             // Toggle boxes
-            else if (e.ColumnIndex == AcrivityColumns.HIDDEN_IDX)
+            else if (e.ColumnIndex == ActivityColumns.HIDDEN_IDX)
             {
                 DataGridViewCell cell = row.Cells[e.ColumnIndex];
                 // Making the cell current and entering edit lets the checkbox toggle on this
@@ -267,7 +267,7 @@ namespace ServiceConfig.View.Editor.Activities
             _selectedRow.Data.ObjectId = ObjectIdBox.Text;
             // The cell is updated from the data after ApplyNameKey, not from the box.
             _selectedRow.Data.ApplyNameKey();
-            _selectedRow.Cells[AcrivityColumns.OBJECT_ID_IDX].Value = _selectedRow.Data.ObjectId;
+            _selectedRow.Cells[ActivityColumns.OBJECT_ID_IDX].Value = _selectedRow.Data.ObjectId;
 
             GeneralValueChanged();
         }
@@ -283,7 +283,7 @@ namespace ServiceConfig.View.Editor.Activities
 
             // Only the entry for the table's current language changes.
             _selectedRow.Data.Name[lang] = DisplayNameBox.Text;
-            Table.DataGrid.SetGameConfigCell(_selectedRow.Cells[AcrivityColumns.NAME_IDX], _selectedRow.Data.Name, lang);
+            Table.DataGrid.SetGameConfigCell(_selectedRow.Cells[ActivityColumns.NAME_IDX], _selectedRow.Data.Name, lang);
 
             GeneralValueChanged();
         }
@@ -300,7 +300,7 @@ namespace ServiceConfig.View.Editor.Activities
             // Update the item
             ActivityItemRow row = Table.DataGrid.CurrentCell.OwningRow as ActivityItemRow;
             // Re-reads the hidden flag for any value change on the current row.
-            row.Data.Hidden = ExtendedDataGridView.GetBool(row.Cells[AcrivityColumns.HIDDEN_IDX].Value);
+            row.Data.Hidden = ExtendedDataGridView.GetBool(row.Cells[ActivityColumns.HIDDEN_IDX].Value);
 
             GeneralValueChanged();
         }
@@ -326,8 +326,8 @@ namespace ServiceConfig.View.Editor.Activities
                 _stringsEditor.AddString(row.Data.Name);
             }
             _stringsEditor.Show();            // Show child form
-            _stringsEditor.FormClosed += AchievementStringsEditor_OnFormClosed;
-            _stringsEditor.OnSaved += AchievementStringsEditor_OnSaved;
+            _stringsEditor.FormClosed += StringsEditor_OnFormClosed;
+            _stringsEditor.OnSaved += StringsEditor_OnSaved;
 
             // Minimize
             ParentForm.WindowState = FormWindowState.Minimized;
@@ -338,9 +338,9 @@ namespace ServiceConfig.View.Editor.Activities
         private bool Table_OnValidate()
         {
             // Validate
-            Dictionary<string, int> achievementIDs = new Dictionary<string, int>();
+            Dictionary<string, int> ids = new Dictionary<string, int>();
             // Checks the project's actor list, not the grid rows; with no project it passes.
-            if (_project != null && !PlatformControllerPS5.ValidateActivityItems(_project.ActivitySet.Actors, PlatformControllerPS5.ActorImageValidator, achievementIDs))
+            if (_project != null && !PlatformControllerPS5.ValidateActivityItems(_project.ActivitySet.Actors, PlatformControllerPS5.ActorImageValidator, ids))
             {
                 return false;
             }
@@ -350,13 +350,13 @@ namespace ServiceConfig.View.Editor.Activities
 
 
 
-        private void AchievementStringsEditor_OnSaved()
+        private void StringsEditor_OnSaved()
         {
             GeneralValueChanged();
         }
 
 
-        private void AchievementStringsEditor_OnFormClosed(object sender, FormClosedEventArgs e)
+        private void StringsEditor_OnFormClosed(object sender, FormClosedEventArgs e)
         {
             // Cleared so the next request opens a new editor.
             _stringsEditor = null;
@@ -380,7 +380,7 @@ namespace ServiceConfig.View.Editor.Activities
             // Refreshes every name cell to show the newly chosen language.
             foreach (ActivityItemRow row in Table.DataGrid.Rows)
             {
-                Table.DataGrid.SetGameConfigCell(row.Cells[AcrivityColumns.NAME_IDX], row.Data.Name, lang);
+                Table.DataGrid.SetGameConfigCell(row.Cells[ActivityColumns.NAME_IDX], row.Data.Name, lang);
             }
 
             UpdateSelectionUi();

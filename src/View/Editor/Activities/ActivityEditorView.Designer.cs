@@ -412,22 +412,22 @@ namespace ServiceConfig.View.Editor.Activities
 
         private static string PS5IMAGE_COL = "Card Image";
         private static string PS5LARGE_COL = "Large Image";
-        private static int PS5LARGE_IDX = AcrivityColumns.PS5IMAGE_IDX + 1;
+        private static int PS5LARGE_IDX = ActivityColumns.PS5IMAGE_IDX + 1;
         private static string CATEGORY_COL = "Type";
-        private static int CATEGORY_IDX = AcrivityColumns.PS5IMAGE_IDX + 2;
+        private static int CATEGORY_IDX = ActivityColumns.PS5IMAGE_IDX + 2;
         private static string SUBCAT_COL = "Sub Category";
-        private static int SUBCAT_IDX = AcrivityColumns.PS5IMAGE_IDX + 3;
+        private static int SUBCAT_IDX = ActivityColumns.PS5IMAGE_IDX + 3;
         private static string AVAILABLE_COL = "Available by default";
-        private static int AVAILABLE_IDX = AcrivityColumns.PS5IMAGE_IDX + 4;
+        private static int AVAILABLE_IDX = ActivityColumns.PS5IMAGE_IDX + 4;
         private static string REQUIRED_COL = "Required for completion";
-        private static int REQUIRED_IDX = AcrivityColumns.PS5IMAGE_IDX + 5;
+        private static int REQUIRED_IDX = ActivityColumns.PS5IMAGE_IDX + 5;
         private static string MP_COL = "Online Multiplayer";
-        private static int MP_IDX = AcrivityColumns.PS5IMAGE_IDX + 6;
+        private static int MP_IDX = ActivityColumns.PS5IMAGE_IDX + 6;
         private static string TEAM_COL = "Is Team Activity";
-        private static int TEAM_IDX = AcrivityColumns.PS5IMAGE_IDX + 7;
+        private static int TEAM_IDX = ActivityColumns.PS5IMAGE_IDX + 7;
         private static string NUMPLAYERS_COL = "Number of Players";
-        private static int NUMPLAYERS_IDX = AcrivityColumns.PS5IMAGE_IDX + 8;
+        private static int NUMPLAYERS_IDX = ActivityColumns.PS5IMAGE_IDX + 8;
         private static string TOTALPLAYERS_COL = "Number of Total Players";
-        private static int TOTALPLAYERS_IDX = AcrivityColumns.PS5IMAGE_IDX + 9;
+        private static int TOTALPLAYERS_IDX = ActivityColumns.PS5IMAGE_IDX + 9;
     }
 }

@@ -70,7 +70,7 @@ namespace ServiceConfig.View.Editor.Activities
             // below must be added in exactly this order. For example, inserting a column before
             // the category column shifts every later cell that AddRow and Table_OnCellValueChanged
             // index.
-            AcrivityColumns.SetupTable(Table.DataGrid, PS5IMAGE_COL);
+            ActivityColumns.SetupTable(Table.DataGrid, PS5IMAGE_COL);
             Table.DataGrid.AddImageColumn(PS5LARGE_COL);
             Table.DataGrid.Columns[PS5LARGE_COL].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
             Table.DataGrid.AddComboBoxColumn(CATEGORY_COL, typeof(eActivityCategory), Enum.GetValues(typeof(eActivityCategory)));
@@ -251,7 +251,7 @@ namespace ServiceConfig.View.Editor.Activities
             ActivityRow row = new ActivityRow();
             row.CreateCells(Table.DataGrid);
 
-            AcrivityColumns.InitRow(Table.DataGrid, data, row, Table.LanguageCode);
+            ActivityColumns.InitRow(Table.DataGrid, data, row, Table.LanguageCode);
             row.Cells[CATEGORY_IDX].Value = data.Category;
             row.Cells[SUBCAT_IDX].Value = data.SubCategory;
             row.Cells[AVAILABLE_IDX].Value = data.AvailableByDefault;
@@ -383,7 +383,7 @@ namespace ServiceConfig.View.Editor.Activities
                 return;
 
             ActivityRow row = Table.DataGrid.Rows[e.RowIndex] as ActivityRow;
-            if (e.ColumnIndex == AcrivityColumns.PS5IMAGE_IDX)
+            if (e.ColumnIndex == ActivityColumns.PS5IMAGE_IDX)
             {
                 // The path is written back to the activity only when EditImageCell returns true.
                 string path = "";
@@ -404,7 +404,7 @@ namespace ServiceConfig.View.Editor.Activities
                     GeneralValueChanged();
                 }
             }
-            else if (e.ColumnIndex == AcrivityColumns.HIDDEN_IDX || e.ColumnIndex == CATEGORY_IDX || e.ColumnIndex == SUBCAT_IDX || e.ColumnIndex == AVAILABLE_IDX || e.ColumnIndex == MP_IDX || e.ColumnIndex == REQUIRED_IDX || e.ColumnIndex == NUMPLAYERS_IDX || e.ColumnIndex == TEAM_IDX || e.ColumnIndex == TOTALPLAYERS_IDX)
+            else if (e.ColumnIndex == ActivityColumns.HIDDEN_IDX || e.ColumnIndex == CATEGORY_IDX || e.ColumnIndex == SUBCAT_IDX || e.ColumnIndex == AVAILABLE_IDX || e.ColumnIndex == MP_IDX || e.ColumnIndex == REQUIRED_IDX || e.ColumnIndex == NUMPLAYERS_IDX || e.ColumnIndex == TEAM_IDX || e.ColumnIndex == TOTALPLAYERS_IDX)
             {
                 DataGridViewCell cell = row.Cells[e.ColumnIndex];
                 Table.DataGrid.CurrentCell = cell;
@@ -422,7 +422,7 @@ namespace ServiceConfig.View.Editor.Activities
             // Every editable cell of the row is read back into Data, not only the one that
             // changed. Category is stored as an int cast of the enum, and SubCategory as the
             // selected ObjectId string.
-            row.Data.Hidden = ExtendedDataGridView.GetBool(row.Cells[AcrivityColumns.HIDDEN_IDX].Value);
+            row.Data.Hidden = ExtendedDataGridView.GetBool(row.Cells[ActivityColumns.HIDDEN_IDX].Value);
             row.Data.Category = (eActivityCategory)ExtendedDataGridView.GetInt(row.Cells[CATEGORY_IDX].Value);
             row.Data.AvailableByDefault = ExtendedDataGridView.GetBool(row.Cells[AVAILABLE_IDX].Value);
             row.Data.IsOnlineMultiplayer = ExtendedDataGridView.GetBool(row.Cells[MP_IDX].Value);
@@ -506,7 +506,7 @@ namespace ServiceConfig.View.Editor.Activities
             // The name key follows the ObjectId. The grid's id cell is then updated to match the
             // box.
             _selectedRow.Data.ApplyNameKey();
-            _selectedRow.Cells[AcrivityColumns.OBJECT_ID_IDX].Value = _selectedRow.Data.ObjectId;
+            _selectedRow.Cells[ActivityColumns.OBJECT_ID_IDX].Value = _selectedRow.Data.ObjectId;
             GeneralValueChanged();
         }
 
@@ -519,7 +519,7 @@ namespace ServiceConfig.View.Editor.Activities
             _selectedRow.Data.Name[localeCode] = DisplayNameBox.Text;
             // The grid's name cell is refreshed for the current language. The description has no
             // grid column, so only the model changes.
-            Table.DataGrid.SetGameConfigCell(_selectedRow.Cells[AcrivityColumns.NAME_IDX], _selectedRow.Data.Name, localeCode);
+            Table.DataGrid.SetGameConfigCell(_selectedRow.Cells[ActivityColumns.NAME_IDX], _selectedRow.Data.Name, localeCode);
 
             GeneralValueChanged();
         }
@@ -784,7 +784,7 @@ namespace ServiceConfig.View.Editor.Activities
             string localeCode = Table.LanguageCode;
             foreach (ActivityRow row in Table.DataGrid.Rows)
             {
-                Table.DataGrid.SetGameConfigCell(row.Cells[AcrivityColumns.NAME_IDX], row.Data.Name, localeCode);
+                Table.DataGrid.SetGameConfigCell(row.Cells[ActivityColumns.NAME_IDX], row.Data.Name, localeCode);
             }
             UpdateSelectionUi();
         }

@@ -19,7 +19,7 @@ namespace ServiceConfig.View.Editor.Activities
         public ActivityMechanicEditorView()
         {
             InitializeComponent();
-            AcrivityColumns.SetupTable(Table.DataGrid, PS5IMAGE_COL);
+            ActivityColumns.SetupTable(Table.DataGrid, PS5IMAGE_COL);
         }
 
         public void SetupProject(Project project)
@@ -41,7 +41,7 @@ namespace ServiceConfig.View.Editor.Activities
         {
             ActivityItemRow row = new ActivityItemRow();
             row.CreateCells(Table.DataGrid);
-            AcrivityColumns.InitRow(Table.DataGrid, data, row, Table.LanguageCode);
+            ActivityColumns.InitRow(Table.DataGrid, data, row, Table.LanguageCode);
             // Data is set before the row joins the grid, so handlers that run on the add never
             // find a row without its mechanic.
             row.Data = data;
@@ -171,7 +171,7 @@ namespace ServiceConfig.View.Editor.Activities
 
             ActivityItemRow row = Table.DataGrid.Rows[e.RowIndex] as ActivityItemRow;
 
-            if (e.ColumnIndex == AcrivityColumns.PS5IMAGE_IDX)
+            if (e.ColumnIndex == ActivityColumns.PS5IMAGE_IDX)
             {
                 string path = "";
                 // The image path is only stored when EditImageCell returns true; otherwise the
@@ -183,7 +183,7 @@ namespace ServiceConfig.View.Editor.Activities
                     GeneralValueChanged();
                 }
             }
-            else if (e.ColumnIndex == AcrivityColumns.HIDDEN_IDX)
+            else if (e.ColumnIndex == ActivityColumns.HIDDEN_IDX)
             {
                 DataGridViewCell cell = row.Cells[e.ColumnIndex];
                 // Making the cell current and starting the edit lets one click change it instead
@@ -200,7 +200,7 @@ namespace ServiceConfig.View.Editor.Activities
 
             _selectedRow.Data.ObjectId = ObjectIdBox.Text;
             _selectedRow.Data.ApplyNameKey();
-            _selectedRow.Cells[AcrivityColumns.OBJECT_ID_IDX].Value = _selectedRow.Data.ObjectId;
+            _selectedRow.Cells[ActivityColumns.OBJECT_ID_IDX].Value = _selectedRow.Data.ObjectId;
             GeneralValueChanged();
         }
 
@@ -211,7 +211,7 @@ namespace ServiceConfig.View.Editor.Activities
 
             string languageCode = Table.LanguageCode;
             _selectedRow.Data.Name[languageCode] = DisplayNameBox.Text;
-            Table.DataGrid.SetGameConfigCell(_selectedRow.Cells[AcrivityColumns.NAME_IDX], _selectedRow.Data.Name, languageCode);
+            Table.DataGrid.SetGameConfigCell(_selectedRow.Cells[ActivityColumns.NAME_IDX], _selectedRow.Data.Name, languageCode);
             GeneralValueChanged();
         }
 
@@ -223,7 +223,7 @@ namespace ServiceConfig.View.Editor.Activities
             ActivityItemRow row = Table.DataGrid.CurrentCell.OwningRow as ActivityItemRow;
             // Only Hidden is read back from the grid; id and name are edited through the boxes
             // below.
-            row.Data.Hidden = ExtendedDataGridView.GetBool(row.Cells[AcrivityColumns.HIDDEN_IDX].Value);
+            row.Data.Hidden = ExtendedDataGridView.GetBool(row.Cells[ActivityColumns.HIDDEN_IDX].Value);
             GeneralValueChanged();
         }
 
@@ -243,26 +243,26 @@ namespace ServiceConfig.View.Editor.Activities
                 _stringsEditor.AddString(row.Data.Name);
 
             _stringsEditor.Show();
-            _stringsEditor.FormClosed += AchievementStringsEditor_OnFormClosed;
-            _stringsEditor.OnSaved += AchievementStringsEditor_OnSaved;
+            _stringsEditor.FormClosed += StringsEditor_OnFormClosed;
+            _stringsEditor.OnSaved += StringsEditor_OnSaved;
             ParentForm.WindowState = FormWindowState.Minimized;
         }
 
         private bool Table_OnValidate()
         {
             // A new dictionary on each validation, so earlier runs leave nothing in it.
-            Dictionary<string, int> MechanicImages = new Dictionary<string, int>();
+            Dictionary<string, int> ids = new Dictionary<string, int>();
             // With no project loaded there is nothing to check, so validation passes.
             return _project == null ||
-                PlatformControllerPS5.ValidateActivityItems(_project.ActivitySet.Mechanics, PlatformControllerPS5.MechanicImageValidator, MechanicImages);
+                PlatformControllerPS5.ValidateActivityItems(_project.ActivitySet.Mechanics, PlatformControllerPS5.MechanicImageValidator, ids);
         }
 
-        private void AchievementStringsEditor_OnSaved()
+        private void StringsEditor_OnSaved()
         {
             GeneralValueChanged();
         }
 
-        private void AchievementStringsEditor_OnFormClosed(object sender, FormClosedEventArgs e)
+        private void StringsEditor_OnFormClosed(object sender, FormClosedEventArgs e)
         {
             // Cleared first so the next localization request opens a new editor instead of raising
             // a closed one.
@@ -281,7 +281,7 @@ namespace ServiceConfig.View.Editor.Activities
             // is refreshed.
             foreach (ActivityItemRow row in Table.DataGrid.Rows)
             {
-                Table.DataGrid.SetGameConfigCell(row.Cells[AcrivityColumns.NAME_IDX], row.Data.Name, languageCode);
+                Table.DataGrid.SetGameConfigCell(row.Cells[ActivityColumns.NAME_IDX], row.Data.Name, languageCode);
             }
             UpdateSelectionUi();
         }

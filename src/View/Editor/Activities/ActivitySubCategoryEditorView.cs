@@ -47,9 +47,9 @@ namespace ServiceConfig.View.Editor.Activities
             // non-null project.
             if (project == null) { return; }            
             
-            foreach(var ai in project.ActivitySet.SubCategories)
+            foreach(var subCategory in project.ActivitySet.SubCategories)
             {
-                this.AddRow(ai);
+                this.AddRow(subCategory);
             }
 
             // With no selection, this hides the edit panel and clears _selectedRow.
@@ -123,7 +123,7 @@ namespace ServiceConfig.View.Editor.Activities
             string locale = this.Table.LanguageCode;
 
             this.ObjectIdBox.Text = item.ObjectId;
-            this.DisplayNameBox.Text = (string) item.Name[locale];
+            this.DisplayNameBox.Text = item.Name[locale];
             this.CurrentHeader.Header = item.FriendlyName + " - " + this.Table.Locale.ToString();
         }
 
@@ -242,7 +242,7 @@ namespace ServiceConfig.View.Editor.Activities
             // ApplyNameKey follows every ObjectId change, as in Table_OnAdd and Table_OnDuplicate.
             this._selectedRow.Data.ApplyNameKey();
             // Column indices here must match the column order set in the constructor.
-            this._selectedRow.Cells[AcrivityColumns.OBJECT_ID_IDX].Value = this._selectedRow.Data.ObjectId;
+            this._selectedRow.Cells[ActivityColumns.OBJECT_ID_IDX].Value = this._selectedRow.Data.ObjectId;
             GeneralValueChanged();
         }
 
@@ -253,7 +253,7 @@ namespace ServiceConfig.View.Editor.Activities
             // Only the name for the current table language is changed.
             this._selectedRow.Data.Name[locale] = this.DisplayNameBox.Text;
             this.Table.DataGrid.SetGameConfigCell(
-                this._selectedRow.Cells[AcrivityColumns.NAME_IDX], this._selectedRow.Data.Name, locale);
+                this._selectedRow.Cells[ActivityColumns.NAME_IDX], this._selectedRow.Data.Name, locale);
             GeneralValueChanged();
         }
 
@@ -277,8 +277,8 @@ namespace ServiceConfig.View.Editor.Activities
                 this._stringsEditor.AddString(r.Data.Name);
             }
             _stringsEditor.Show();
-            _stringsEditor.FormClosed += new FormClosedEventHandler(this.AchievementStringsEditor_OnFormClosed);
-            _stringsEditor.OnSaved += new StringsEditorView.ValueChangedHandler(this.AchievementStringsEditor_OnSaved);
+            _stringsEditor.FormClosed += new FormClosedEventHandler(this.StringsEditor_OnFormClosed);
+            _stringsEditor.OnSaved += new StringsEditorView.ValueChangedHandler(this.StringsEditor_OnSaved);
             this.ParentForm.WindowState = FormWindowState.Minimized;
         }
 
@@ -287,12 +287,12 @@ namespace ServiceConfig.View.Editor.Activities
             return true;
         }
 
-        private void AchievementStringsEditor_OnSaved()
+        private void StringsEditor_OnSaved()
         {
             this.GeneralValueChanged();
         }
 
-        private void AchievementStringsEditor_OnFormClosed(object sender, FormClosedEventArgs e)
+        private void StringsEditor_OnFormClosed(object sender, FormClosedEventArgs e)
         {
             // Clearing the reference lets the next request open a new editor.
             this._stringsEditor = null;
@@ -311,7 +311,7 @@ namespace ServiceConfig.View.Editor.Activities
             string locale = this.Table.LanguageCode;
             foreach (ActivitySubCategoryRow r in this.Table.DataGrid.Rows)
             {
-                this.Table.DataGrid.SetGameConfigCell(r.Cells[AcrivityColumns.NAME_IDX],
+                this.Table.DataGrid.SetGameConfigCell(r.Cells[ActivityColumns.NAME_IDX],
                     r.Data.Name, locale);
             }
 

@@ -18,7 +18,7 @@ namespace ServiceConfig.View.Editor.Activities
         /// zone image column is the last column SetupTable adds, because the constructor appends
         /// the map column next.
         /// </summary>
-        private static int PS5MAP_IDX = AcrivityColumns.PS5IMAGE_IDX + 1;
+        private static int PS5MAP_IDX = ActivityColumns.PS5IMAGE_IDX + 1;
         public delegate void ValueChangedHandler();
         [Category("Data"), Description("Value Changed")]
         public event ValueChangedHandler OnValueChanged;
@@ -29,7 +29,7 @@ namespace ServiceConfig.View.Editor.Activities
         public ActivityZoneEditorView()
         {
             InitializeComponent();
-            AcrivityColumns.SetupTable(ZoneTable.DataGrid, PS5IMAGE_COL);
+            ActivityColumns.SetupTable(ZoneTable.DataGrid, PS5IMAGE_COL);
             ZoneTable.DataGrid.AddImageColumn(PS5MAP_COL);
             ZoneTable.DataGrid.Columns[PS5MAP_COL].AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
         }
@@ -58,7 +58,7 @@ namespace ServiceConfig.View.Editor.Activities
         {
             var row = new ActivityZoneRow();
             row.CreateCells(ZoneTable.DataGrid);
-            AcrivityColumns.InitRow(ZoneTable.DataGrid, data, row, ZoneTable.LanguageCode);
+            ActivityColumns.InitRow(ZoneTable.DataGrid, data, row, ZoneTable.LanguageCode);
             row.Data = data;
 
             // Parallel.Invoke returns only after the load has finished, so the map cell is filled
@@ -188,7 +188,7 @@ namespace ServiceConfig.View.Editor.Activities
             if (e.RowIndex == -1) return;
 
             var row = ZoneTable.DataGrid.Rows[e.RowIndex] as ActivityZoneRow;
-            if (e.ColumnIndex == AcrivityColumns.PS5IMAGE_IDX)
+            if (e.ColumnIndex == ActivityColumns.PS5IMAGE_IDX)
             {
                 string newPath = "";
                 // The path and the row data change only when EditImageCell returns true.
@@ -209,7 +209,7 @@ namespace ServiceConfig.View.Editor.Activities
                     GeneralValueChanged();
                 }
             }
-            else if (e.ColumnIndex == AcrivityColumns.HIDDEN_IDX)
+            else if (e.ColumnIndex == ActivityColumns.HIDDEN_IDX)
             {
                 var cell = row.Cells[e.ColumnIndex];
                 ZoneTable.DataGrid.CurrentCell = cell;
@@ -225,7 +225,7 @@ namespace ServiceConfig.View.Editor.Activities
             // ApplyNameKey is rerun after every ObjectId change, as it is after each new ObjectId
             // in Add and Duplicate.
             _selectedRow.Data.ApplyNameKey();
-            _selectedRow.Cells[AcrivityColumns.OBJECT_ID_IDX].Value = _selectedRow.Data.ObjectId;
+            _selectedRow.Cells[ActivityColumns.OBJECT_ID_IDX].Value = _selectedRow.Data.ObjectId;
             GeneralValueChanged();
         }
         private void DisplayNameBox_OnValueChanged()
@@ -233,7 +233,7 @@ namespace ServiceConfig.View.Editor.Activities
             if (_selectedRow == null) return;
             var languageCode = ZoneTable.LanguageCode;
             _selectedRow.Data.Name[languageCode] = DisplayNameBox.Text;
-            ZoneTable.DataGrid.SetGameConfigCell(_selectedRow.Cells[AcrivityColumns.NAME_IDX], _selectedRow.Data.Name, languageCode);
+            ZoneTable.DataGrid.SetGameConfigCell(_selectedRow.Cells[ActivityColumns.NAME_IDX], _selectedRow.Data.Name, languageCode);
             GeneralValueChanged();
         }
 
@@ -242,7 +242,7 @@ namespace ServiceConfig.View.Editor.Activities
             if (ZoneTable.DataGrid.CurrentCell == null || ZoneTable.DataGrid.CurrentCell.OwningRow == null) return;
             var row = ZoneTable.DataGrid.CurrentCell.OwningRow as ActivityZoneRow;
             // Hidden is read from the current row whichever column changed.
-            row.Data.Hidden = ExtendedDataGridView.GetBool(row.Cells[AcrivityColumns.HIDDEN_IDX].Value);
+            row.Data.Hidden = ExtendedDataGridView.GetBool(row.Cells[ActivityColumns.HIDDEN_IDX].Value);
             GeneralValueChanged();
         }
 
@@ -263,8 +263,8 @@ namespace ServiceConfig.View.Editor.Activities
                     _stringsEditor.AddString(row.Data.Name);
                 }
                 _stringsEditor.Show();
-                _stringsEditor.FormClosed += AchievementStringsEditor_OnFormClosed;
-                _stringsEditor.OnSaved += AchievementStringsEditor_OnSaved;
+                _stringsEditor.FormClosed += StringsEditor_OnFormClosed;
+                _stringsEditor.OnSaved += StringsEditor_OnSaved;
                 ParentForm.WindowState = FormWindowState.Minimized;
             }
         }
@@ -275,11 +275,11 @@ namespace ServiceConfig.View.Editor.Activities
             if (_project == null) return true;
             return PlatformControllerPS5.ValidateActivityZones(_project.ActivitySet.Zones, keyList);
         }
-        private void AchievementStringsEditor_OnSaved()
+        private void StringsEditor_OnSaved()
         {
             GeneralValueChanged();
         }
-        private void AchievementStringsEditor_OnFormClosed(object sender, FormClosedEventArgs e)
+        private void StringsEditor_OnFormClosed(object sender, FormClosedEventArgs e)
         {
             // Clearing the reference lets the next request open a new editor. The rows are rebuilt
             // from the project with the flag off, and the flag is then set to true whatever it was
@@ -298,7 +298,7 @@ namespace ServiceConfig.View.Editor.Activities
             foreach (ActivityZoneRow row in ZoneTable.DataGrid.Rows)
             {
                 // Name cells are rewritten for the newly chosen language.
-                ZoneTable.DataGrid.SetGameConfigCell(row.Cells[AcrivityColumns.NAME_IDX], row.Data.Name, languageCode);
+                ZoneTable.DataGrid.SetGameConfigCell(row.Cells[ActivityColumns.NAME_IDX], row.Data.Name, languageCode);
             }
             UpdateSelectionUi();
         }
